@@ -1,0 +1,12 @@
+/*
+ * Declares an empty helper class with only a default constructor.
+ */
+namespace GALVETIX.Common.DataParser
+{
+	public class UninstallHelper
+	{
+		public UninstallHelper()
+		{
+		}
+	}
+}

@@ -1,0 +1,33 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace GALVETIX.Common.Utils
+{
+   public class BSTRWrapper : IDisposable
+   {
+      private IntPtr _string;
+      public IntPtr StringPtr
+      {
+         get
+         {
+            return _string;
+         }
+      }
+      public BSTRWrapper( string s )
+      {
+         _string = Marshal.StringToBSTR( s );
+      }
+
+      public void Dispose()
+      {
+         Dispose( true );
+         GC.SuppressFinalize( this );
+      }
+
+      protected virtual void Dispose( bool disposing )
+      {
+         if ( disposing )
+            Marshal.FreeBSTR( _string );
+      }
+   }
+}

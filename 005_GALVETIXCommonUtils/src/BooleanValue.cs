@@ -1,0 +1,11 @@
+namespace GALVETIX.Common.Utils
+{
+   public class BooleanValue
+   {
+      public bool Value;
+      public BooleanValue( bool b )
+      {
+         Value = b;
+      }
+   }
+}

@@ -1,0 +1,9 @@
+namespace GALVETIX.Common.Utils
+{
+   public class UninstallHelper
+   {
+      public UninstallHelper()
+      {
+      }
+   }
+}

@@ -1,0 +1,886 @@
+/*
+ * Gives every activity-log event a name tied to an explicit int value, from DUMMY at 0 up to
+ * WATCHER_THREAD_STOPPED at 685, each member exactly one above the member before it. Callers pick
+ * a member and get its number; nothing here formats, stores or writes a message. Because every
+ * value is spelled out, moving a line leaves its number unchanged, while editing a number changes
+ * what every caller gets for that name. Related members usually sit together, but many topics are
+ * split across distant values, so look members up by name rather than by numeric range.
+ */
+namespace GALVETIX.Common.Mapper
+{
+	/// <summary>
+	/// Identifiers for all of the log messages.
+	/// </summary>
+	public enum LOGMESSAGE
+	{
+		/// <summary>
+		/// DUMMY owns 0, so it is what default(LOGMESSAGE), an unassigned LOGMESSAGE field and
+		/// (LOGMESSAGE)0 all give; any check that reads 0 as "no message chosen" relies on DUMMY
+		/// keeping that value.
+		/// </summary>
+		DUMMY							=   0,
+		/// <summary>
+		/// Values 1 to 16 are bare state words with no subject of their own; opposite pairs are not
+		/// boolean-shaped, for example OFF is 7 and ON is 8, so (int)ON cannot stand in for true.
+		/// </summary>
+		INCLUDE							=   1,
+		NOT_INCLUDE						=   2,
+		SHOW							=   3,
+		NOT_SHOW						=   4,
+		SHOWN							=   5,
+		HIDDEN							=   6,
+		OFF								=   7,
+		ON								=   8,
+		/// <summary>
+		/// The two data-set name checks sit at 9 and 10, among the state words, far from
+		/// NAMING_DATA_SET at 115 and RENAMING_DATA_SET at 246.
+		/// </summary>
+		DATA_SET_NAME_LEFT_EMPTY		=   9,
+		DATA_SET_NAME_EXISTS			=  10,
+		CHECKED							=  11,
+		UNCHECKED						=  12,
+		ACTIVATED						=  13,
+		DEACTIVATED						=  14,
+		DOWN							=  15,
+		UP								=  16,
+		WEB_PAGE_ERROR					=  17,
+		/// <summary>
+		/// Start and stop are 18 and 19, but EXITING_APP is 35 and the exit prompts are 27 to 30,
+		/// so shutdown events span three separate runs of numbers.
+		/// </summary>
+		APPLICATION_STARTED				=  18,
+		APPLICATION_STOPPED				=  19,
+		HELP_TOPIC_REQUESTED			=  20,
+		SELECTED_COLUMN					=  21,
+		CHECKED_COLUMN					=  22,
+		NEW_COLUMN						=  23,
+		DELETE_COLUMN					=  24,
+		COLUMN_MOVED					=  25,
+		INCOMPATIBLE_FORMAT				=  26,
+		/// <summary>
+		/// Here the prompt at 27 is followed by CANCELLED_EXIT at 28 before the accept at 29; the
+		/// order of outcomes differs between groups, so never derive an outcome as its prompt plus
+		/// a fixed step.
+		/// </summary>
+		PROMPT_SAVE_PROJECT_ON_EXIT		=  27,
+		CANCELLED_EXIT					=  28,
+		ACCEPTED_SAVE_PROJECT_ON_EXIT	=  29,
+		CANCELLED_SAVE_PROJECT_ON_EXIT	=  30,
+		STATUS_BAR_CHANGED				=  31,
+		TOOLBAR_CHANGED					=  32,
+		COMMAND_BAR_CHANGED				=  33,
+		MAIN_FORM_MINIMIZED				=  34,
+		EXITING_APP						=  35,
+		/// <summary>
+		/// Values 36 to 47 trace paging through the import wizard; TRANSFERRED_TO_PAGE at 38 sits
+		/// between NEXT_ON_PAGE at 37 and BACK_ON_PAGE at 39.
+		/// </summary>
+		IMPORTING_DATA					=  36,
+		NEXT_ON_PAGE					=  37,
+		TRANSFERRED_TO_PAGE				=  38,
+		BACK_ON_PAGE					=  39,
+		INITIAL_IMPORT_PAGE				=  40,
+		VALIDATION_FAILED_ON_FILE		=  41,
+		NO_COLUMN_IS_CHECKED			=  42,
+		ANY_COLUMN						=  43,
+		NON_INFORMATIONAL_COLUMN		=  44,
+		CANCELLED_COLUMN_IS_CHECKED		=  45,
+		ACCEPTED_COLUMN_IS_CHECKED		=  46,
+		WIZARD_FINISH					=  47,
+		CHANGED_FILE_TYPE				=  48,
+		DONT_SHOW_CHECK					=  49,
+		/// <summary>
+		/// ZORDER members are spread over 50, 51, 60, 62, 64, 65, 297, 298, 327, 328 and 352, so
+		/// gathering them needs a name match, not a range test.
+		/// </summary>
+		PROMPT_ZORDER_ACCEPTED			=  50,
+		PROMPT_ZORDER_CANCELLED			=  51,
+		DEFAULT_VALUE_NOT_A_NUMBER		=  52,
+		DEFAULT_VALUE_NOT_A_DATETIME	=  53,
+		CHANGING_TYPE_CONSEQUENCES		=  54,
+		CHANGING_COLUMN_TYPE			=  55,
+		COLUMN_NAME_ALREADY_EXISTS		=  56,
+		FAILED_TO_ASSIGN_COLUMN_NAME	=  57,
+		SET_PRECISION_SETTING			=  58,
+		COLUMN_ON_IMAGE					=  59,
+		COLUMN_IN_ZORDER				=  60,
+		COLUMN_WITH_DATE				=  61,
+		INCLUDE_DATETIME_IN_ZORDER		=  62,
+		INFO_HIDE_FROM_THE_IMAGE		=  63,
+		INFO_IMAGE_AND_ZORDER			=  64,
+		INFO_EXCLUDE_FROM_ZORDER		=  65,
+		CHANGED_COLUMN_NAME				=  66,
+		DEFAULT_VALUE					=  67,
+		/// <summary>
+		/// These find events at 68 to 76 are separate from ACTIVATE_FIND_DIALOG at 216 and from the
+		/// find/replace tab events at 672 to 679; a handler keyed on one value sees none of the
+		/// others.
+		/// </summary>
+		HIDE_FIND_DIALOG				=  68,
+		FIND_CHANGED_OPTION				=  69,
+		FIND_DATA						=  70,
+		FIND_ANOMALIES					=  71,
+		CHANGED_FIND_COMBO				=  72,
+		CHANGED_FIND_CHECKBOX			=  73,
+		FIND_NEXT						=  74,
+		CHANGED_FIND_HIDDEN_VALUES		=  75,
+		NOT_FOUND						=  76,
+		TRANSPARENCY_NAME				=  77,
+		/// <summary>
+		/// Each project load or save result sits next to its error: loaded 78 with error 79, saved
+		/// 80 with error 81.
+		/// </summary>
+		PROJECT_LOADED					=  78,
+		ERROR_LOADING_PROJECT			=  79,
+		PROJECT_SAVED					=  80,
+		ERROR_SAVING_PROJECT			=  81,
+		PROMPT_LOAD_PROJECT				=  82,
+		CANCELLED_LOAD_PROJECT			=  83,
+		DIALOG_TO_SAVE_PROJECT			=  84,
+		CANCELLED_SAVE_PROJECT			=  85,
+		SELECTED_FILE					=  86,
+		OPEN_MRU_ITEM					=  87,
+		OPENING_PROJECT					=  88,
+		CHANGED_PALETTE					=  89,
+		TOGGLED_PALETTE					=  90,
+		ADDED_PALETTE					=  91,
+		REMOVED_PALETTE					=  92,
+		CHANGED_CURVE_FILTER			=  93,
+		CHANGED_CURVE_TRANSFORMATION	=  94,
+		SAVING_PROJECT					=  95,
+		SAVING_PROJECT_AS				=  96,
+		OPEN_NEW_WINDOW					=  97,
+		/// <summary>
+		/// ACCEPTED_FOREGROUND_COLOR is 98 and its cancel 99, yet DIALOG_TO_CHANGE_FOREGROUND_COLOR
+		/// is 311; background colour, by contrast, keeps its dialog, accept and cancel together at
+		/// 102, 103 and 104.
+		/// </summary>
+		ACCEPTED_FOREGROUND_COLOR		=  98,
+		CANCELLED_FOREGROUND_COLOR		=  99,
+		CUSTOMIZEACTIONS_BUTTON			= 100,
+		CHANGED_BACKGROUND_COLOR		= 101,
+		DIALOG_TO_CHANGE_BACKGROUND_COLOR = 102,
+		ACCEPTED_BACKGROUND_COLOR		= 103,
+		CANCELLED_BACKGROUND_COLOR		= 104,
+		PROJECT_ALREADY_OPEN			= 105,
+		/// <summary>
+		/// OPEN_FILE_IN_* at 106 to 108, WINDOW_OPEN_NEW and WINDOW_OPEN_CURRENT at 118 and 119,
+		/// and OPEN_NEW_WINDOW at 97 are five distinct values, not aliases.
+		/// </summary>
+		OPEN_FILE_IN_ANOTHER_WINDOW		= 106,
+		OPEN_FILE_IN_NEW_WINDOW			= 107,
+		OPEN_FILE_IN_CURRENT_WINDOW		= 108,
+		RESTORE_PREVIOUS_SETTINGS		= 109,
+		CREATING_DATA					= 110,
+		REMOVING_DATA					= 111,
+		DIALOG_TO_IMPORT_DATA			= 112,
+		FINISHED_DIALOG_IMPORT_DATA		= 113,
+		CANCELLED_DIALOG_IMPORT_DATA	= 114,
+		NAMING_DATA_SET					= 115,
+		CANCELLED_CREATING_DATA_SET		= 116,
+		CREATED_DATA_SET				= 117,
+		WINDOW_OPEN_NEW					= 118,
+		WINDOW_OPEN_CURRENT				= 119,
+		/// <summary>
+		/// ARGS/NOARGS pairs are adjacent, 120/121 here and 682/683 near the end, but
+		/// ACTIVATE_FROM_ANOTHER_INSTANCE_ARGS at 244 has no NOARGS partner.
+		/// </summary>
+		NEW_WINDOW_FROM_ANOTHER_INSTANCE_ARGS	= 120,
+		NEW_WINDOW_FROM_ANOTHER_INSTANCE_NOARGS	= 121,
+		IMAGE_SAVED						= 122,
+		ERROR_SAVING_IMAGE				= 123,
+		ERROR_SAVING_IMAGE_MEMORY		= 124,
+		ERROR_COPYING_IMAGE				= 125,
+		/// <summary>
+		/// Window groups do not share a layout: data windows are activated 128, closed 129, changed
+		/// 166; template 130, 131, 165; statistics 177, 178, 176; transformed-data 180, 181, 182.
+		/// </summary>
+		FORM_CLOSED						= 126,
+		FORM_ACTIVATED					= 127,
+		ACTIVATED_DATA_WINDOW			= 128,
+		CLOSED_DATA_WINDOW				= 129,
+		ACTIVATED_TEMPLATE_WINDOW		= 130,
+		CLOSED_TEMPLATE_WINDOW			= 131,
+		/// <summary>
+		/// CONTROL_WAS_ROTATED 132, ROTATION_CHANGED 162 and IMAGE_ROTATED 360 are three separate
+		/// values; scaling, zooming and moving have the same spread, so pick the exact member.
+		/// </summary>
+		CONTROL_WAS_ROTATED				= 132,
+		CONTROL_WAS_SCALED				= 133,
+		CONTROL_WAS_TRANSLATED			= 134,
+		CHANGED_IMAGE_QUALITY			= 135,
+		CHANGED_PROJECTION				= 136,
+		CHANGED_ZAXIS					= 137,
+		CHANGED_CURVE_TYPE				= 138,
+		TRANSFORMATION_WAS_RESET		= 139,
+		LABELS_CHANGED					= 140,
+		MARKERS_CHANGED					= 141,
+		RANGE_SELECTED					= 142,
+		SIGMA_SELECTED					= 143,
+		CUSTOM_SELECTED					= 144,
+		/// <summary>
+		/// The three selection members 142 to 144 do not map one-to-one onto the value-change
+		/// members 145 to 148: range and sigma match, but 147 is contour and 148 cloud, with no
+		/// custom counterpart.
+		/// </summary>
+		RANGE_VALUE_CHANGED				= 145,
+		SIGMA_VALUE_CHANGED				= 146,
+		CONTOUR_VALUE_CHANGED			= 147,
+		CLOUD_VALUE_CHANGED				= 148,
+		TOOLTIPS_CHANGED				= 149,
+		POINT_SELECTION_CHANGED			= 150,
+		CLOSING_PROJECT					= 151,
+		/// <summary>
+		/// Both removal prompts put cancel before accept: remove data 152, 153, 154, and remove all
+		/// data 188, 189, 190.
+		/// </summary>
+		PROMPT_TO_REMOVE_DATA			= 152,
+		CANCELLED_REMOVE_DATA			= 153,
+		ACCEPTED_REMOVE_DATA			= 154,
+		EDIT_GRID						= 155,
+		ACTIVATED_DRAWING_PANE			= 156,
+		ACTIVATED_TRANSFORMATIONS_PANE	= 157,
+		IMAGE_COPYING_TO_CLIPBOARD		= 158,
+		IMAGE_EXPORTING_TO_FILE			= 159,
+		DIALOG_TO_SAVE_IMAGE			= 160,
+		CANCELLED_SAVE_IMAGE			= 161,
+		ROTATION_CHANGED				= 162,
+		MOVING_CHANGED					= 163,
+		ZOOM_CHANGED					= 164,
+		TEMPLATE_WINDOW_CHANGED			= 165,
+		DATA_WINDOW_CHANGED				= 166,
+		ARRANGE_WINDOWS_HORIZONTALLY	= 167,
+		ARRANGE_WINDOWS_VERTICALLY		= 168,
+		ARRANGE_WINDOWS_TILE			= 169,
+		ARRANGE_WINDOWS_CASCADE			= 170,
+		ACTIVATED_GETTING_STARTED_PANE	= 171,
+		DIALOG_ABOUT					= 172,
+		ZOOM_NAME						= 173,
+		MAINFORM_NAME					= 174,
+		DIALOG_ACTIVATE_PRODUCT			= 175,
+		STATISTICS_WINDOW_CHANGED		= 176,
+		ACTIVATED_STATISTICS_WINDOW		= 177,
+		CLOSED_STATISTICS_WINDOW		= 178,
+		NAVIGATE_STATISTIC_GRID			= 179,
+		ACTIVATED_TRANSFORMEDDATA_WINDOW= 180,
+		CLOSED_TRANSFORMEDDATA_WINDOW	= 181,
+		TRANSFORMEDDATA_WINDOW_CHANGED	= 182,
+		NAVIGATE_TRANSFORMATION_GRID	= 183,
+		TASK_SELECTED					= 184,
+		SELECTED_NEXT_DATA				= 185,
+		SELECTED_PREV_DATA				= 186,
+		REMOVING_ALL_DATA				= 187,
+		PROMPT_TO_REMOVE_ALL_DATA		= 188,
+		CANCELLED_REMOVE_ALL_DATA		= 189,
+		ACCEPTED_REMOVE_ALL_DATA		= 190,
+		/// <summary>
+		/// From 191 to 206 the values run in dialog, accepted, cancelled triples, e.g. zoom at 194,
+		/// 195, 196; TRANSFORMATION_WAS_FINISHED at 200 breaks the stride, so triples after it
+		/// begin at 201 and 204.
+		/// </summary>
+		DIALOG_TO_CHANGE_IMAGE_SIZE		= 191,
+		ACCEPTED_IMAGE_SIZE				= 192,
+		CANCELLED_IMAGE_SIZE			= 193,
+		DIALOG_TO_CHANGE_ZOOM			= 194,
+		ACCEPTED_CHANGE_ZOOM			= 195,
+		CANCELLED_CHANGE_ZOOM			= 196,
+		DIALOG_TO_CHANGE_TRANSPARENCY	= 197,
+		ACCEPTED_CHANGE_TRANSPARENCY	= 198,
+		CANCELLED_CHANGE_TRANSPARENCY	= 199,
+		TRANSFORMATION_WAS_FINISHED		= 200,
+		DIALOG_TO_ACTIVATE_WINDOW		= 201,
+		ACCEPTED_ACTIVATE_WINDOW		= 202,
+		CANCELLED_ACTIVATE_WINDOW		= 203,
+		DIALOG_OPTIONS					= 204,
+		ACCEPTED_OPTIONS				= 205,
+		CANCELLED_OPTIONS				= 206,
+		INVOKED_HELP_CONTENT			= 207,
+		NEW_WINDOW_NOT_SUPPORTED		= 208,
+		ACTIVATED_TIPS_WINDOW			= 209,
+		CLOSED_TIPS_WINDOW				= 210,
+		TIPS_WINDOW_CHANGED				= 211,
+		DIALOG_CUSTOMIZE				= 212,
+		ACCEPTED_CUSTOMIZE				= 213,
+		CANCELLED_CUSTOMIZE				= 214,
+		IMAGE_AUTO_REDRAW				= 215,
+		ACTIVATE_FIND_DIALOG			= 216,
+		ACTIVATE_REPLACE_DIALOG			= 217,
+		DROP_FILE_AS_PROJECT			= 218,
+		DROP_FILE_AS_DATA				= 219,
+		DIALOG_TO_EDIT_PROPERTIES		= 220,
+		ACCEPTED_PROPERTIES_DLG			= 221,
+		CANCELLED_PROPERTIES_DLG		= 222,
+		CLOUD_TRANSPARENCY_CHANGED		= 223,
+		CHANGED_SORT_TYPE				= 224,
+		UNDO_OPERATION					= 225,
+		REDO_OPERATION					= 226,
+		SWITCHED_LANGUAGE				= 227,
+		/// <summary>
+		/// FORM_CLOSING at 228 and FORM_CLOSED at 126 are unrelated numbers despite naming the two
+		/// sides of one close.
+		/// </summary>
+		FORM_CLOSING					= 228,
+		CHANGED_ORDER					= 229,
+		LABELS_NUMBER_CHANGED			= 230,
+		LABELS_AUTOFACTOR_CHANGED		= 231,
+		AUTOLABELS_SELECTED				= 232,
+		MANUALLABELS_SELECTED			= 233,
+		ACTIVATED_MONITOR_IMAGE_WINDOW	= 234,
+		ACTIVATED_MONITOR_DATA_WINDOW	= 235,
+		CLOSED_MONITOR_IMAGE_WINDOW		= 236,
+		CLOSED_MONITOR_DATA_WINDOW		= 237,
+		MONTIOR_DATA_WINDOW_CHANGED		= 238,
+		MONITOR_IMAGE_VIEW_CHANGED		= 239,
+		MAIN_FORM_SHOWN					= 240,
+		DIALOG_TO_DEFINE_DATA			= 241,
+		FINISHED_DIALOG_DEFINE_DATA		= 242,
+		/// <summary>
+		/// Cursor visibility has five input-specific members here at 255 to 259 and, separately,
+		/// CURSOR_SHOWN 363 and CURSOR_HIDDEN 364.
+		/// </summary>
+		CANCELLED_DIALOG_DEFINE_DATA	= 243,
+		ACTIVATE_FROM_ANOTHER_INSTANCE_ARGS	= 244,
+		NEW_DATA_AVAILABLE				= 245,
+		RENAMING_DATA_SET				= 246,
+		RENAMED_DATA_SET				= 247,
+		CANCELLED_RENAMING_DATA_SET		= 248,
+		CHANGED_ROWS_HEIGHT				= 249,
+		CHANGED_COLS_WIDTH				= 250,
+		ADDED_NEW_ROW					= 251,
+		ADDED_NEW_ROW_BY_EDITING_CELL	= 252,
+		CHANGED_ROW_VISIBILITY			= 253,
+		/// <summary>
+		/// CHANGED_CELL_VALUE 254 and CHANGING_CELL_VALUE 309 differ only in tense but are separate
+		/// values.
+		/// </summary>
+		CHANGED_CELL_VALUE				= 254,
+		CURSOR_HIDE_MOUSE				= 255,
+		CURSOR_SHOW_MOUSE				= 256,
+		CURSOR_HIDE_KEY					= 257,	
+		CURSOR_SHOW_KEY					= 258,
+		CURSOR_SHOW_CLICK				= 259,
+		DIALOG_CREATE_COLUMN			= 260,
+		CANCELLED_CREATE_COLUMN			= 261,
+		ACCEPTED_CREATE_COLUMN			= 262,
+		DIALOG_EDIT_COLUMN				= 263,
+		CANCELLED_EDIT_COLUMN			= 264,
+		ACCEPTED_EDIT_COLUMN			= 265,
+		/// <summary>
+		/// The monitor copies at 317 to 319 sit exactly 51 above these three, but the monitor
+		/// colour dialog at 320 is only 9 above 311, so no single offset maps a member to its
+		/// monitor form.
+		/// </summary>
+		CHANGED_ELEMENT_MASK			= 266,
+		CHANGED_TOTALS_MASK				= 267,
+		CHANGED_SCENE_COLOR				= 268,
+		CURSOR_MOVED					= 269,
+		DELETED_ROWS					= 270,
+		ADDING_NEW_COLUMN				= 271,
+		EDITING_COLUMN					= 272,
+		CHANGED_GRID_VISIBILITY			= 273,
+		COPIED_SELECTION_TO_CLIPBOARD	= 274,
+		PASTED_SELECTION_FROM_CLIPBOARD	= 275,
+		PASTE_SELECTION_TYPE_FAILED		= 276,
+		PASTE_SELECTION_MINMAX_FAILED	= 277,
+		CUT_SELECTION_TO_CLIPBOARD		= 278,
+		/// <summary>
+		/// A failed assignment at 279 is followed by the continue choice, ACCEPTED 280 and REJECTED
+		/// 281; interval cells repeat this shape at 292 to 294, using rejected where dialogs
+		/// elsewhere use cancelled.
+		/// </summary>
+		ERROR_ASSIGN_VALUE_TO_CELL		= 279,
+		ACCEPTED_CONTINUE_EDITING_CELL	= 280,	
+		REJECTED_CONTINUE_EDITING_CELL	= 281,
+		WNDDATA_NAME					= 282,
+		MOVED_ROWS						= 283,
+		SELECTING_DATA_SET				= 284,
+		CANCELLED_SELECTING_DATA_SET	= 285,
+		DELETING_COLUMNS				= 286,
+		MOVING_COLUMN					= 287,
+		ERROR_NONMOVABLE_COLUMN			= 288,
+		ERROR_INVALID_COLUMN_POSITION	= 289,
+		CHANGED_COLUMN_VISIBILITY		= 290,
+		CHANGED_INTERVAL_VALUE			= 291,
+		ERROR_ASSIGN_VALUE_TO_INTERVAL_CELL	= 292,
+		ACCEPTED_CONTINUE_EDITING_INTERVAL_CELL	= 293,	
+		REJECTED_CONTINUE_EDITING_INTERVAL_CELL	= 294,
+		TOGGLING_COLUMNS				= 295,
+		TOGGLING_ROWS					= 296,
+		REMOVING_ZORDER					= 297,
+		ADDING_ZORDER					= 298,
+		/// <summary>
+		/// Column width, row height and column layout dialogs form clean triples at 299, 302 and
+		/// 305.
+		/// </summary>
+		DIALOG_COLUMN_WIDTH				= 299,
+		ACCEPTED_COLUMN_WIDTH			= 300,
+		CANCELLED_COLUMN_WIDTH			= 301,
+		DIALOG_ROW_HEIGHT				= 302,
+		ACCEPTED_ROW_HEIGHT				= 303,
+		CANCELLED_ROW_HEIGHT			= 304,
+		DIALOG_COLUMNS_LAYOUT			= 305,
+		ACCEPTED_COLUMNS_LAYOUT			= 306,
+		CANCELLED_COLUMNS_LAYOUT		= 307,
+		REJECTED_EDITING_CELL_ESCAPE	= 308,
+		CHANGING_CELL_VALUE				= 309,
+		SELECTED_ALL_CELLS				= 310,
+		DIALOG_TO_CHANGE_FOREGROUND_COLOR	= 311,
+		DELETE_KEY_INVOKED				= 312,
+		CANCEL_KEY_INVOKED				= 313,
+		ERROR_PRESS_KEY					= 314,
+		CHANGED_ORDER_COLUMN			= 315,
+		CHANGED_ORDER_ROW				= 316,
+		MONITOR_CHANGED_ELEMENT_MASK	= 317,
+		MONITOR_CHANGED_TOTALS_MASK		= 318,
+		MONITOR_CHANGED_SCENE_COLOR		= 319,
+		MONITOR_DIALOG_TO_CHANGE_FOREGROUND_COLOR	= 320,
+		CHANGED_DATA_STATISTICS			= 321,
+		CHANGED_STATISTICS_TAB			= 322,
+		COPIED_STATISTICS_TO_CLIPBOARD	= 323,
+		SELECTED_ALL_STATISTICS_CELLS	= 324,
+		/// <summary>
+		/// TOGGLING_STATISTICS_COLUMNS 326 and the statistics ZORDER pair 327/328 mirror the grid
+		/// members 295, 297 and 298 under different numbers.
+		/// </summary>
+		CHANGED_STATISTICS_ORDER_ROW	= 325,
+		TOGGLING_STATISTICS_COLUMNS		= 326,
+		REMOVING_STATISTICS_ZORDER		= 327,
+		ADDING_STATISTICS_ZORDER		= 328,
+		CHANGED_DATA_TRANSFORMATION		= 329,
+		CHANGED_OPTION_TRANSFORMATION	= 330,
+		COPIED_TRANSFORMATION_TO_CLIPBOARD	= 331,
+		SELECTED_ALL_TRANSFORMATION_CELLS	= 332,
+		/// <summary>
+		/// Both unmatched prompts, 333 and its educational form 334, share one outcome pair,
+		/// cancelled 335 and accepted 336.
+		/// </summary>
+		PROMPT_UNMATCHED_COLUMNS		= 333,
+		PROMPT_UNMATCHED_COLUMNS_EDUCATIONAL	= 334,
+		CANCELLED_UNMATCHED_COLUMNS		= 335,
+		ACCEPTED_UNMATCHED_COLUMNS		= 336,
+		PROMPT_REDUNDANT_SOURCE_COLUMNS	= 337,
+		/// <summary>
+		/// Both redundant-column prompts, 337 and 338, lead to three outcomes: remove 339, leave
+		/// 340, cancel 341.
+		/// </summary>
+		PROMPT_REDUNDANT_SOURCE_COLUMNS_EDUCATIONAL	= 338,
+		REDUNDANT_SOURCE_COLUMNS_TO_BE_REMOVED	= 339,
+		REDUNDANT_SOURCE_COLUMNS_TO_BE_LEFT	= 340,
+		CANCELLED_REDUNDANT_SOURCE_COLUMNS		= 341,
+		/// <summary>
+		/// The source-column members 342 to 345 follow the same order as SELECTED_COLUMN through
+		/// DELETE_COLUMN at 21 to 24.
+		/// </summary>
+		SELECTED_SOURCE_COLUMN			= 342,
+		CHECKED_SOURCE_COLUMN			= 343,
+		NEW_SOURCE_COLUMN				= 344,
+		DELETE_SOURCE_COLUMN			= 345,
+		SELECTED_TARGET_COLUMN			= 346,
+		SOURCE_COLUMN_MATCHED			= 347,
+		SOURCE_COLUMN_UNMATCHED			= 348,
+		FAILED_TO_MATCH_NUMERIC			= 349,
+		FAILED_TO_MATCH_DATETIME		= 350,
+		SELECTED_RESULT_COLUMN			= 351,
+		EXCLUDE_FROM_ZORDER				= 352,
+		RESTORE_PREVIOUS_MISSING_VALUES	= 353,
+		EMPTY_COLUMN_LIST				= 354,
+		/// <summary>
+		/// This prompt uses ACCEPT/REJECT rather than ACCEPTED/CANCELLED; the support-app prompt at
+		/// 609 to 611 has the same shape.
+		/// </summary>
+		PROMPT_CANCEL_IMPORT			= 355,
+		ACCEPT_CANCEL_IMPORT			= 356,
+		REJECT_CANCEL_IMPORT			= 357,
+		RECORD_COUNT					= 358,
+		IMPORT_ERROR					= 359,
+		IMAGE_ROTATED					= 360,
+		IMAGE_MOVED						= 361,
+		IMAGE_ZOOMED					= 362,
+		CURSOR_SHOWN					= 363,
+		CURSOR_HIDDEN					= 364,
+		/// <summary>
+		/// ARRANGING_WINDOWS at 366 sits between FIXING_ASSOCIATION 365 and its error 367, so the
+		/// association events are not one contiguous block.
+		/// </summary>
+		FIXING_ASSOCIATION				= 365,
+		ARRANGING_WINDOWS				= 366,
+		ERROR_FIXING_ASSOCIATION		= 367,
+		FIXED_ASSOCIATION				= 368,
+		/// <summary>
+		/// The five FIXASSOCIATION_ members 369 to 373 share no common range with the start, error
+		/// and success at 365, 367 and 368.
+		/// </summary>
+		FIXASSOCIATION_OPENEXTKEY		= 369,
+		FIXASSOCIATION_CREATEEXTKEY		= 370,
+		FIXASSOCIATION_CREATESHELLKEY	= 371,
+		FIXASSOCIATION_SETPROGIDVALUE	= 372,
+		FIXASSOCIATION_SETCOMMANDVALUE	= 373,
+		CANCELLED_LICENSE_DLG			= 374,
+		MRU_ADDING_SAMPLE				= 375,
+		ERROR_LOADING_FILE				= 376,
+		ERROR_SAVING_FILE				= 377,
+		FILE_LOADED						= 378,
+		FILE_NOT_FOUND					= 379,
+		FILE_SAVED						= 380,
+		STREAM_SAVED					= 381,
+		ERROR_SAVING_STREAM				= 382,
+		STREAM_LOADED					= 383,
+		ERROR_LOADING_STREAM			= 384,
+		/// <summary>
+		/// Symbol and separator events run from 385 to 391, including ADDED_SYMBOL_TWICE at 385 for
+		/// a repeated addition.
+		/// </summary>
+		ADDED_SYMBOL_TWICE				= 385,
+		ADDED_SYMBOL					= 386,
+		REMOVED_SYMBOL					= 387,
+		SELECTED_SEPARATOR_SYMBOL		= 388,
+		ENTERED_SEPARATOR_SYMBOL		= 389,
+		INVALID_SEPARATOR_SYMBOL		= 390,
+		SAME_SEPARATOR_SYMBOLS			= 391,
+		ERROR_LOADING_PANEL_STATE		= 392,
+		FILE_IS_NOT_SELECTED			= 393,
+		BROWSE_FOR_FILE					= 394,
+		SELECTED_FILE_FOR_IMPORT		= 395,
+		CANCELLED_FILE_SELECTION		= 396,
+		DATA_SUCCESSFULLY_IMPORTED		= 397,
+		IMPORT_CANCELLED				= 398,
+		DATA_FILE_IS_EMPTY				= 399,
+		DATA_FILE_LOADED				= 400,
+		ERROR_LOADING_DATA_FILE			= 401,
+		/// <summary>
+		/// Binary-file handling is prompt 402, cancelled 403, accepted 404, cancel before accept
+		/// again.
+		/// </summary>
+		PROMPT_DATA_FILE_IS_BINARY		= 402,
+		CANCELLED_DATA_FILE_IS_BINARY	= 403,
+		ACCEPTED_DATA_FILE_IS_BINARY	= 404,
+		ERROR_TOO_MANY_SKIPPED_LINES	= 405,
+		SET_SKIPPED_LINES				= 406,
+		SET_USE_HEADER_FLAG				= 407,
+		SET_CUSTOM_FORMAT_FLAG			= 408,
+		FILE_ALREADY_EXISTS				= 409,
+		ERROR_FILE_NOT_VALID			= 410,
+		PREVIOUS_LINES_INVALID			= 411,
+		CUSTOMIZE_FORMAT				= 412,
+		ACCEPTED_CUSTOMIZE_FORMAT		= 413,
+		CANCELLED_CUSTOMIZE_FORMAT		= 414,
+		IMPORT_PARAMETERS				= 415,
+		IMPORTING_FILE					= 416,
+		LIST_OF_DELIMITERS				= 417,
+		ACCEPTED_LIST_OF_DELIMITERS		= 418,
+		CANCELLED_LIST_OF_DELIMITERS	= 419,
+		SET_CONSECUTIVE_FLAG			= 420,
+		IMPORTING_CSV_FILE				= 421,
+		SET_CONSECUTIVE_COMMAS_FLAG		= 422,
+		IMPORTING_FIXED_WIDTH_FILE		= 423,
+		/// <summary>
+		/// Column-break events occupy 424 to 430; both error members, 427 and 428, sit inside that
+		/// run, not with the other ERROR_ members.
+		/// </summary>
+		COLUMN_BREAK_ADDED				= 424,
+		COLUMN_BREAK_REMOVED			= 425,
+		COLUMN_BREAK_MOVED				= 426,
+		COLUMN_BREAK_ADD_ERROR			= 427,
+		COLUMN_BREAK_REMOVE_ERROR		= 428,
+		PREVIOUS_COLUMN_BREAKS_INVALID	= 429,
+		PREVIOUS_COLUMN_BREAKS_LOADED	= 430,
+		/// <summary>
+		/// MDB events span 431 to 465; ERROR_ and PREVIOUS_ members are interleaved with successes,
+		/// so no sub-range holds only failures.
+		/// </summary>
+		ERROR_LOADING_MDB_FILE_LIST		= 431,
+		ERROR_LOADING_MDB_FILE_TABLE	= 432,
+		MDB_FILE_SCHEMA_LOADED			= 433,
+		MDB_FILE_IS_EMPTY				= 434,
+		MDB_TABLE_LOADED				= 435,
+		SELECTED_MDB_TABLE				= 436,
+		ERROR_MDB_NOT_VALID				= 437,
+		SELECTED_DUPLICATE_MDB_TABLE	= 438,
+		ERROR_MDB_TABLE_NOT_VALID		= 439,
+		ERROR_NO_MDB_CONNECTION			= 440,
+		IMPORTING_MDB_FILE				= 441,
+		MDB_SUCCESSFULLY_IMPORTED		= 442,
+		MDB_IMPORT_CANCELLED			= 443,
+		MDB_FILE_SCHEMA_UNLOADED		= 444,
+		SYSTEM_DB_IS_NOT_SELECTED		= 445,
+		ERROR_NO_SYSTEM_DB				= 446,
+		BROWSE_FOR_SYSTEM_DB			= 447,
+		SELECTED_SYSTEM_DB				= 448,
+		CANCELLED_SYSTEM_DB				= 449,
+		MDB_PROTECTION_CHANGED			= 450,
+		MDB_WORKGROUP_CHANGED			= 451,
+		SECURITY_PASSWORD_CHANGED		= 452,
+		SECURITY_USER_CHANGED			= 453,
+		ENTERED_MDB_TABLE				= 454,
+		DUPLICATE_MDB_TABLE				= 455,
+		WRONG_MDB_TABLE					= 456,
+		ERROR_NO_MDB_TABLE				= 457,
+		EMPTY_MDB_TABLE					= 458,
+		ERROR_MDB_MDAC_NOT_INSTALLED	= 459,
+		PREVIOUS_MDB_DOES_NOT_EXIST		= 460,
+		PREVIOUS_MDB_IS_EMPTY			= 461,
+		PREVIOUS_MDB_CANNOT_CONNECT		= 462,
+		PREVIOUS_MDB_IS_LOADED			= 463,
+		PREVIOUS_MDB_REQUIRES_PASSWORD	= 464,
+		ERROR_MDB_NO_LICENSE_TO_USE		= 465,
+		/// <summary>
+		/// SQL Server events take 466 to 510, the largest single block; PREVIOUS_ members are 504
+		/// to 509 and the licence error 510 closes it.
+		/// </summary>
+		IMPORTING_SQLSERVER_TABLE		= 466,
+		SQLSERVER_TABLE_SUCCESSFULLY_IMPORTED	= 467,
+		SQLSERVER_TABLE_IMPORT_CANCELLED		= 468,
+		ERROR_LOADING_SQL_SERVER_LIST			= 469,
+		ENTERED_SQL_SERVER						= 470,
+		SELECTED_SQL_SERVER						= 471,
+		ENTERED_EMPTY_SQL_SERVER				= 472,
+		SECURITY_WINDOWS_SELECTED				= 473,
+		SECURITY_SQLSERVER_SELECTED				= 474,
+		SQL_SERVER_NO_DATABASES					= 475,
+		SQL_SERVER_DATABASES_LOADED				= 476,
+		SQL_SERVER_DATABASES_UNLOADED			= 477,
+		ERROR_LOADING_SQL_SERVER_DATABASES		= 478,
+		SELECTED_SQL_SERVER_DATABASE			= 479,
+		ENTERED_SQL_SERVER_DATABASE				= 480,
+		EMPTY_SQL_SERVER_DATABASE				= 481,
+		WRONG_SQL_SERVER_DATABASE				= 482,
+		ERROR_LOADING_SQL_SERVER_TABLES			= 483,
+		SQL_SERVER_DATABASE_IS_EMPTY			= 484,
+		SQL_SERVER_TABLES_LOADED				= 485,
+		SELECTED_SQL_SERVER_TABLE				= 486,
+		ENTERED_SQL_SERVER_TABLE				= 487,
+		EMPTY_SQL_SERVER_TABLE					= 488,
+		WRONG_SQL_SERVER_TABLE					= 489,
+		SQL_SERVER_TABLE_LOADED					= 490,
+		DUPLICATE_SQL_SERVER_TABLE				= 491,
+		ERROR_LOADING_SQL_SERVER_TABLE			= 492,
+		ERROR_SQL_SERVER_NOT_VALID				= 493,
+		ERROR_NO_SQL_SERVER_NAME				= 494,
+		ERROR_NO_SQL_SERVER_CONNECTION			= 495,
+		ERROR_SQL_SERVER_DATABASE_NOT_VALID		= 496,
+		ERROR_SQL_SERVER_TABLE_NOT_VALID		= 497,
+		ERROR_NO_SQL_SERVER_TABLE				= 498,
+		ERROR_NO_SQL_SERVER_DATABASE			= 499,
+		SQL_SERVER_CONNECTIVITY_OFF				= 500,
+		ERROR_PINGING_SQL_SERVER				= 501,
+		ERROR_PINGING_SQL_SERVER_TABLES			= 502,
+		ERROR_SQL_SERVER_MDAC_NOT_INSTALLED		= 503,
+		PREVIOUS_SQL_SERVER_IS_EMPTY			= 504,
+		PREVIOUS_SQL_SERVER_CANNOT_CONNECT		= 505,
+		PREVIOUS_SQL_SERVER_CANNOT_LOAD_DB		= 506,
+		PREVIOUS_SQL_SERVER_DATABASE_IS_EMPTY	= 507,
+		PREVIOUS_SQL_SERVER_REQUIRES_PASSWORD	= 508,
+		PREVIOUS_SQL_SERVER_DB_IS_LOADED		= 509,
+		ERROR_SQL_SERVER_NO_LICENSE_TO_USE		= 510,
+		/// <summary>
+		/// The three ODBC source kinds come first, at 511, 512 and 513, before the import outcomes
+		/// at 514 to 516.
+		/// </summary>
+		ODBC_USER_DSN							= 511,
+		ODBC_SYSTEM_DSN							= 512,
+		ODBC_FILE_DSN							= 513,
+		IMPORTING_ODBC_SOURCE					= 514,
+		ODBC_SUCCESSFULLY_IMPORTED				= 515,
+		ODBC_IMPORT_CANCELLED					= 516,
+		ODBC_OPTION_SELECTED					= 517,
+		SELECTED_USER_DSN_NAME					= 518,
+		SELECTED_SYSTEM_DSN_NAME				= 519,
+		BROWSE_FOR_FILE_DSN						= 520,
+		SELECTED_FILE_DSN						= 521,
+		CANCELLED_FILE_DSN						= 522,
+		ODBC_SOURCE_IS_EMPTY					= 523,
+		ODBC_SOURCE_SCHEMA_LOADED				= 524,
+		ERROR_LOADING_ODBC_TABLE_LIST			= 525,
+		ODBC_SOURCE_SCHEMA_UNLOADED				= 526,
+		SELECTED_ODBC_TABLE						= 527,
+		ENTERED_ODBC_TABLE						= 528,
+		DUPLICATE_ODBC_TABLE					= 529,
+		EMPTY_ODBC_TABLE						= 530,
+		WRONG_ODBC_TABLE						= 531,
+		ODBC_TABLE_LOADED						= 532,
+		ERROR_LOADING_ODBC_TABLE				= 533,
+		ERROR_ODBC_SOURCE_NOT_VALID				= 534,
+		ERROR_NO_ODBC_SOURCE_NAME				= 535,
+		ERROR_NO_ODBC_SOURCE_CONNECTION			= 536,
+		ERROR_ODBC_SOURCE_TABLE_NOT_VALID		= 537,
+		ERROR_NO_ODBC_SOURCE_TABLE				= 538,
+		ERROR_ODBC_MDAC_NOT_INSTALLED			= 539,
+		PREVIOUS_ODBC_DOES_NOT_EXIST			= 540,
+		PREVIOUS_ODBC_IS_EMPTY					= 541,
+		PREVIOUS_ODBC_CANNOT_CONNECT			= 542,
+		PREVIOUS_ODBC_IS_LOADED					= 543,
+		ERROR_ODBC_NO_LICENSE_TO_USE			= 544,
+		/// <summary>
+		/// Percent events fill 545 to 553, but PERCENT_OPTION_SELECTED and SET_PERCENT_OPTION are
+		/// far away at 631 and 632.
+		/// </summary>
+		CHANGED_PERCENT_FACTOR					= 545,
+		INFO_PERCENT_INVALID					= 546,
+		PERCENT_KEYED_ESCAPE					= 547,
+		INFO_PERCENT_OUT_OF_RANGE				= 548,
+		CHANGED_PERCENT_LAST					= 549,
+		PERCENT_SELECTED_FROM_LIST				= 550,
+		PERCENT_IN								= 551,
+		PERCENT_OUT								= 552,
+		PERCENT_ACTION							= 553,
+		CONTINUE_EVALUATION						= 554,
+		INVOKED_ENTERKEY						= 555,
+		PROMPT_FOR_FILE_METHOD					= 556,
+		ACCEPTED_PROMPT_FOR_FILE_METHOD			= 557,
+		REJECTED_PROMPT_FOR_FILE_METHOD			= 558,
+		ACCEPTED_LICENSE_DLG					= 559,
+		/// <summary>
+		/// CANCELLED_LICENSE_DLG is 374, while ACCEPTED_LICENSE_DLG is 559 and SHOW_LICENSE_DLG
+		/// 565, three values with no shared stride.
+		/// </summary>
+		INCOMPATIBLE_LIC_VERSION				= 560,
+		INCOMPATIBLE_APPLICATION				= 561,
+		USER_NOT_AUTHENTIC						= 562,
+		UNRECOGNIZED_LIC_FORMAT					= 563,
+		LICENSE_OK								= 564,
+		SHOW_LICENSE_DLG						= 565,
+		LICENSE_NEVER_EXPIRES					= 566,
+		LICENSE_EXPIRES_ON						= 567,
+		CANCELLED_ENTERKEY_DLG					= 568,
+		CANCELLED_KEY_FILE						= 569,
+		INITIATED_ACTIVATION					= 570,
+		LICENSE_CONNECT_ERROR					= 571,
+		USER_NAME_EMPTY							= 572,
+		COMPANY_NAME_EMPTY						= 573,
+		KEYCODE_EMPTY							= 574,
+		KEYCODE_NOT_VALID						= 575,
+		LICENSE_CONFIRMED						= 576,
+		LICENSE_ERROR							= 577,
+		INVALID_KEYCODE							= 578,
+		SEATS_UNAVAILABLE						= 579,
+		LICENSE_EXPIRED							= 580,
+		OLD_SOFTWARE							= 581,
+		INVALID_PARAMETER						= 582,
+		REQUEST_SELECTED						= 583,
+		UNLOCK_SELECTED							= 584,
+		/// <summary>
+		/// From 585 to 594 each request member is directly followed by its key-file counterpart:
+		/// browse 585/586, selected 587/588, cancelled 589/590, ok 591/592, empty 593/594.
+		/// </summary>
+		BROWSE_FOR_REQUEST_FILE					= 585,
+		BROWSE_FOR_KEY_FILE						= 586,
+		SELECTED_REQUEST_FILE_FOR_EXPORT		= 587,
+		SELECTED_KEY_FILE_FOR_IMPORT			= 588,
+		CANCELLED_REQUEST_FILE_SELECTION		= 589,
+		CANCELLED_KEY_FILE_SELECTION			= 590,
+		REQUEST_OK								= 591,
+		KEY_OK									= 592,
+		REQUEST_FILE_EMPTY						= 593,
+		KEY_FILE_EMPTY							= 594,
+		REQUEST_GENERATED						= 595,
+		KEY_FILE_IMPORTED						= 596,
+		INCOMPATIBLE_KEYFILE_VERSION			= 597,
+		INCOMPATIBLE_KEYFILE_APPLICATION		= 598,
+		KEYFILE_USER_NOT_AUTHENTIC				= 599,
+		UNRECOGNIZED_KEYFILE_FORMAT				= 600,
+		INCOMPATIBLE_KEYFILE_CODE				= 601,
+		KEY_FILE_NOT_IMPORTED					= 602,
+		INVOKING_SYSTEM_INFO					= 603,
+		/// <summary>
+		/// System-info events are split: 603 and 604 here, 622 and 623 further on.
+		/// </summary>
+		SYSTEM_INFO_NOT_FOUND					= 604,
+		OPEN_LICENSE_AGREEMENT					= 605,
+		EULA_LOAD_ERROR							= 606,
+		SELECTED_DATA_SET						= 607,
+		ERROR_DATA_SET_BEING_EDITED				= 608,	
+		PROMPT_CANCEL_SUPPORTAPP				= 609,
+		ACCEPT_CANCEL_SUPPORTAPP				= 610,
+		REJECT_CANCEL_SUPPORTAPP				= 611,
+		FAILED_ENABLE_PRIVILEGE					= 612,
+		ERROR_SAVING_INFO_FILE					= 613,
+		FAILED_GET_APPLICATION_PATH				= 614,
+		DIRECTORY_DOES_NOT_EXIST				= 615,
+		DIRECTORY_HAS_BEEN_EXPORTED				= 616,
+		FAILED_REMOVE_TEMP_FILES				= 617,
+		FAILED_ZIP_FILE							= 618,
+		SUCCEEDED_ZIP_FILE						= 619,
+		FAILED_START_EMAIL						= 620,
+		SUCCEEDED_START_EMAIL					= 621,
+		ISSUING_SYSTEM_INFO_PROCESS				= 622,
+		SYSTEM_INFO_NOT_INVOKED					= 623,
+		RETRIEVING_EVENT_LOG_NAMES				= 624,
+		FAILED_RETRIEVE_EVENT_LOG_NAMES			= 625,
+		FAILED_OPEN_EVENT_LOG					= 626,
+		FAILED_BACKUP_EVENT_LOG					= 627,
+		BACKEDUP_EVENT_LOG						= 628,
+		SET_IMAGE_WIDTH							= 629,
+		SET_IMAGE_HEIGHT						= 630,
+		PERCENT_OPTION_SELECTED					= 631,
+		SET_PERCENT_OPTION						= 632,
+		SELECTED_PROJECTED_WINDOW				= 633,
+		USE_LAST_SETTINGS_CHANGED				= 634,
+		SHOW_ALL_DIGITS							= 635,
+		CHANGED_OPTIONS_PAGE					= 636,
+		CHANGED_CLOUD_COLOR						= 637,
+		CHANGED_CURSOR_COLOR					= 638,
+		/// <summary>
+		/// Object colour runs dialog 639, accepted 640, cancelled 641, then OBJECT_CLOUD 642 and
+		/// OBJECT_CURSOR 643.
+		/// </summary>
+		DIALOG_TO_CHANGE_OBJECT_COLOR			= 639,
+		ACCEPTED_OBJECT_COLOR					= 640,
+		CANCELLED_OBJECT_COLOR					= 641,
+		OBJECT_CLOUD							= 642,
+		OBJECT_CURSOR							= 643,
+		NORMALIZATION_INTERVAL_CHANGED			= 644,
+		POINTS_IMAGEQUALITY_CHANGED				= 645,
+		TOOLTIP_DURATION_CHANGED				= 646,
+		RUN_WEB_PAGE							= 647,
+		RUN_PROCESS								= 648,
+		PROCESS_ERROR							= 649,
+		TEMPLATE_WNDDATA_SELECTED				= 650,
+		TEMPLATE_OBSERVATION_SELECTED			= 651,
+		BROWSED_TIP_FORWARD						= 652,
+		BROWSED_TIP_BACKWARD					= 653,
+		CHANGED_TOOLBAR							= 654,
+		CHECKED_BUTTON							= 655,
+		SET_COLUMN_WIDTH						= 656,
+		SET_ROW_HEIGHT							= 657,
+		SET_BEST_FIT							= 658,
+		REMOVE_COLUMN							= 659,
+		CHECKED_INFO_COLUMN						= 660,
+		MISSING_DATA							= 661,
+		MISSING_VALUE_CHECK						= 662,
+		/// <summary>
+		/// Missing-data events run 661 to 671; MISSING_DATA 661 and MISSING_VALUE 666 are distinct.
+		/// </summary>
+		MISSING_DATA_REPLACE_WITH_VALUE			= 663,
+		MISSING_DATA_REPLACE_WITH_MEAN			= 664,
+		MISSING_DATA_REMOVE_RECORD				= 665,
+		MISSING_VALUE							= 666,
+		REPLACEMENT_VALUE						= 667,
+		FAILED_TO_ASSIGN_TEXT_VALUE				= 668,
+		CHANGED_TEXT_VALUE						= 669,
+		CONTINUE_EDITING_FIELD					= 670,
+		RESTORE_GOOD_VALUE						= 671,
+		FIND_REPLACE_CHANGED_TAB				= 672,
+		FIND_TAB								= 673,
+		REPLACE_TAB								= 674,
+		REPLACE_NEXT							= 675,
+		REPLACE_ALL								= 676,
+		COULD_NOT_REPLACE						= 677,
+		/// <summary>
+		/// COULD_NOT_REPLACE_ALL at 678 and REPLACED_ALL at 679 are the two results that follow
+		/// REPLACE_ALL at 676.
+		/// </summary>
+		COULD_NOT_REPLACE_ALL					= 678,
+		REPLACED_ALL							= 679,
+		TRIAL_LAUNCH_FAILED_CONFIRM				= 680,
+		TRIAL_LAUNCH_CONFIRMED					= 681,
+		PROCESS_ALREADY_RUNNING_ARGS			= 682,
+		PROCESS_ALREADY_RUNNING_NOARGS			= 683,
+		WATCHER_THREAD_STARTED					= 684,
+		/// <summary>
+		/// This is the highest value, so Enum.GetValues returns 686 members and any table indexed
+		/// by the number needs 686 slots; (LOGMESSAGE)686 still compiles, Enum.IsDefined returns
+		/// false for it, and ToString gives "686".
+		/// </summary>
+		WATCHER_THREAD_STOPPED					= 685
+	}
+}
