@@ -48,7 +48,7 @@ namespace GALVETIX.Common.DataLoader
         // Load from file
         public bool LoadFrom(string filename, FileLoggerHelper logger)
         {
-            ERRORCODE error = ERRORCODE.SUCCESS;
+            ERRORCODE error = ERRORCODE.NOERROR;
             bool ret = false;
             try
             {
@@ -66,14 +66,14 @@ namespace GALVETIX.Common.DataLoader
                 FileInfo finfo = new FileInfo(inputFile);
                 if (finfo.Exists)
                 {
-                    error = ERRORCODE.OPEN_FILE;
+                    error = ERRORCODE.LOAD_OPENFILE;
                     using (MemoryStream bufStream = new MemoryStream())
                     {
                         using (Stream loadStream = new FileStream(inputFile, FileMode.Open, FileAccess.Read, FileShare.None))
                         {
                             using (GZipInputStream gzStream = _bZip ? new GZipInputStream(loadStream) : null)
                             {
-                                error = ERRORCODE.READ_FILE;
+                                error = ERRORCODE.LOAD_DESERIALIZE;
                                 byte[] buf = new byte[4096];
                                 for (int count = (gzStream != null) ? gzStream.Read(buf, 0, buf.Length) : loadStream.Read(buf, 0, buf.Length);
                                     count > 0;
@@ -86,12 +86,12 @@ namespace GALVETIX.Common.DataLoader
                             }
                         }
                     }
-                    if (logger != null) LoggerWrapper.LogVerbose(logger, LOGMESSAGE.DATALOADER_LOAD, filename);
+                    if (logger != null) LoggerWrapper.LogVerbose(logger, LOGMESSAGE.FILE_LOADED, filename);
                     ret = true;
                 }
                 else
                 {
-                    if (logger != null) LoggerWrapper.LogVerbose(logger, LOGMESSAGE.DATALOADER_NOTFOUND, filename);
+                    if (logger != null) LoggerWrapper.LogVerbose(logger, LOGMESSAGE.FILE_NOT_FOUND, filename);
                     if (FileNotFound != null) FileNotFound(true, logger);
                 }
             }
@@ -101,7 +101,7 @@ namespace GALVETIX.Common.DataLoader
             }
             catch (Exception e)
             {
-                if (logger != null) LoggerWrapper.LogScarce(logger, LOGMESSAGE.DATALOADER_LOAD2, error, filename, e.Message, e.StackTrace);
+                if (logger != null) LoggerWrapper.LogScarce(logger, LOGMESSAGE.ERROR_LOADING_FILE, error, filename, e.Message, e.StackTrace);
                  if (StreamError != null) StreamError(true, filename, error, e, logger);
             }
             return ret;
@@ -111,7 +111,7 @@ namespace GALVETIX.Common.DataLoader
         // Save to file
         public bool SaveTo(string filename, FileLoggerHelper logger)
         {
-            ERRORCODE error = ERRORCODE.SUCCESS;
+            ERRORCODE error = ERRORCODE.NOERROR;
             bool ret = false;
 
             try
@@ -129,21 +129,21 @@ namespace GALVETIX.Common.DataLoader
                     outputFile = PathInfo.GetPath() + filename;
                 }
             
-                error = ERRORCODE.WRITE_FILE;
+                error = ERRORCODE.SAVE_CREATEFILE;
                 using (Stream saveStream = new FileStream(outputFile, FileMode.Create, FileAccess.Write, FileShare.None))
                 {
                     using (GZipOutputStream gzStream = _bZip ? new GZipOutputStream(saveStream) : null)
                     {
-                        error = ERRORCODE.SAVE_FILE;
+                        error = ERRORCODE.SAVE_SERIALIZE;
                         if (StreamReady != null) StreamReady(false, formatter, (gzStream != null) ? gzStream : saveStream, logger);
                     }
                 }
-                if (logger != null) LoggerWrapper.LogVerbose(logger, LOGMESSAGE.DATALOADER_SAVE, filename);
+                if (logger != null) LoggerWrapper.LogVerbose(logger, LOGMESSAGE.FILE_SAVED, filename);
                 ret = true;
             }
             catch (Exception e)
             {
-                if (logger != null) LoggerWrapper.LogScarce(logger, LOGMESSAGE.DATALOADER_SAVE2, error, filename, e.Message, e.StackTrace);
+                if (logger != null) LoggerWrapper.LogScarce(logger, LOGMESSAGE.ERROR_SAVING_FILE, error, filename, e.Message, e.StackTrace);
                 if (StreamError != null) StreamError(false, filename, error, e, logger);
             }
             return ret;
@@ -162,12 +162,12 @@ namespace GALVETIX.Common.DataLoader
                 {
                     if (StreamReady != null) StreamReady(false, formatter, (gzStream != null) ? gzStream : toStream, logger);
                 }
-                LoggerWrapper.LogVerbose(logger, LOGMESSAGE.DATALOADER_SAVE3);
+                LoggerWrapper.LogVerbose(logger, LOGMESSAGE.STREAM_SAVED);
                 ret = true;
             }
             catch (Exception e)
             {
-                LoggerWrapper.LogScarce(logger, LOGMESSAGE.DATALOADER_SAVE4, e.Message, e.StackTrace);
+                LoggerWrapper.LogScarce(logger, LOGMESSAGE.ERROR_SAVING_STREAM, e.Message, e.StackTrace);
             }
             return ret;
         }
@@ -195,12 +195,12 @@ namespace GALVETIX.Common.DataLoader
                         if (StreamReady != null) StreamReady(true, formatter, bufStream, logger);
                     }
                 }
-                if (logger != null) LoggerWrapper.LogVerbose(logger, LOGMESSAGE.DATALOADER_LOAD3);
+                if (logger != null) LoggerWrapper.LogVerbose(logger, LOGMESSAGE.STREAM_LOADED);
                 ret = true;
             }
             catch (Exception e)
             {
-                if (logger != null) LoggerWrapper.LogScarce(logger, LOGMESSAGE.DATALOADER_LOAD4, e.Message, e.StackTrace);
+                if (logger != null) LoggerWrapper.LogScarce(logger, LOGMESSAGE.ERROR_LOADING_STREAM, e.Message, e.StackTrace);
             }
             return ret;
         }     

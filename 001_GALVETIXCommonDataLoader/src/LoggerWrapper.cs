@@ -1,5 +1,4 @@
 using GALVETIX.Common.Logger.Logging.Helpers;
-using GALVETIX.Common.Except;
 using GALVETIX.Common.Mapper;
 using System;
 using System.Windows.Forms;
@@ -28,8 +27,8 @@ namespace GALVETIX.Common.DataLoader
 			}
 			catch (Exception e)
 			{
-				baseMessageBox.ShowError(null, ERRORCODE.SEVERE_CANT_CREATE_DIRECTORY, 
-					STATUS.FAILED, path, e);
+				baseMessageBox.ShowError(null, ERRORCODE.CREATE_DIRECTORY, 
+					STATUS.INITIALIZE_APP, path, e);
 				return null;
 			}
 			FileLoggerHelper logger = new FileLoggerHelper(LogFileName, prodname);
@@ -67,9 +66,8 @@ namespace GALVETIX.Common.DataLoader
 		{
 			switch (severity)
 			{
-				case LogMessages.LogMessageSeverity.INCREDIBLE: return FileLoggerHelper.LOGTYPE.INCREDIBLE;
-				case LogMessages.LogMessageSeverity.SEVERE: return FileLoggerHelper.LOGTYPE.SEVERE;
-				case LogMessages.LogMessageSeverity.WARNING: return FileLoggerHelper.LOGTYPE.WARNING;
+				case LogMessages.LogMessageSeverity.Error: return FileLoggerHelper.LOGTYPE.SEVERE;
+				case LogMessages.LogMessageSeverity.Warning: return FileLoggerHelper.LOGTYPE.WARNING;
 				default: return FileLoggerHelper.LOGTYPE.INCREDIBLE;
 			}
 		}

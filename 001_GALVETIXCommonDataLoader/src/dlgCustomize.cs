@@ -610,7 +610,7 @@ namespace GALVETIX.Common.DataLoader
             // the sample, so both are cleared.
             errorRegionalOptions.SetError(combo, string.Empty);
             errorRegionalOptions.SetError(txtSampleNumber, string.Empty);
-            LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.VALUESELECTED, combo.Text, combo.Name);
+            LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.SELECTED_SEPARATOR_SYMBOL, combo.Text, combo.Name);
             UpdateControls();
         }
 
@@ -628,7 +628,7 @@ namespace GALVETIX.Common.DataLoader
             // while "x1" passes.
             if ((combo.Text.Length == 0) || Char.IsDigit(combo.Text[0]))
             {
-                LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.SEPARATORINVALID, combo.Text, combo.Name);
+                LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.INVALID_SEPARATOR_SYMBOL, combo.Text, combo.Name);
                 strMessage = GlobalFunctions.AssemblyResourceManager.GetString("errorInvalidSeparatorSymbol");
                 baseMessageBox.Show(this, strMessage, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
@@ -646,7 +646,7 @@ namespace GALVETIX.Common.DataLoader
             }
             else
             {
-                LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.SEPARATORVALID, combo.Text, combo.Name);
+                LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ENTERED_SEPARATOR_SYMBOL, combo.Text, combo.Name);
 
                 UpdateControls();
             }
@@ -679,7 +679,7 @@ namespace GALVETIX.Common.DataLoader
             // combo's value.
             if (cmbSeparator.Text == cmbGroup.Text)
             {
-                LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.SEPARATORSAMEASGROUP, cmbSeparator.Text);
+                LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.SAME_SEPARATOR_SYMBOLS, cmbSeparator.Text);
                 strMessage = GlobalFunctions.AssemblyResourceManager.GetString("errorSameSeparatorSymbols");
                 baseMessageBox.Show(this, strMessage, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
@@ -719,7 +719,7 @@ namespace GALVETIX.Common.DataLoader
         protected override void OnHelpRequested(HelpEventArgs hevent)
         {
             // Logs the dialog's help keyword before the base class handles the request.
-            LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.WINDOWHELPREQUESTED, baseHelpProvider.GetHelpKeyword(this));
+            LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.HELP_TOPIC_REQUESTED, baseHelpProvider.GetHelpKeyword(this));
             base.OnHelpRequested(hevent);
         }
     }

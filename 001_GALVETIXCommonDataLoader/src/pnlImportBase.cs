@@ -138,7 +138,7 @@ namespace GALVETIX.Common.DataLoader
 				}
 				catch (Exception e) 
 				{
-					LoggerWrapper.LogScarce(Logger, LOGMESSAGE.DATALOADERLOG0392, this.GetType().ToString(), e.Message, e.StackTrace);
+					LoggerWrapper.LogScarce(Logger, LOGMESSAGE.ERROR_LOADING_PANEL_STATE, this.GetType().ToString(), e.Message, e.StackTrace);
 				}
 			}
 		}

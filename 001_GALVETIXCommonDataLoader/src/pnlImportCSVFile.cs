@@ -101,7 +101,7 @@ namespace GALVETIX.Common.DataLoader
 		#region Component Designer generated code
 		private void InitializeComponent()
 		{
-            System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(GALVETIX.Common.DataLoader.pnlImportCSVFile));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(GALVETIX.Common.DataLoader.pnlImportCSVFile));
             this.chkConsecutive = new System.Windows.Forms.CheckBox();
             ((System.ComponentModel.ISupportInitialize)(this.numSkipLines)).BeginInit();
             this.SuspendLayout();
@@ -247,7 +247,7 @@ namespace GALVETIX.Common.DataLoader
 		/// </summary>
 		public override void LogBeginImport()
 		{
-			LoggerWrapper.LogScarce(Logger, LOGMESSAGE.EImportSource_CVS_Started, FilePath);
+			LoggerWrapper.LogScarce(Logger, LOGMESSAGE.IMPORTING_CSV_FILE, FilePath);
 		}
 
 		/// <summary>
@@ -273,7 +273,7 @@ namespace GALVETIX.Common.DataLoader
 			SetMergeConsecutive();
 			// The logged state comes from MergeConsecutive, which reads the checkbox rather than
 			// the loader.
-			LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.EImportSource_CVS_Consecutive, (MergeConsecutive) ? LoggerWrapper.LogText(LOGMESSAGE.Base_Enabled) : LoggerWrapper.LogText(LOGMESSAGE.Base_Disabled));
+			LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.SET_CONSECUTIVE_COMMAS_FLAG, (MergeConsecutive) ? LoggerWrapper.LogText(LOGMESSAGE.ON) : LoggerWrapper.LogText(LOGMESSAGE.OFF));
 		}
 
 		protected override void ApplyAdditionalSettings()

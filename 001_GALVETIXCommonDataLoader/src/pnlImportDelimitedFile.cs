@@ -328,7 +328,7 @@ namespace GALVETIX.Common.DataLoader
 		{
 			// The dialog starts from the loader's current separators, so cancelling leaves the
 			// loader, the label and the saved setting untouched.
-			LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.VerbosePdfExportShowDelimitersDialog);
+			LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.LIST_OF_DELIMITERS);
 			dlgSeparatorSymbols dlg = new dlgSeparatorSymbols();
 			dlg.SeparatorSymbols = ((TextFileLoader)DataLoader).SeparatorSymbols;
 			dlg.Logger = Logger;
@@ -339,7 +339,7 @@ namespace GALVETIX.Common.DataLoader
 				// the new separators.
 				txtDelimitedFileType.Text = TranslateLabel();
 
-				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.VerbosePdfExportDelimitersSaved, ((TextFileLoader)DataLoader).SeparatorSymbols);
+				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ACCEPTED_LIST_OF_DELIMITERS, ((TextFileLoader)DataLoader).SeparatorSymbols);
 
 				// It is not yet known at this time what the filename will be if the user opens a file.
 				// So this settings has to be saved with a fixed pre-known file name.
@@ -347,7 +347,7 @@ namespace GALVETIX.Common.DataLoader
 			}
 			else
 			{
-				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.VerbosePdfExportDelimitersSkipped);
+				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.CANCELLED_LIST_OF_DELIMITERS);
 			}
 		}
 
@@ -365,8 +365,8 @@ namespace GALVETIX.Common.DataLoader
 			// Set the Data Loader.
 			SetMergeConsecutive();
 
-			LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.VerbosePdfExportMergeConsecutive, 
-				LoggerWrapper.LogText(MergeConsecutive ? LOGMESSAGE.Yes : LOGMESSAGE.No));
+			LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.SET_CONSECUTIVE_FLAG, 
+				LoggerWrapper.LogText(MergeConsecutive ? LOGMESSAGE.ON : LOGMESSAGE.OFF));
 		}
 
 		/// <summary>
@@ -550,7 +550,7 @@ namespace GALVETIX.Common.DataLoader
 		{
 			// Logs the file path together with the raw separator string, not the translated
 			// description.
-			LoggerWrapper.LogScarce(Logger, LOGMESSAGE.UserImportDelimitedAction, 
+			LoggerWrapper.LogScarce(Logger, LOGMESSAGE.IMPORTING_FILE, 
 				FilePath, ((TextFileLoader)DataLoader).SeparatorSymbols);
 		}
 

@@ -193,7 +193,7 @@ namespace GALVETIX.Common.DataLoader
 			if(FilePath.Length == 0)
 			{
 				error = SetError(null, "errorNoDataFile", null, false);
-				LoggerWrapper.LogVerbose( Logger, LOGMESSAGE.DATALOADERLOG0393);
+				LoggerWrapper.LogVerbose( Logger, LOGMESSAGE.FILE_IS_NOT_SELECTED);
 			}
 
 
@@ -210,7 +210,7 @@ namespace GALVETIX.Common.DataLoader
 
 		private void btnBrowseForFile_Click(object sender, System.EventArgs e)
 		{
-			LoggerWrapper.LogVerbose( Logger, GALVETIX.Common.Mapper.LOGMESSAGE.DATALOADERLOG0394, SourceName);
+			LoggerWrapper.LogVerbose( Logger, GALVETIX.Common.Mapper.LOGMESSAGE.BROWSE_FOR_FILE, SourceName);
 
 			OpenFileDialog dlgOpenFile = new OpenFileDialog();
 			dlgOpenFile.Filter = Filter;
@@ -218,14 +218,14 @@ namespace GALVETIX.Common.DataLoader
 			dlgOpenFile.Filter += GlobalFunctions.AllFilesFilter;
 			if (dlgOpenFile.ShowDialog(this.ParentForm) == DialogResult.OK) 
 			{
-				LoggerWrapper.LogVerbose( Logger, GALVETIX.Common.Mapper.LOGMESSAGE.DATALOADERLOG0395, dlgOpenFile.FileName);
+				LoggerWrapper.LogVerbose( Logger, GALVETIX.Common.Mapper.LOGMESSAGE.SELECTED_FILE_FOR_IMPORT, dlgOpenFile.FileName);
 				FilePath = dlgOpenFile.FileName;
 				
 				PostSelectFile();
 			}
 			else
 			{
-				LoggerWrapper.LogVerbose( Logger, GALVETIX.Common.Mapper.LOGMESSAGE.DATALOADERLOG0396);
+				LoggerWrapper.LogVerbose( Logger, GALVETIX.Common.Mapper.LOGMESSAGE.CANCELLED_FILE_SELECTION);
 			}
 		}
 

@@ -517,7 +517,7 @@ namespace GALVETIX.Common.DataLoader
         #region required methods
         public override void LogBeginImport()
         {
-            LoggerWrapper.LogScarce(pnlImportBase.Logger, LOGMESSAGE.LM_IMPORTSTART_FIXED_RWP, FilePath);
+            LoggerWrapper.LogScarce(pnlImportBase.Logger, LOGMESSAGE.IMPORTING_FIXED_WIDTH_FILE, FilePath);
         }
 
         public override bool IsGoodForFile(string fileName)
@@ -538,36 +538,36 @@ namespace GALVETIX.Common.DataLoader
 
         private void UpdateControls()
         {
-            grpMouseInstructions.Enabled = (panelFilePreview.FileStatus == ctlFilePreview.FileStatusEnum.VALID_FILE);
+            grpMouseInstructions.Enabled = (panelFilePreview.FileStatus == ctlFilePreview.FileStatusEnum.StatusOk);
         }
 
         #region event handlers
         private void panelFilePreview_ColumnBreakAdded(int nPos)
         {
-            LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.LM_SEPERATOR_ADDED, nPos);
+            LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.COLUMN_BREAK_ADDED, nPos);
         }
 
         private void panelFilePreview_ColumnBreakRemoved(int nPos)
         {
-            LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.LM_SEPERATOR_REMOVED, nPos);
+            LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.COLUMN_BREAK_REMOVED, nPos);
         }
 
         private void panelFilePreview_ColumnBreakAddError()
         {
-            LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.LM_SEPERATOR_ADD_ERROR);
+            LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.COLUMN_BREAK_ADD_ERROR);
             // A failed add is logged and also shown as a warning owned by the parent form.
             baseMessageBox.Show(this.ParentForm, GlobalFunctions.AssemblyResourceManager.GetString("errorNoPositionLeft"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
 
         private void panelFilePreview_ColumnBreakRemoveError()
         {
-            LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.LM_SEPERATOR_REMOVE_ERROR);
+            LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.COLUMN_BREAK_REMOVE_ERROR);
             baseMessageBox.Show(this.ParentForm, GlobalFunctions.AssemblyResourceManager.GetString("errorNoBreakSelected"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
 
         private void panelFilePreview_ColumnBreakMoved(int nOldPos, int nNewPos)
         {
-            LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.LM_SEPERATOR_MOVE, nOldPos, nNewPos);
+            LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.COLUMN_BREAK_MOVED, nOldPos, nNewPos);
         }
         #endregion
 
@@ -603,7 +603,7 @@ namespace GALVETIX.Common.DataLoader
             // from whitespace.
             if (panelFilePreview.MaxTextChars != LastMaxTextChars)
             {
-                LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.LM_SEPERATOR_MAXCHARS_DIFF, LastMaxTextChars, panelFilePreview.MaxTextChars);
+                LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_COLUMN_BREAKS_INVALID, LastMaxTextChars, panelFilePreview.MaxTextChars);
                 // With no widest-line index, RulerPositions is left as it was.
                 if (panelFilePreview.MaxTextCharsLine >= 0)
                 {
@@ -633,7 +633,7 @@ namespace GALVETIX.Common.DataLoader
                 // A shallow copy keeps later edits in the preview from changing
                 // LastRulerPositions.
                 panelFilePreview.RulerPositions = (ArrayList) LastRulerPositions.Clone();
-                LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.LM_SEPERATOR_MAXCHARS_SAME);
+                LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_COLUMN_BREAKS_LOADED);
             }
         }
         #endregion

@@ -307,7 +307,7 @@ namespace GALVETIX.Common.DataLoader
 			this.panelFilePreview.Data = null;
 			this.panelFilePreview.Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("panelFilePreview.Dock")));
 			this.panelFilePreview.Enabled = ((bool)(resources.GetObject("panelFilePreview.Enabled")));
-			this.panelFilePreview.FileStatus = GALVETIX.Common.GUI.Controls.ctlFilePreview.FileStatusEnum.Idle;
+			this.panelFilePreview.FileStatus = GALVETIX.Common.GUI.Controls.ctlFilePreview.FileStatusEnum.StatusError;
 			this.panelFilePreview.Font = ((System.Drawing.Font)(resources.GetObject("panelFilePreview.Font")));
 			this.panelFilePreview.HiddenColumnsProperty = "";
 			this.panelFilePreview.ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("panelFilePreview.ImeMode")));
@@ -704,7 +704,7 @@ namespace GALVETIX.Common.DataLoader
 		/// <summary>
 		/// This is used to log file before import.
 		/// </summary>
-		public override void LogBeginImport() { LoggerWrapper.LogScarce(pnlImportBase.Logger, LOGMESSAGE.infoDataImport, TableName, FilePath); }
+		public override void LogBeginImport() { LoggerWrapper.LogScarce(pnlImportBase.Logger, LOGMESSAGE.IMPORTING_MDB_FILE, TableName, FilePath); }
 
 		/// <summary>
 		/// This is used to log file after import.
@@ -715,7 +715,7 @@ namespace GALVETIX.Common.DataLoader
 			// The success flag only chooses between the end and error messages; both carry the
 			// committed table name and the file path.
 			LoggerWrapper.LogScarce(pnlImportBase.Logger,
-				bSuccess ? LOGMESSAGE.infoDataImportEnd : LOGMESSAGE.infoDataImportError,
+				bSuccess ? LOGMESSAGE.MDB_SUCCESSFULLY_IMPORTED : LOGMESSAGE.MDB_IMPORT_CANCELLED,
 				TableName, FilePath);
 		}
 
@@ -808,7 +808,7 @@ namespace GALVETIX.Common.DataLoader
 			string error = Validator.GetError(btnBrowseForFile);
 			if (error.Length > 0)
 			{
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.infoFileInvalidated);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_MDB_NOT_VALID);
 				baseMessageBox.Show(ParentForm, error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				btnBrowseForFile.Focus();
 				return false;
@@ -818,7 +818,7 @@ namespace GALVETIX.Common.DataLoader
 			error = Validator.GetError(btnBrowseForSystemDB);
 			if (error.Length > 0)
 			{
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.infoSecurityDatabaseInvalidated);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_NO_SYSTEM_DB);
 				baseMessageBox.Show(ParentForm, error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				btnBrowseForSystemDB.Focus();
 				return false;
@@ -828,7 +828,7 @@ namespace GALVETIX.Common.DataLoader
 			error = Validator.GetError(btnConnect);
 			if (error.Length > 0)
 			{
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.infoConnectDatabaseInvalidated);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_NO_MDB_CONNECTION);
 				baseMessageBox.Show(ParentForm, error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				btnConnect.Focus();
 				return false;
@@ -838,7 +838,7 @@ namespace GALVETIX.Common.DataLoader
 			error = Validator.GetError(cmbTable);
 			if (error.Length > 0)
 			{
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.infoTableInvalidated);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_MDB_TABLE_NOT_VALID);
 				baseMessageBox.Show(ParentForm, error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				cmbTable.Focus();
 				cmbTable.SelectAll();
@@ -846,7 +846,7 @@ namespace GALVETIX.Common.DataLoader
 			}
 
 			// Validate preview
-			if (panelFilePreview.FileStatus != ctlFilePreview.FileStatusEnum.Success)
+			if (panelFilePreview.FileStatus != ctlFilePreview.FileStatusEnum.StatusTableOk)
 			{
 				// Validate connection
 				if (panelFilePreview.PreviewErrorText == GlobalFunctions.AssemblyResourceManager.GetString("panelNoConnection"))
@@ -854,7 +854,7 @@ namespace GALVETIX.Common.DataLoader
 					// The returned message is stored on btnConnect, so a later ValidateData pass
 					// also reports it through the connect-button check above.
 					error = SetError(panelFilePreview, "errorNoConnection", null, true);
-					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.infoConnectDatabaseInvalidated);
+					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_NO_MDB_CONNECTION);
 					Validator.SetError(btnConnect, error);
 					btnConnect.Focus();
 					return false;
@@ -863,7 +863,7 @@ namespace GALVETIX.Common.DataLoader
 				else if (panelFilePreview.PreviewErrorText == GlobalFunctions.AssemblyResourceManager.GetString("panelNoTable"))
 				{
 					error = SetError(panelFilePreview, "errorNoTable", null, true);
-					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.warnNoTableSelected);
+					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_NO_MDB_TABLE);
 					Validator.SetError(cmbTable, error);
 					cmbTable.Focus();
 					cmbTable.SelectAll();
@@ -884,7 +884,7 @@ namespace GALVETIX.Common.DataLoader
 			// change completes.
 			if (Visible && !PanelInitialized)
 			{
-				BeginInvoke(new GUIUtil.NoParamMethod(this.PostVisibleChanged));
+				BeginInvoke(new Utils.GUIUtil.NoParamMethod(this.PostVisibleChanged));
 				PanelInitialized = true;
 			}
 		}
@@ -895,28 +895,28 @@ namespace GALVETIX.Common.DataLoader
 			// ResettingControls is held, log the new state, and then let SetControlsAfterEditing
 			// clear stale errors and recompute which controls are enabled.
 			if (ResettingControls.Value) return;
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.outChangeControls, LoggerWrapper.LogText(chkProtected.Checked ? LOGMESSAGE.outEnabled : LOGMESSAGE.outDisabled));
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MDB_PROTECTION_CHANGED, LoggerWrapper.LogText(chkProtected.Checked ? LOGMESSAGE.ON : LOGMESSAGE.OFF));
 			SetControlsAfterEditing();
 		}
 
 		private void chkPassword_CheckedChanged(object sender, EventArgs e)
 		{
 			if (ResettingControls.Value) return;
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.outChangePassword, LoggerWrapper.LogText(chkPassword.Checked ? LOGMESSAGE.outEnabled : LOGMESSAGE.outDisabled));
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.SECURITY_PASSWORD_CHANGED, LoggerWrapper.LogText(chkPassword.Checked ? LOGMESSAGE.ON : LOGMESSAGE.OFF));
 			SetControlsAfterEditing();
 		}
 
 		private void chkLogin_CheckedChanged(object sender, EventArgs e)
 		{
 			if (ResettingControls.Value) return;
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.outChangeLogin, LoggerWrapper.LogText(chkLogin.Checked ? LOGMESSAGE.outEnabled : LOGMESSAGE.outDisabled));
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.SECURITY_USER_CHANGED, LoggerWrapper.LogText(chkLogin.Checked ? LOGMESSAGE.ON : LOGMESSAGE.OFF));
 			SetControlsAfterEditing();
 		}
 
 		private void chkWorkgroup_CheckedChanged(object sender, EventArgs e)
 		{
 			if (ResettingControls.Value) return;
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.outChangeWorkgroup, LoggerWrapper.LogText(chkWorkgroup.Checked ? LOGMESSAGE.outEnabled : LOGMESSAGE.outDisabled));
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MDB_WORKGROUP_CHANGED, LoggerWrapper.LogText(chkWorkgroup.Checked ? LOGMESSAGE.ON : LOGMESSAGE.OFF));
 			SetControlsAfterEditing();
 		}
 		private void Option_TextChanged(object sender, EventArgs e)
@@ -950,7 +950,7 @@ namespace GALVETIX.Common.DataLoader
 					// stored on the workgroup browse button, where ValidateData finds it.
 					Validator.SetError(btnBrowseForSystemDB,
 						SetError(panelFilePreview, "errorSystemDB", "panelEmptySystemDB", true));
-					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.infoSystemDatabaseInvalidated);
+					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.SYSTEM_DB_IS_NOT_SELECTED);
 					return;
 				}
 				// Clears any earlier missing-workgroup error once that requirement is met.
@@ -981,11 +981,11 @@ namespace GALVETIX.Common.DataLoader
 					if (cmbTable.Items.Count == 0)
 					{
 						error = SetError(panelFilePreview, "errorEmptyDatabase", "panelEmptyDatabase", true);
-						LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.warnNoTables, FilePath);
+						LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MDB_FILE_IS_EMPTY, FilePath);
 					}
 					else
 					{
-						LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.infoTablesDatabaseLoaded, FilePath);
+						LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MDB_FILE_SCHEMA_LOADED, FilePath);
 						panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoTable");
 					}
 					// Reached only when the schema load did not throw.
@@ -1019,7 +1019,7 @@ namespace GALVETIX.Common.DataLoader
 				// connection that no longer exists.
 				Validator.SetError(btnBrowseForFile, string.Empty);
 				Validator.SetError(cmbTable, string.Empty);
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.infoDatabaseClosed, FilePath);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MDB_FILE_SCHEMA_UNLOADED, FilePath);
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoConnection");
 				SetDisconnected();
 			}
@@ -1030,13 +1030,13 @@ namespace GALVETIX.Common.DataLoader
 			// Commits the newly selected table unless the combo is being changed by code under
 			// ResettingControls.
 			if (ResettingControls.Value) return;	// Control is in state of reset		
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.infoSelectedTable, cmbTable.Text);
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.SELECTED_MDB_TABLE, cmbTable.Text);
 			SetNewTable();
 		}
 
 		private void cmbTable_Validating(object sender, CancelEventArgs e)
 		{
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.outFocusLeft, cmbTable.Text);
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ENTERED_MDB_TABLE, cmbTable.Text);
 			// Leaving the combo commits typed text too, so a typed table name is loaded even
 			// without a list selection. The event is never cancelled.
 			SetNewTable();
@@ -1061,7 +1061,7 @@ namespace GALVETIX.Common.DataLoader
 
 		private void btnBrowseForSystemDB_Click(object sender, EventArgs e)
 		{
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.infoBrowseSecurityDatabase);
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.BROWSE_FOR_SYSTEM_DB);
 			OpenFileDialog dlg = new OpenFileDialog();
 			dlg.Filter = GlobalFunctions.AssemblyResourceManager.GetString("filterMdwFiles");
 			// The shared all-files entry is appended after the workgroup filter, so any file can
@@ -1069,7 +1069,7 @@ namespace GALVETIX.Common.DataLoader
 			dlg.Filter += GlobalFunctions.AllFilesFilter;
 			if (dlg.ShowDialog(ParentForm) == DialogResult.OK)
 			{
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.infoSelectedSecurityDatabase, dlg.FileName);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.SELECTED_SYSTEM_DB, dlg.FileName);
 				// The setter writes the same path back into the text box. SetControlsAfterEditing
 				// then clears the missing-workgroup error that a previous connect attempt may have
 				// set.
@@ -1077,7 +1077,7 @@ namespace GALVETIX.Common.DataLoader
 				SetControlsAfterEditing();
 			}
 			else
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.infoCanceledBrowseSecurityDatabase);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.CANCELLED_SYSTEM_DB);
 		}
 		#endregion
 
@@ -1159,8 +1159,8 @@ namespace GALVETIX.Common.DataLoader
 
 					// Success is the status ValidateData requires before it accepts the panel
 					// without checking the preview's error text.
-					panelFilePreview.FileStatus = ctlFilePreview.FileStatusEnum.Success;
-					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.infoLoadedTableDatabase, TableName);
+					panelFilePreview.FileStatus = ctlFilePreview.FileStatusEnum.StatusTableOk;
+					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MDB_TABLE_LOADED, TableName);
 				}
 				catch (Exception)
 				{ result = false; }
@@ -1177,19 +1177,19 @@ namespace GALVETIX.Common.DataLoader
 		/// <param name="error">Error code</param>
 		/// <param name="errorData">Additional data specifying what was wrong</param>
 		/// <param name="e">Extended Exception if applicable</param>
-		private void DataLoader_ImportSchemaError(ERRORCODE error, string errorData, Exception e)
+		private void DataLoader_ImportSchemaError(DataParser.ERRORCODE error, string errorData, Exception e)
 		{
-			// Stops the wait cursor before any message box appears. A genericConnectFailed code
+			// Stops the wait cursor before any message box appears. An IMPORTDATA_OPEN code
 			// maps to the no-connection text and every other code to the read-tables text;
 			// btnConnect_Click's catch compares against exactly these two. It reads e.Message and
 			// e.StackTrace, so it relies on the loader passing an exception.
 			WaitCursor.Stop();
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.errorLoadTablesFromDatabase,
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_LOADING_MDB_FILE_LIST,
 				error, FilePath, e.Message, e.StackTrace);
-			if (error == ERRORCODE.genericConnectFailed)
+			if (error == DataParser.ERRORCODE.IMPORTDATA_OPEN)
 			{
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoConnection");
-				baseMessageBox.ShowError(ParentForm, error, pnlImportBase.AppStatus, String.Empty, e);
+				baseMessageBox.ShowError(ParentForm, (Mapper.ERRORCODE)error, pnlImportBase.AppStatus, String.Empty, e);
 			}
 			else
 			{
@@ -1204,19 +1204,19 @@ namespace GALVETIX.Common.DataLoader
 		/// <param name="error">Error code</param>
 		/// <param name="errorData">Additional data specifying what was wrong</param>
 		/// <param name="e">Extended Exception if applicable</param>
-		private void DataLoader_ImportError(ERRORCODE error, string errorData, Exception e)
+		private void DataLoader_ImportError(DataParser.ERRORCODE error, string errorData, Exception e)
 		{
 			WaitCursor.Stop();
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.errorLoadDataFromDatabase,
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_LOADING_MDB_FILE_TABLE,
 				error, cmbTable.Text, FilePath, e.Message, e.StackTrace);
 			// Only a connect failure changes the preview text. SetNewTable reads this to choose
 			// between disconnecting and reporting a wrong table.
-			if (error == ERRORCODE.genericConnectFailed)
+			if (error == DataParser.ERRORCODE.IMPORTDATA_OPEN)
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoConnection");
 			// NoErrorMsg is held during SelectLoadedData, so failures in a selection made by code
 			// are logged without a message box.
 			if (!NoErrorMsg.Value)
-				baseMessageBox.ShowError(ParentForm, error, pnlImportBase.AppStatus, String.Empty, e);
+				baseMessageBox.ShowError(ParentForm, (Mapper.ERRORCODE)error, pnlImportBase.AppStatus, String.Empty, e);
 		}
 
 		#region Construction, destruction of file name
@@ -1362,7 +1362,7 @@ namespace GALVETIX.Common.DataLoader
 				// The constructed name matches the FileName format, so choosing a table from this
 				// file that is already in the import list is reported and not reloaded.
 				error = SetError(panelFilePreview, "errorDuplicateTable", "panelDuplicateTable", true);
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.warnDuplicateTable, cmbTable.Text);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.DUPLICATE_MDB_TABLE, cmbTable.Text);
 			}
 			//empty table name
 			else if (cmbTable.Text.Length == 0)
@@ -1371,7 +1371,7 @@ namespace GALVETIX.Common.DataLoader
 				// asks for a table.
 				SetTableCombo(string.Empty);
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoTable");
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.warnNonSelectedTable);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.EMPTY_MDB_TABLE);
 			}
 				//trying to select new table
 			else if (!FillPreviewControl())
@@ -1391,7 +1391,7 @@ namespace GALVETIX.Common.DataLoader
 					// Any other load failure leaves the connection open and marks the typed table
 					// as wrong.
 					error = SetError(panelFilePreview, "errorWrongTable", "panelWrongTable", false);
-					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.warnIncorrectTable, cmbTable.Text);
+					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.WRONG_MDB_TABLE, cmbTable.Text);
 				}
 			}
 
@@ -1439,7 +1439,7 @@ namespace GALVETIX.Common.DataLoader
 			string filePath = (string)formatter.Deserialize(stream);
 			if (!File.Exists(filePath))
 			{
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.warnPanelInvalidationBadFile, filePath);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_MDB_DOES_NOT_EXIST, filePath);
 				return;
 			}
 
@@ -1469,7 +1469,7 @@ namespace GALVETIX.Common.DataLoader
 					}
 					if (cmbTable.Items.Count == 0)
 					{
-						LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.warnPanelInvalidationEmptyDatabase, filePath);
+						LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_MDB_IS_EMPTY, filePath);
 						// An empty database ends the restore before FilePath and the security
 						// options are applied.
 						return;
@@ -1479,11 +1479,11 @@ namespace GALVETIX.Common.DataLoader
 				{
 					// Logs the inner exception's message and stops the restore without applying
 					// any saved values.
-					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.warnPanelInvalidationBadDatabaseInner,
+					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_MDB_CANNOT_CONNECT,
 						filePath, e.InnerException.Message);
 					return;
 				}
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.warnPanelInvalidationReConnectDatabase, filePath);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_MDB_IS_LOADED, filePath);
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoTable");
 				// Set before FilePath is assigned, so EnableControls at the end enables the table
 				// combo for the reconnected file.
@@ -1491,7 +1491,7 @@ namespace GALVETIX.Common.DataLoader
 			}
 			else
 			{
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.warnPanelInvalidationConnectSecurityDatabase, filePath);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_MDB_REQUIRES_PASSWORD, filePath);
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoConnection");
 			}
 
@@ -1524,7 +1524,7 @@ namespace GALVETIX.Common.DataLoader
 				// the preview shows why, and a warning is shown once.
 				DisablePanel();
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNotLicensedToUse");
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.errorNoLicenceToUse);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_MDB_NO_LICENSE_TO_USE);
 				baseMessageBox.Show(ParentForm, string.Format(GlobalFunctions.AssemblyResourceManager.GetString("errorNotLicensedToUse"), GlobalFunctions.AssemblyResourceManager.GetString("errorMDB")), MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
 			// Disable content if MDAC is not installed. This way a systematic check (e.g. by Documents Loader task) can be performed.
@@ -1534,7 +1534,7 @@ namespace GALVETIX.Common.DataLoader
 				// unavailable, the panel is disabled the same way with its own message.
 				DisablePanel();
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoDatabaseAccess");
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.errorNoMDACToLoad);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_MDB_MDAC_NOT_INSTALLED);
 				baseMessageBox.Show(ParentForm, string.Format(GlobalFunctions.AssemblyResourceManager.GetString("errorMDACNotInstalled"), GlobalFunctions.AssemblyResourceManager.GetString("errorMDB")), MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
 		}

@@ -170,7 +170,7 @@ namespace GALVETIX.Common.DataLoader
 			this.panelFilePreview.Data = null;
 			this.panelFilePreview.Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("panelFilePreview.Dock")));
 			this.panelFilePreview.Enabled = ((bool)(resources.GetObject("panelFilePreview.Enabled")));
-			this.panelFilePreview.FileStatus = GALVETIX.Common.GUI.Controls.ctlFilePreview.FileStatusEnum.Source;
+			this.panelFilePreview.FileStatus = GALVETIX.Common.GUI.Controls.ctlFilePreview.FileStatusEnum.StatusError;
 			this.panelFilePreview.Font = ((System.Drawing.Font)(resources.GetObject("panelFilePreview.Font")));
 			this.panelFilePreview.HiddenColumnsProperty = "";
 			this.panelFilePreview.ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("panelFilePreview.ImeMode")));
@@ -501,7 +501,7 @@ namespace GALVETIX.Common.DataLoader
 		{
 			// Reports the file path when a file DSN is checked and the DSN name otherwise, the
 			// same choice GetSelectedDataSource makes.
-			LoggerWrapper.LogScarce(Logger, LOGMESSAGE.INFO_IMPORT_ODBC_TABLE, 
+			LoggerWrapper.LogScarce(Logger, LOGMESSAGE.IMPORTING_ODBC_SOURCE, 
 				TableName, rdFileDSN.Checked ? FileDataSourceName : DataSourceName);
 		}
 
@@ -513,7 +513,7 @@ namespace GALVETIX.Common.DataLoader
 			// Only the message id depends on bSuccess; the table and source arguments are the same
 			// as in LogBeginImport.
 			LoggerWrapper.LogScarce(Logger, 
-				bSuccess ? LOGMESSAGE.INFO_IMPORT_ODBC_TABLE_SUCCESS : LOGMESSAGE.INFO_IMPORT_ODBC_TABLE_FAILURE, 
+				bSuccess ? LOGMESSAGE.ODBC_SUCCESSFULLY_IMPORTED : LOGMESSAGE.ODBC_IMPORT_CANCELLED, 
 				TableName, rdFileDSN.Checked ? FileDataSourceName : DataSourceName);
 		}
 
@@ -563,21 +563,21 @@ namespace GALVETIX.Common.DataLoader
 			Control ctl = GetDataSourceValidatedControl();
 			if ((strError = Validator.GetError(ctl)).Length > 0)
 			{
-				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ERR_IMPORT_ODBC_EMPTY_DSN);
+				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ERROR_ODBC_SOURCE_NOT_VALID);
 				baseMessageBox.Show(ParentForm, strError, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				ctl.Focus();
 				return false;
 			}
 			if ((strError = Validator.GetError(btnConnect)).Length > 0)
 			{
-				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ERR_IMPORT_ODBC_NOT_CONNECTED);
+				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ERROR_NO_ODBC_SOURCE_CONNECTION);
 				baseMessageBox.Show(ParentForm, strError, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				btnConnect.Focus();
 				return false;
 			}
 			if ((strError = Validator.GetError(cmbTable)).Length > 0)
 			{
-				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ERR_IMPORT_ODBC_EMPTY_TABLE);
+				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ERROR_ODBC_SOURCE_TABLE_NOT_VALID);
 				baseMessageBox.Show(ParentForm, strError, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				cmbTable.Focus();
 				cmbTable.SelectAll();
@@ -585,14 +585,14 @@ namespace GALVETIX.Common.DataLoader
 			}
 			// When the preview is not OK, its error text shows which step is missing; the text is
 			// matched against the same resource strings that set it.
-			if (panelFilePreview.FileStatus != ctlFilePreview.FileStatusEnum.OK)
+			if (panelFilePreview.FileStatus != ctlFilePreview.FileStatusEnum.StatusTableOk)
 			{
 				if (panelFilePreview.PreviewErrorText == GlobalFunctions.AssemblyResourceManager.GetString("panelNoSource"))
 				{
 					// The error text from SetError is also attached to the current source control,
 					// so the icon appears where the user has to act.
 					strError = SetError(panelFilePreview, "errorNoSource", null, true);
-					LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ERR_IMPORT_ODBC_NO_DSN);
+					LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ERROR_NO_ODBC_SOURCE_NAME);
 					Control ctrl = GetDataSourceValidatedControl();
 					Validator.SetError(ctrl, strError);
 					ctrl.Focus();
@@ -602,7 +602,7 @@ namespace GALVETIX.Common.DataLoader
 					if (panelFilePreview.PreviewErrorText == GlobalFunctions.AssemblyResourceManager.GetString("panelNoConnectionSource"))
 					{
 						strError = SetError(panelFilePreview, "errorNoConnectionSource", null, true);
-						LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ERR_IMPORT_ODBC_NOT_CONNECTED);
+						LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ERROR_NO_ODBC_SOURCE_CONNECTION);
 						Validator.SetError(btnConnect, strError);
 						btnConnect.Focus();
 						return false;
@@ -611,7 +611,7 @@ namespace GALVETIX.Common.DataLoader
 						if (panelFilePreview.PreviewErrorText == GlobalFunctions.AssemblyResourceManager.GetString("panelNoTable"))
 						{
 							strError = SetError(panelFilePreview, "errorNoTable", null, true);
-							LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ERR_IMPORT_ODBC_NO_TABLE);
+							LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ERROR_NO_ODBC_SOURCE_TABLE);
 							Validator.SetError(cmbTable, strError);
 							cmbTable.Focus();
 							cmbTable.SelectAll();
@@ -795,7 +795,7 @@ namespace GALVETIX.Common.DataLoader
 			{
 				// BeginInvoke runs PostVisibleChanged after the current visibility message has
 				// been processed instead of inside this handler.
-				BeginInvoke(new GUIUtil.NoParamMethod(PostVisibleChanged));
+				BeginInvoke(new Utils.GUIUtil.NoParamMethod(PostVisibleChanged));
 				// The flag is set at once, so hiding and showing the panel again before the queued
 				// call runs does not queue a second call.
 				DSNListInitialized = true;
@@ -815,7 +815,7 @@ namespace GALVETIX.Common.DataLoader
 				return;
 			// Save DSN name
 			DataSourceName = cmbUserDSN.Text;
-			LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.MSG_IMPORT_ODBC_USER_DSN_MANUAL, DataSourceName);
+			LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.SELECTED_USER_DSN_NAME, DataSourceName);
 			// Any new DSN drops the connection and clears the table list and errors.
 			SetControlsAfterEditing(); 
 		}
@@ -831,7 +831,7 @@ namespace GALVETIX.Common.DataLoader
 				return;
 			// Save DSN name
 			DataSourceName = cmbSystemDSN.Text;
-			LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.MSG_IMPORT_ODBC_SYSTEM_DSN_MANUAL, DataSourceName);
+			LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.SELECTED_SYSTEM_DSN_NAME, DataSourceName);
 			SetControlsAfterEditing(); 
 		}
 
@@ -845,7 +845,7 @@ namespace GALVETIX.Common.DataLoader
 			// The using block disposes the dialog whether the user confirms or cancels.
 			using (OpenFileDialog dialogOpenFile = new OpenFileDialog())
 			{
-				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.MSG_IMPORT_ODBC_FILE_DSN_DIALOG);
+				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.BROWSE_FOR_FILE_DSN);
 				// When the flag is false, InitialDirectory is left unset and the dialog picks its
 				// own starting folder.
 				if (SetFileDSNInitialFolder)
@@ -856,7 +856,7 @@ namespace GALVETIX.Common.DataLoader
 				dialogOpenFile.Filter += GlobalFunctions.AllFilesFilter;
 				if (dialogOpenFile.ShowDialog(ParentForm) == DialogResult.OK)
 				{
-					LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.MSG_IMPORT_ODBC_FILE_DSN_SELECTED, dialogOpenFile.FileName);
+					LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.SELECTED_FILE_DSN, dialogOpenFile.FileName);
 					FileDataSourceName = txtFilePath.Text = dialogOpenFile.FileName;
 					// The comparison ignores case because both sides are upper-cased; the result
 					// decides where the next dialog opens.
@@ -865,7 +865,7 @@ namespace GALVETIX.Common.DataLoader
 					return;
 				}
 				// Only reached on Cancel, because the OK branch returns.
-				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.MSG_IMPORT_ODBC_FILE_DSN_CANCELLED);
+				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.CANCELLED_FILE_DSN);
 			}
 		}
 		#endregion
@@ -890,7 +890,7 @@ namespace GALVETIX.Common.DataLoader
 				// checked; only the newly checked one acts, and it takes the name its combo
 				// currently shows.
 				DataSourceName = cmbUserDSN.Text;
-				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.MSG_IMPORT_ODBC_SELECT_DSN, LoggerWrapper.LogText(LOGMESSAGE.MSG_IMPORT_ODBC_USER_DSN));
+				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ODBC_OPTION_SELECTED, LoggerWrapper.LogText(LOGMESSAGE.ODBC_USER_DSN));
 				SetControlsAfterEditing();
 			}
 		}
@@ -910,7 +910,7 @@ namespace GALVETIX.Common.DataLoader
 			if (rdSystemDSN.Checked)
 			{
 				DataSourceName = cmbSystemDSN.Text;
-				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.MSG_IMPORT_ODBC_SELECT_DSN, LoggerWrapper.LogText(LOGMESSAGE.MSG_IMPORT_ODBC_SYSTEM_DSN));
+				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ODBC_OPTION_SELECTED, LoggerWrapper.LogText(LOGMESSAGE.ODBC_SYSTEM_DSN));
 				SetControlsAfterEditing();
 			}
 		}
@@ -931,7 +931,7 @@ namespace GALVETIX.Common.DataLoader
 			{
 				// FileDataSourceName is not changed here, so a file picked earlier is selected
 				// again when the user returns to this option.
-				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.MSG_IMPORT_ODBC_SELECT_DSN, LoggerWrapper.LogText(LOGMESSAGE.MSG_IMPORT_ODBC_FILE_DSN));
+				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ODBC_OPTION_SELECTED, LoggerWrapper.LogText(LOGMESSAGE.ODBC_FILE_DSN));
 				SetControlsAfterEditing();
 			}
 		}
@@ -949,7 +949,7 @@ namespace GALVETIX.Common.DataLoader
 
 			// Selecting a table from the list applies it at once, with the same checks as typing a
 			// name.
-			LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.MSG_IMPORT_ODBC_SET_TABLE_LIST, cmbTable.Text);
+			LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.SELECTED_ODBC_TABLE, cmbTable.Text);
 			SetNewTable();
 		}
 
@@ -962,7 +962,7 @@ namespace GALVETIX.Common.DataLoader
 		{
 			// A typed name is applied when focus leaves; e.Cancel is never set, so focus always
 			// moves on.
-			LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.MSG_IMPORT_ODBC_SET_TABLE, cmbTable.Text);
+			LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ENTERED_ODBC_TABLE, cmbTable.Text);
 			SetNewTable();
 		}
 
@@ -1030,11 +1030,11 @@ namespace GALVETIX.Common.DataLoader
 					if (cmbTable.Items.Count == 0)
 					{
 						databaseErrorId = SetError(panelFilePreview, "errorEmptySource", "panelEmptySource", true);
-						LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ERR_IMPORT_ODBC_EMPTY_DB, GetSelectedDataSource());
+						LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ODBC_SOURCE_IS_EMPTY, GetSelectedDataSource());
 					}
 					else
 					{
-						LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.INFO_IMPORT_ODBC_DB_CONNECTED, GetSelectedDataSource());
+						LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ODBC_SOURCE_SCHEMA_LOADED, GetSelectedDataSource());
 						panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoTable");
 					}
 					Connected = true;
@@ -1072,7 +1072,7 @@ namespace GALVETIX.Common.DataLoader
 				// and then empties the table list.
 				Validator.SetError(GetDataSourceValidatedControl(), String.Empty);
 				Validator.SetError(cmbTable, String.Empty);
-				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.MSG_IMPORT_ODBC_DB_DISCONNECTED, GetSelectedDataSource());
+				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ODBC_SOURCE_SCHEMA_UNLOADED, GetSelectedDataSource());
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoConnectionSource");
 				SetDisconnected();
 			}
@@ -1090,20 +1090,20 @@ namespace GALVETIX.Common.DataLoader
 		/// <param name="error">Error code.</param>
 		/// <param name="errorData">Error data.</param>
 		/// <param name="e">Exception raised implicitly.</param>
-		private void DataLoader_ImportSchemaError(ERRORCODE error, String errorData, Exception e)
+		private void DataLoader_ImportSchemaError(DataParser.ERRORCODE error, String errorData, Exception e)
 		{
 			// The wait cursor is stopped before any message box is shown.
 			WaitCursor.Stop();
-			LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ERR_IMPORT_ODBC_GET_TABLES, error, GetSelectedDataSource(), e.Message, e.StackTrace);
+			LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ERROR_LOADING_ODBC_TABLE_LIST, error, GetSelectedDataSource(), e.Message, e.StackTrace);
 
 			// Show message based on error
-			if (error == ERRORCODE.SERVER_EXCEPTION)
+			if (error == DataParser.ERRORCODE.IMPORTDATA_OPEN)
 			{
 				// A server exception sets the text that btnConnect_Click maps to a Connect-button
 				// error; any other code sets the read-tables text, which keeps the panel
 				// connected.
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoConnectionSource");
-				baseMessageBox.ShowError(ParentForm, error, AppStatus, String.Empty, e);
+				baseMessageBox.ShowError(ParentForm, (Mapper.ERRORCODE)error, AppStatus, String.Empty, e);
 			}
 			else
 			{
@@ -1119,15 +1119,15 @@ namespace GALVETIX.Common.DataLoader
 		/// <param name="error">Error code.</param>
 		/// <param name="errorData">Error data.</param>
 		/// <param name="e">Exception raised implicitly.</param>
-		private void DataLoader_ImportError(ERRORCODE error, String errorData, Exception e)
+		private void DataLoader_ImportError(DataParser.ERRORCODE error, String errorData, Exception e)
 		{
 			// This handler is attached only while FillPreviewControl loads a table.
 			WaitCursor.Stop();
-			LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ERR_IMPORT_ODBC_GET_RECORDSET, error, cmbTable.Text, 
+			LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ERROR_LOADING_ODBC_TABLE, error, cmbTable.Text, 
 				GetSelectedDataSource(), e.Message, e.StackTrace);
 
 			// Show message based on error
-			if (error == ERRORCODE.SERVER_EXCEPTION)
+			if (error == DataParser.ERRORCODE.IMPORTDATA_OPEN)
 			{
 				// SetNewTable checks for this text after a failed load and then disconnects.
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoConnectionSource");
@@ -1136,7 +1136,7 @@ namespace GALVETIX.Common.DataLoader
 			// without showing a dialog.
 			if (!NoErrorMsg.Value)
 			{
-				baseMessageBox.ShowError(ParentForm, error, AppStatus, String.Empty, e);
+				baseMessageBox.ShowError(ParentForm, (Mapper.ERRORCODE)error, AppStatus, String.Empty, e);
 			}
 		}
 		#endregion
@@ -1355,7 +1355,7 @@ namespace GALVETIX.Common.DataLoader
 			{
 				// Set error id
 				dupErrorId = SetError(panelFilePreview, "errorDuplicateTable", "panelDuplicateTable", true);
-				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ERR_IMPORT_ODBC_DUPLICATE_TABLE, cmbTable.Text);
+				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.DUPLICATE_ODBC_TABLE, cmbTable.Text);
 			}
 			else
 			{
@@ -1364,7 +1364,7 @@ namespace GALVETIX.Common.DataLoader
 				{
 					SetTableCombo(String.Empty);
 					panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoTable");
-					LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.MSG_IMPORT_ODBC_CLEAR_TABLE);
+					LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.EMPTY_ODBC_TABLE);
 				}
 				else
 				{
@@ -1385,7 +1385,7 @@ namespace GALVETIX.Common.DataLoader
 							// The false argument differs from the other SetError calls in this
 							// class, which pass true.
 							dupErrorId = SetError(panelFilePreview, "errorWrongTable", "panelWrongTable", false);
-							LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ERR_IMPORT_ODBC_WRONG_TABLE, cmbTable.Text);
+							LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.WRONG_ODBC_TABLE, cmbTable.Text);
 						}
 					}
 				}
@@ -1421,8 +1421,8 @@ namespace GALVETIX.Common.DataLoader
 					// refer to a table that was read.
 					TableName = cmbTable.Text;
 					FileName = ConstructFileName(GetSelectedDataSource(), TableName);
-					panelFilePreview.FileStatus = ctlFilePreview.FileStatusEnum.OK;
-					LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.INFO_IMPORT_ODBC_TABLE_LOADED, TableName);
+					panelFilePreview.FileStatus = ctlFilePreview.FileStatusEnum.StatusTableOk;
+					LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ODBC_TABLE_LOADED, TableName);
 				}
 				catch (Exception)
 				{
@@ -1473,9 +1473,9 @@ namespace GALVETIX.Common.DataLoader
 
 			// Log location
 			string sourceType = userDSN ? 
-				LoggerWrapper.LogText(LOGMESSAGE.MSG_IMPORT_ODBC_USER_DSN) : 
-				(systemDSN ? LoggerWrapper.LogText(LOGMESSAGE.MSG_IMPORT_ODBC_SYSTEM_DSN) : 
-				LoggerWrapper.LogText(LOGMESSAGE.MSG_IMPORT_ODBC_FILE_DSN));
+				LoggerWrapper.LogText(LOGMESSAGE.ODBC_USER_DSN) : 
+				(systemDSN ? LoggerWrapper.LogText(LOGMESSAGE.ODBC_SYSTEM_DSN) : 
+				LoggerWrapper.LogText(LOGMESSAGE.ODBC_FILE_DSN));
 			// Chooses the source name used only in the log messages below.
 			string connection = fileDSN ? fileDataSource : dataSource;
 
@@ -1486,7 +1486,7 @@ namespace GALVETIX.Common.DataLoader
 			{
 				// The restore stops if the saved DSN is no longer listed or the .dsn file is
 				// missing, and the panel is left untouched.
-				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ERR_IMPORT_ODBC_RESTORE, sourceType, connection);
+				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.PREVIOUS_ODBC_DOES_NOT_EXIST, sourceType, connection);
 				return;
 			}
 			// Check existence of table once the data source has been connected and initialized
@@ -1509,7 +1509,7 @@ namespace GALVETIX.Common.DataLoader
 				// An empty table list stops the restore before the panel is marked connected.
 				if (cmbTable.Items.Count == 0)
 				{
-					LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ERR_IMPORT_ODBC_RESTORE_EMPTY_DB, sourceType, connection);
+					LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.PREVIOUS_ODBC_IS_EMPTY, sourceType, connection);
 					return;
 				}
 			}
@@ -1517,11 +1517,11 @@ namespace GALVETIX.Common.DataLoader
 			{
 				// The inner exception's message is logged when there is one, otherwise the outer
 				// message.
-				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.MSG_ERROR_MISSING_INNER_EXCEPTION_DETAILS, sourceType, connection,
+				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.PREVIOUS_ODBC_CANNOT_CONNECT, sourceType, connection,
 					e.InnerException != null ? e.InnerException.Message : e.Message);
 				return;
 			}
-			LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.MSG_IMPORT_ODBC_RESTORE_INITED, sourceType, connection);
+			LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.PREVIOUS_ODBC_IS_LOADED, sourceType, connection);
 
 			// Enable controls
 			panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoTable");
@@ -1558,7 +1558,7 @@ namespace GALVETIX.Common.DataLoader
 				// filled.
 				DisablePanel();
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNotLicensedToUse");
-				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ERR_IMPORT_ODBC_NOT_ALLOWED);
+				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ERROR_ODBC_NO_LICENSE_TO_USE);
 				baseMessageBox.Show(ParentForm, String.Format(GlobalFunctions.AssemblyResourceManager.GetString("errorNotLicensedToUse"), 
 					GlobalFunctions.AssemblyResourceManager.GetString("errorODBC")), MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
@@ -1571,7 +1571,7 @@ namespace GALVETIX.Common.DataLoader
 				// the same way with a different message.
 				DisablePanel();
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoDatabaseAccess");
-				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ERR_IMPORT_ODBC_MDAC_NOT_INSTALLED);
+				LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.ERROR_ODBC_MDAC_NOT_INSTALLED);
 				baseMessageBox.Show(ParentForm, String.Format(GlobalFunctions.AssemblyResourceManager.GetString("errorMDACNotInstalled"), 
 					GlobalFunctions.AssemblyResourceManager.GetString("errorODBC")), MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;

@@ -87,7 +87,7 @@ namespace GALVETIX.Common.DataLoader
 			this.panelFilePreview.Data = null;
 			this.panelFilePreview.Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("panelFilePreview.Dock")));
 			this.panelFilePreview.Enabled = ((bool)(resources.GetObject("panelFilePreview.Enabled")));
-			this.panelFilePreview.FileStatus = GALVETIX.Common.GUI.Controls.ctlFilePreview.FileStatusEnum.FILE_EMPTY;
+			this.panelFilePreview.FileStatus = GALVETIX.Common.GUI.Controls.ctlFilePreview.FileStatusEnum.StatusError;
 			this.panelFilePreview.Font = ((System.Drawing.Font)(resources.GetObject("panelFilePreview.Font")));
 			this.panelFilePreview.HiddenColumnsProperty = "";
 			this.panelFilePreview.ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("panelFilePreview.ImeMode")));
@@ -700,12 +700,12 @@ namespace GALVETIX.Common.DataLoader
 		public override void LogBeginImport()
 		{
 			// Logs the same three names, table then database then server, that LogEndImport uses.
-			LoggerWrapper.LogScarce(pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_BEGIN, new object[3] {TableName, DatabaseName, ServerName});
+			LoggerWrapper.LogScarce(pnlImportBase.Logger, LOGMESSAGE.IMPORTING_SQLSERVER_TABLE, new object[3] {TableName, DatabaseName, ServerName});
 		}
 
 		public override void LogEndImport( bool bSuccess)
 		{
-			LoggerWrapper.LogScarce(pnlImportBase.Logger, bSuccess?LOGMESSAGE.MSG_IMPORT_END:LOGMESSAGE.MSG_IMPORT_FAILED, new object[3] {TableName, DatabaseName, ServerName});
+			LoggerWrapper.LogScarce(pnlImportBase.Logger, bSuccess?LOGMESSAGE.SQLSERVER_TABLE_SUCCESSFULLY_IMPORTED:LOGMESSAGE.SQLSERVER_TABLE_IMPORT_CANCELLED, new object[3] {TableName, DatabaseName, ServerName});
 		}
 
 		public override bool ImportData()
@@ -754,7 +754,7 @@ namespace GALVETIX.Common.DataLoader
 			sError = Validator.GetError(cmbServer);
 			if(sError.Length>0)
 			{
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_ERROR_SQLSERVER_SERVERMISSING, new object[0]);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_SQL_SERVER_NOT_VALID, new object[0]);
 				baseMessageBox.Show(ParentForm, sError, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				cmbServer.Focus();
 				cmbServer.SelectAll();
@@ -763,7 +763,7 @@ namespace GALVETIX.Common.DataLoader
 			sError = Validator.GetError(btnConnect);
 			if(sError.Length>0)
 			{
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_ERROR_SQLSERVER_REQDISCONNECTED, new object[0]);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_NO_SQL_SERVER_CONNECTION, new object[0]);
 				baseMessageBox.Show(ParentForm, sError, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				btnConnect.Focus();
 				return false;
@@ -771,7 +771,7 @@ namespace GALVETIX.Common.DataLoader
 			sError = Validator.GetError(cmbDatabase);
 			if(sError.Length>0)
 			{
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_ERROR_SQLSERVER_REQDATABASE, new object[0]);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_SQL_SERVER_DATABASE_NOT_VALID, new object[0]);
 				baseMessageBox.Show(ParentForm, sError, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				cmbDatabase.Focus();
 				cmbDatabase.SelectAll();
@@ -780,7 +780,7 @@ namespace GALVETIX.Common.DataLoader
 			sError = Validator.GetError(cmbTable);
 			if(sError.Length>0)
 			{
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_ERROR_SQLSERVERTABLE_MISSING, new object[0]);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_SQL_SERVER_TABLE_NOT_VALID, new object[0]);
 				baseMessageBox.Show(ParentForm, sError, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				cmbTable.Focus();
 				cmbTable.SelectAll();
@@ -791,12 +791,12 @@ namespace GALVETIX.Common.DataLoader
 			// PreviewErrorText tells which step is unfinished; for example panelNoDatabase after a
 			// connect puts the error on cmbDatabase. Any other text falls through and validation
 			// passes.
-			if(panelFilePreview.FileStatus != ctlFilePreview.FileStatusEnum.FILE_OK)
+			if(panelFilePreview.FileStatus != ctlFilePreview.FileStatusEnum.StatusTableOk)
 			{
 				if(panelFilePreview.PreviewErrorText==GlobalFunctions.AssemblyResourceManager.GetString("panelNoServer"))
 				{
 					sError = SetError( panelFilePreview, "errorNoServer", null, true);
-					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_ERROR_SQLSERVER_DDLRECOVERTABLE, new object[0]);
+					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_NO_SQL_SERVER_NAME, new object[0]);
 					Validator.SetError(cmbServer, sError);
 					cmbServer.Focus();
 					return false;
@@ -804,7 +804,7 @@ namespace GALVETIX.Common.DataLoader
 				else if(panelFilePreview.PreviewErrorText==GlobalFunctions.AssemblyResourceManager.GetString("panelNoConnectionServer"))
 				{
 					sError = SetError( panelFilePreview, "errorNoConnection", null, true);
-					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_ERROR_SQLSERVER_REQDISCONNECTED, new object[0]);
+					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_NO_SQL_SERVER_CONNECTION, new object[0]);
 					Validator.SetError(btnConnect, sError);
 					btnConnect.Focus();
 					return false;
@@ -812,7 +812,7 @@ namespace GALVETIX.Common.DataLoader
 				else if(panelFilePreview.PreviewErrorText==GlobalFunctions.AssemblyResourceManager.GetString("panelNoDatabase"))
 				{
 					sError = SetError( panelFilePreview, "errorNoTable", null, true);
-					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_ERROR_SQLSERVER_DDLTABLEINDEXREAD, new object[0]);
+					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_NO_SQL_SERVER_DATABASE, new object[0]);
 					Validator.SetError(cmbDatabase, sError);
 					cmbDatabase.Focus();
 					cmbDatabase.SelectAll();
@@ -821,7 +821,7 @@ namespace GALVETIX.Common.DataLoader
 				else if(panelFilePreview.PreviewErrorText==GlobalFunctions.AssemblyResourceManager.GetString("panelNoTable"))
 				{
 					sError = SetError( panelFilePreview, "errorNoTable", null, true);
-					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_ERROR_SQLSERVER_DDLCOLUMNCONSTRAINTREAD, new object[0]);
+					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_NO_SQL_SERVER_TABLE, new object[0]);
 					Validator.SetError(cmbTable, sError);
 					cmbTable.Focus();
 					cmbTable.SelectAll();
@@ -837,7 +837,7 @@ namespace GALVETIX.Common.DataLoader
 			{
 				// Deferred with BeginInvoke so the licence and access checks, and their message
 				// boxes, run after the panel is shown.
-				BeginInvoke(new GUIUtil.NoParamMethod(PostVisibleChanged));
+				BeginInvoke(new Utils.GUIUtil.NoParamMethod(PostVisibleChanged));
 				MadeVisibleFirstTime = true;
 			}
 		}
@@ -865,7 +865,7 @@ namespace GALVETIX.Common.DataLoader
 				{
 					// A failed enumeration is only logged; the drop-down then stays empty and the
 					// user can still type a name.
-					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MSG_FIREWALLEXCEPTIONCAUGHT, new object[2] {ex.Message, ex.StackTrace});
+					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_LOADING_SQL_SERVER_LIST, new object[2] {ex.Message, ex.StackTrace});
 				}
 				cmbServer.SelectAll();
 				// Set even after a failure, so a failed enumeration is not retried on the next
@@ -874,7 +874,7 @@ namespace GALVETIX.Common.DataLoader
 
 				// we show the list again to get a correct position.
 				if(bWaitCursorShowed)
-					cmbServer.BeginInvoke(new GUIUtil.NoParamMethod(DropDownServer));
+					cmbServer.BeginInvoke(new Utils.GUIUtil.NoParamMethod(DropDownServer));
 			}
 		}
 
@@ -886,12 +886,12 @@ namespace GALVETIX.Common.DataLoader
 			if(cmbServer.Text.Length==0)
 			{
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoServer");
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_STATE_SQLSERVER_SERVERREMOVED, new object[0]);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ENTERED_EMPTY_SQL_SERVER, new object[0]);
 			}
 			else
 			{
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoConnectionServer");
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_STATE_SQLSERVER_SERVERCHANGED, new object[1] {cmbServer.Text});
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ENTERED_SQL_SERVER, new object[1] {cmbServer.Text});
 			}
 			SetNewServer();
 		}
@@ -902,7 +902,7 @@ namespace GALVETIX.Common.DataLoader
 			if(ResettingControls.Value)
 				return;
 			panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoConnectionServer");
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_STATE_SQLSERVER_SERVERSELECTED, new object[1] {cmbServer.Text});
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.SELECTED_SQL_SERVER, new object[1] {cmbServer.Text});
 			SetNewServer();
 		}
 
@@ -932,14 +932,14 @@ namespace GALVETIX.Common.DataLoader
 		{
 			if(ResettingControls.Value)
 				return;
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_STATE_SQLSERVER_DBSELECTED, new object[1] {cmbDatabase.Text});
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.SELECTED_SQL_SERVER_DATABASE, new object[1] {cmbDatabase.Text});
 			// A chosen database loads its tables through SetNewDatabase.
 			SetNewDatabase();
 		}
 
 		private void cmbDatabase_Validating(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_STATE_SQLSERVER_DBCHANGED, new object[1] {cmbDatabase.Text});
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ENTERED_SQL_SERVER_DATABASE, new object[1] {cmbDatabase.Text});
 			SetNewDatabase();
 		}
 
@@ -965,13 +965,13 @@ namespace GALVETIX.Common.DataLoader
 				return;
 			// A chosen table goes to SetNewTable, which checks for duplicates and loads the
 			// preview.
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_STATE_SQLSERVER_TABLESELECTED, new object[2] {cmbTable.Text, DatabaseName});
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.SELECTED_SQL_SERVER_TABLE, new object[2] {cmbTable.Text, DatabaseName});
 			SetNewTable();
 		}
 
 		private void cmbTable_Validating(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_STATE_SQLSERVER_TABLECHANGED, new object[2] {cmbTable.Text, DatabaseName});
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ENTERED_SQL_SERVER_TABLE, new object[2] {cmbTable.Text, DatabaseName});
 			SetNewTable();
 		}
 
@@ -996,7 +996,7 @@ namespace GALVETIX.Common.DataLoader
 		{
 			if(ResettingControls.Value)
 				return;
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, rdWindows.Checked?LOGMESSAGE.MSG_IMPORT_STATE_SQLSERVER_INTEGRATEDSECURITY:LOGMESSAGE.MSG_IMPORT_STATE_SQLSERVER_MIXEDSECURITY, new object[0]);
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, rdWindows.Checked?LOGMESSAGE.SECURITY_WINDOWS_SELECTED:LOGMESSAGE.SECURITY_SQLSERVER_SELECTED, new object[0]);
 			SetControlsAfterEditing();
 		}
 
@@ -1041,11 +1041,11 @@ namespace GALVETIX.Common.DataLoader
 							if(cmbDatabase.Items.Count==0)
 							{
 								sServer = SetError( panelFilePreview, "errorEmptyInstance", "panelEmptyInstance", true);
-								LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_ERROR_SQLSERVER_INSTANCEEMPTY, new object[1] {ServerName});
+								LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.SQL_SERVER_NO_DATABASES, new object[1] {ServerName});
 							}
 							else
 							{
-								LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_STATE_SQLSERVER_SERVERCONNECTED, new object[1] {ServerName});
+								LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.SQL_SERVER_DATABASES_LOADED, new object[1] {ServerName});
 								panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoDatabase");
 							}
 						}
@@ -1093,27 +1093,27 @@ namespace GALVETIX.Common.DataLoader
 				Validator.SetError(cmbServer, string.Empty);
 				Validator.SetError(cmbDatabase, string.Empty);
 				Validator.SetError(cmbTable, string.Empty);
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_STATE_SQLSERVER_SERVERDISCONNECTED, new object[1] {ServerName});
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.SQL_SERVER_DATABASES_UNLOADED, new object[1] {ServerName});
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoConnectionServer");
 				SetDisconnected();
 			}
 			EnableControls();
 		}
 
-		private void DataLoader_ImportSchemaError(ERRORCODE error, string errorData, Exception e) 
+		private void DataLoader_ImportSchemaError(DataParser.ERRORCODE error, string errorData, Exception e) 
 		{
 			// Stops the wait cursor before any message box is shown.
 			WaitCursor.Stop();
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, BrowsingEnabled?LOGMESSAGE.MSG_IMPORT_ERROR_SQLSERVER_INSTANCEDDLREAD:LOGMESSAGE.MSG_IMPORT_DISCONNECTED_SQLSERVER_INSTANCEDDLREAD, new object[]{
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, BrowsingEnabled?LOGMESSAGE.ERROR_LOADING_SQL_SERVER_DATABASES:LOGMESSAGE.ERROR_PINGING_SQL_SERVER, new object[]{
 								    error, cmbServer.Text, e.Message, e.StackTrace});
 
 			// Only a connection failure shows the loader's error dialog; any other error shows the
 			// read-databases warning and sets the text that btnConnect_Click treats as
 			// connected-with-error.
-			if(error == ERRORCODE.MSG_WARNING_SQLSERVER_CANNOTCONNECT_SERVER) 
+			if(error == DataParser.ERRORCODE.IMPORTDATA_OPEN) 
 			{
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoConnectionServer");
-				baseMessageBox.ShowError(ParentForm, error, pnlImportBase.AppStatus, string.Empty, e);
+				baseMessageBox.ShowError(ParentForm, (Mapper.ERRORCODE)error, pnlImportBase.AppStatus, string.Empty, e);
 			}
 			else
 			{
@@ -1122,30 +1122,30 @@ namespace GALVETIX.Common.DataLoader
 			}
 		}
 
-		private void DataLoader_ImportDatabaseSchemaError(ERRORCODE error, string errorData, Exception e) 
+		private void DataLoader_ImportDatabaseSchemaError(DataParser.ERRORCODE error, string errorData, Exception e) 
 		{
 			WaitCursor.Stop();
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, BrowsingEnabled?LOGMESSAGE.MSG_IMPORT_ERROR_SQLSERVER_TABLEDDLREAD:LOGMESSAGE.MSG_IMPORT_DISCONNECTED_SQLSERVER_TABLEDDLREAD, new object[]{
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, BrowsingEnabled?LOGMESSAGE.ERROR_LOADING_SQL_SERVER_TABLES:LOGMESSAGE.ERROR_PINGING_SQL_SERVER_TABLES, new object[]{
 								    error, cmbDatabase.Text, ServerName, e.Message, e.StackTrace});
 			// panelNoConnectionServer is the signal that SetNewDatabase reads to drop the
 			// connection.
-			if(error == ERRORCODE.MSG_WARNING_SQLSERVER_CANNOTCONNECT_SERVER) 
+			if(error == DataParser.ERRORCODE.IMPORTDATA_OPEN) 
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoConnectionServer");
-			baseMessageBox.ShowError(ParentForm, error, pnlImportBase.AppStatus, string.Empty, e);
+			baseMessageBox.ShowError(ParentForm, (Mapper.ERRORCODE)error, pnlImportBase.AppStatus, string.Empty, e);
 		}
 
-		private void DataLoader_ImportError(ERRORCODE error, string errorData, Exception e) 
+		private void DataLoader_ImportError(DataParser.ERRORCODE error, string errorData, Exception e) 
 		{
 			WaitCursor.Stop();
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_SQLSERVER_DATALOADFAIL, new object[]{
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_LOADING_SQL_SERVER_TABLE, new object[]{
 								    error, cmbTable.Text, DatabaseName, ServerName, e.Message, e.StackTrace});
 
-			if(error == ERRORCODE.MSG_WARNING_SQLSERVER_CANNOTCONNECT_SERVER)
+			if(error == DataParser.ERRORCODE.IMPORTDATA_OPEN)
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoConnectionServer");
 			// SelectLoadedData holds NoErrorMsg so that restoring a table does not pop up an error
 			// dialog.
 			if(!NoErrorMsg.Value)
-				baseMessageBox.ShowError(ParentForm, error, pnlImportBase.AppStatus, string.Empty, e);
+				baseMessageBox.ShowError(ParentForm, (Mapper.ERRORCODE)error, pnlImportBase.AppStatus, string.Empty, e);
 		}
 		#endregion
 
@@ -1273,7 +1273,7 @@ namespace GALVETIX.Common.DataLoader
 			{
 				SetDatabaseCombo( string.Empty);
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoDatabase");
-				LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_STATE_SQLSERVER_EMPTYDBSELECTED, new object[0]);
+				LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.EMPTY_SQL_SERVER_DATABASE, new object[0]);
 			}
 			else if(!FillTables())
 			{
@@ -1294,7 +1294,7 @@ namespace GALVETIX.Common.DataLoader
 					// The final false argument differs from the empty-database call; what SetError
 					// does with it is not decided here.
 					sError = SetError( panelFilePreview, "errorWrongDatabase", "panelWrongDatabase", false);
-					LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_ERROR_SQLSERVER_DDLTABLEINDEXBADREAD, new object[1] {cmbDatabase.Text});
+					LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.WRONG_SQL_SERVER_DATABASE, new object[1] {cmbDatabase.Text});
 				}
 			}
 			// Always called, so a success with sError empty clears an earlier database error.
@@ -1336,12 +1336,12 @@ namespace GALVETIX.Common.DataLoader
 						if(cmbTable.Items.Count==0)
 						{
 							SetError( panelFilePreview, "errorEmptyDatabase", "panelEmptyDatabase", true);
-							LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_SQLSERVER_DDLTABLETOBE_EMPTY, new object[1] {cmbDatabase.Text});
+							LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.SQL_SERVER_DATABASE_IS_EMPTY, new object[1] {cmbDatabase.Text});
 							ret=false;
 						}
 						else
 						{
-							LoggerWrapper.LogVerbose(  pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_SQLSERVER_DDLTABLETOBE_OK, new object[1] {cmbDatabase.Text});
+							LoggerWrapper.LogVerbose(  pnlImportBase.Logger, LOGMESSAGE.SQL_SERVER_TABLES_LOADED, new object[1] {cmbDatabase.Text});
 							panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoTable");
 						}
 					}
@@ -1374,13 +1374,13 @@ namespace GALVETIX.Common.DataLoader
 			if(pnlImportBase.Files.Contains(ConstructFileName(ServerName, DatabaseName, cmbTable.Text)))
 			{
 				sError = SetError( panelFilePreview, "errorDuplicateTable", "panelDuplicateTable", true);
-				LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_ERROR_SQLSERVER_TABLEREPEATED, new object[1] {cmbTable.Text});
+				LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.DUPLICATE_SQL_SERVER_TABLE, new object[1] {cmbTable.Text});
 			}
 			else if(cmbTable.Text.Length==0)
 			{
 				SetTableCombo( string.Empty);
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoTable");
-				LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_SQLSERVER_TABLESEL_EMPTY, new object[1] {DatabaseName});
+				LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.EMPTY_SQL_SERVER_TABLE, new object[1] {DatabaseName});
 			}
 			else if(!FillPreviewControl())
 			{
@@ -1393,7 +1393,7 @@ namespace GALVETIX.Common.DataLoader
 				{
 					// Any other failure is reported as a wrong table on cmbTable.
 					sError = SetError( panelFilePreview, "errorWrongTable", "panelWrongTable", false);
-					LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_ERROR_SQLSERVER_DDLCOLUMNCONSTRAINTBADREAD, new object[2] {cmbTable.Text, DatabaseName});
+					LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.WRONG_SQL_SERVER_TABLE, new object[2] {cmbTable.Text, DatabaseName});
 				}
 			}
 			// Always called, so a successful load clears an earlier table error.
@@ -1427,9 +1427,9 @@ namespace GALVETIX.Common.DataLoader
 					// FileName uses the same key that SetNewTable checks against
 					// pnlImportBase.Files for duplicates.
 					FileName = ConstructFileName(ServerName, DatabaseName, TableName);
-					panelFilePreview.FileStatus=ctlFilePreview.FileStatusEnum.FILE_OK;
+					panelFilePreview.FileStatus=ctlFilePreview.FileStatusEnum.StatusTableOk;
 
-					LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_SQLSERVER_INTERNALDATALOAD_OK, new object[1] {TableName});
+					LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.SQL_SERVER_TABLE_LOADED, new object[1] {TableName});
 				}
 				catch(Exception) {ret= false;}
 				DataLoader.ImportError-=handler;
@@ -1499,7 +1499,7 @@ namespace GALVETIX.Common.DataLoader
 							}
 							if(cmbDatabase.Items.Count==0)
 							{
-								LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_SQLSERVER_NONEXISTENTINSTANCE, new object[1] {sServer});
+								LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_SQL_SERVER_IS_EMPTY, new object[1] {sServer});
 								// A server with no databases leaves the panel unconnected and
 								// skips restoring the combos below.
 								return;
@@ -1516,7 +1516,7 @@ namespace GALVETIX.Common.DataLoader
 				}
 				catch(Exception e)
 				{
-					LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_SQLSERVER_NONEXISTENTINSTANCE2, new object[2] {sServer, e.InnerException.Message});
+					LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_SQL_SERVER_CANNOT_CONNECT, new object[2] {sServer, e.InnerException.Message});
 					return;
 				}
 				// Reached only when the server answered; a failure returns earlier without setting
@@ -1525,7 +1525,7 @@ namespace GALVETIX.Common.DataLoader
 			}
 			else
 			{
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_SQLSERVER_INTEGRATEDSECURITY, new object[1] {sServer});
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_SQL_SERVER_REQUIRES_PASSWORD, new object[1] {sServer});
 				_lastServerName = sServer;
 				_lastDatabaseName = sDatabase;
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoConnectionServer");
@@ -1555,7 +1555,7 @@ namespace GALVETIX.Common.DataLoader
 						cmbTable.Items.AddRange( (string[]) ((SQLServerLoader)DataLoader).LoadTables( server, null, null, database).ToArray(typeof(string)));
 					if(cmbTable.Items.Count==0)
 					{
-						LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_SQLSERVER_NONEXISTENTDATABASE, new object[2] {database, server});
+						LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_SQL_SERVER_DATABASE_IS_EMPTY, new object[2] {database, server});
 						panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoDatabase");
 						return;
 					}
@@ -1564,7 +1564,7 @@ namespace GALVETIX.Common.DataLoader
 				{
 					((SQLServerLoader)DataLoader).PingDatabase( server, null, null, database);
 				}
-				LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_SQLSERVER_LASTDATABASE, new object[2] {database, server});
+				LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_SQL_SERVER_DB_IS_LOADED, new object[2] {database, server});
 				// The database combo is set only after the check passes; otherwise DatabaseName
 				// stays empty and the user has to choose again.
 				SetDatabaseCombo( database);
@@ -1574,7 +1574,7 @@ namespace GALVETIX.Common.DataLoader
 			{
 				// Failures are only logged; the caller stays connected to the server with no
 				// database selected.
-				LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_SQLSERVER_NONEXISTENTDATABASE2, new object[2] {database, server});
+				LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_SQL_SERVER_CANNOT_LOAD_DB, new object[2] {database, server});
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoDatabase");
 				return;
 			}
@@ -1597,7 +1597,7 @@ namespace GALVETIX.Common.DataLoader
 				DisablePanel();
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNotLicensedToUse");
 
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_NOT_ALLOWED, new object[0]);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_SQL_SERVER_NO_LICENSE_TO_USE, new object[0]);
 				baseMessageBox.Show(ParentForm, string.Format(GlobalFunctions.AssemblyResourceManager.GetString("errorNotLicensedToUse"), GlobalFunctions.AssemblyResourceManager.GetString("errorSQLServer")),
 					MessageBoxButtons.OK,MessageBoxIcon.Warning);
 				return;
@@ -1607,14 +1607,14 @@ namespace GALVETIX.Common.DataLoader
 				DisablePanel();
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoDatabaseAccess");
 
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_SQLSERVER_DOMAINFAIL, new object[0]);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_SQL_SERVER_MDAC_NOT_INSTALLED, new object[0]);
 				baseMessageBox.Show(ParentForm, string.Format(GlobalFunctions.AssemblyResourceManager.GetString("errorMDACNotInstalled"), GlobalFunctions.AssemblyResourceManager.GetString("errorSQLServer")), MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
 			}
 			BrowsingEnabled = ((SQLServerLoader) DataLoader).IsBrowsingEnabled();
 			if(!BrowsingEnabled) 
 			{
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MSG_IMPORT_SQLSERVER_BROWSERSERVICEOFF, new object[0]);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.SQL_SERVER_CONNECTIVITY_OFF, new object[0]);
 				// The warning that browsing is off appears only when no server was restored, since
 				// a restored server can still be connected by name.
 				if(ServerName==string.Empty)

@@ -141,7 +141,7 @@ namespace GALVETIX.Common.DataLoader
 			this.panelFilePreview.Data = null;
 			this.panelFilePreview.Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("panelFilePreview.Dock")));
 			this.panelFilePreview.Enabled = ((bool)(resources.GetObject("panelFilePreview.Enabled")));
-			this.panelFilePreview.FileStatus = GALVETIX.Common.GUI.Controls.ctlFilePreview.FileStatusEnum.fsNoFile;
+			this.panelFilePreview.FileStatus = GALVETIX.Common.GUI.Controls.ctlFilePreview.FileStatusEnum.StatusError;
 			this.panelFilePreview.Font = ((System.Drawing.Font)(resources.GetObject("panelFilePreview.Font")));
 			this.panelFilePreview.HiddenColumnsProperty = "";
 			this.panelFilePreview.ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("panelFilePreview.ImeMode")));
@@ -357,13 +357,13 @@ namespace GALVETIX.Common.DataLoader
 						{
 							WaitCursor.Stop();
 							SetError(panelFilePreview, "errorEmptyFile", "panelEmptyFile", true);
-							LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.FILEEMPTY_FILENAME, filename);
+							LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.DATA_FILE_IS_EMPTY, filename);
 							fOk = false;
 							iReadFileStep = ReadFileSteps.rfFileEmpty;
 						}
 						else
 						{
-							LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.GOODFILEREAD_FILENAME, filename);
+							LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.DATA_FILE_LOADED, filename);
 							// Only a non-empty preview reaches CompleteFileRead, which clamps the
 							// skip and header settings to the new line count.
 							CompleteFileRead();
@@ -400,7 +400,7 @@ namespace GALVETIX.Common.DataLoader
 				// value, and the other panels branch on iStep first.
 				iStep = PostSelectFileSteps.psDuplicateFile;
 				SetError(panelFilePreview, "errorDuplicateFile", "panelDuplicateFile", true);
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.DUPLICATEFILE_FILENAME, FilePath);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.FILE_ALREADY_EXISTS, FilePath);
 			}
 			else
 			{
@@ -411,7 +411,7 @@ namespace GALVETIX.Common.DataLoader
 					// check if this is a binary file
 					if (IsBinary)
 					{
-						LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.BINARYFILE_FILENAME, FilePath);
+						LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.PROMPT_DATA_FILE_IS_BINARY, FilePath);
 
 						// Answering No keeps the preview but replaces its error text with the
 						// binary message, which SetFileValidator later turns into the
@@ -419,13 +419,13 @@ namespace GALVETIX.Common.DataLoader
 						if (baseMessageBox.Show(this.ParentForm, GlobalFunctions.AssemblyResourceManager.GetString("promptBinaryFile"), MessageBoxButtons.YesNo,
 							MessageBoxIcon.Question) == DialogResult.No)
 						{
-							LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.BINARYFILE_DECLINED);
+							LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.CANCELLED_DATA_FILE_IS_BINARY);
 							panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelBinaryFile");
 							iStep = PostSelectFileSteps.psBinaryFileRejected;
 						}
 						else
 						{
-							LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.BINARYFILE_ACCEPTED);
+							LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ACCEPTED_DATA_FILE_IS_BINARY);
 							iStep = PostSelectFileSteps.psBinaryFileAccepted;
 						}
 					}
@@ -527,7 +527,7 @@ namespace GALVETIX.Common.DataLoader
 			string strError = Validator.GetError(btnBrowseForFile);
 			if (strError.Length > 0)
 			{
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.VALIDATE_PROBLEM);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_FILE_NOT_VALID);
 				baseMessageBox.Show(this.ParentForm, strError, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				btnBrowseForFile.Focus();
 
@@ -539,7 +539,7 @@ namespace GALVETIX.Common.DataLoader
 			if (SkipLines + (chkHeader.Checked ? 1 : 0) >= panelFilePreview.FilePreview.Count)
 			{
 				strError = SetError(null, "errorSkipLines", null, false);
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.OUTOFBOUNDS_LINENUMBER, SkipLines,
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_TOO_MANY_SKIPPED_LINES, SkipLines,
 					panelFilePreview.FilePreview.Count);
 			}
 
@@ -572,13 +572,13 @@ namespace GALVETIX.Common.DataLoader
 		/// </summary>
 		private void CompleteFileRead()
 		{
-			panelFilePreview.FileStatus = ctlFilePreview.FileStatusEnum.fsOK;
+			panelFilePreview.FileStatus = ctlFilePreview.FileStatusEnum.StatusOk;
 
 			// A new file can be shorter than the last one. For example, skip 3 with a 3-line file
 			// gives 3 >= 3, so both controls go back to skip 0 with no header.
 			if (numSkipLines.Value + (chkHeader.Checked ? 1 : 0) >= panelFilePreview.FilePreview.Count)
 			{
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.OUTOFBOUNDS_RESET,
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_LINES_INVALID,
 					numSkipLines.Value, chkHeader.Checked, panelFilePreview.FilePreview.Count);
 
 				// The change handlers return early while ResettingControls.Value is true, so this
@@ -607,11 +607,11 @@ namespace GALVETIX.Common.DataLoader
 		private void UpdateControls()
 		{
 			lblSkipLines.Enabled = lblSkipLines2.Enabled = numSkipLines.Enabled = chkHeader.Enabled = 
-				chkCustomFormat.Enabled = (panelFilePreview.FileStatus == ctlFilePreview.FileStatusEnum.fsOK);
+				chkCustomFormat.Enabled = (panelFilePreview.FileStatus == ctlFilePreview.FileStatusEnum.StatusOk);
 
 			// Customize needs both a good file and the custom-format box checked. The other
 			// options need only a good file.
-			btnCustomize.Enabled = (panelFilePreview.FileStatus == ctlFilePreview.FileStatusEnum.fsOK) && chkCustomFormat.Checked;
+			btnCustomize.Enabled = (panelFilePreview.FileStatus == ctlFilePreview.FileStatusEnum.StatusOk) && chkCustomFormat.Checked;
 		}
 
 		/// <summary>
@@ -625,7 +625,7 @@ namespace GALVETIX.Common.DataLoader
 			}
 
 			SetSkipLines();
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.SKIPLINES, SkipLines);
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.SET_SKIPPED_LINES, SkipLines);
 			Validator.SetError(chkHeader, "");
 		}
 
@@ -641,7 +641,7 @@ namespace GALVETIX.Common.DataLoader
 
 			SetUseHeader();
 			SetSkipLinesMaximum();
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.USEHEADER, LoggerWrapper.LogText(UseHeader ? LOGMESSAGE.TRUE : LOGMESSAGE.FALSE));
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.SET_USE_HEADER_FLAG, LoggerWrapper.LogText(UseHeader ? LOGMESSAGE.ON : LOGMESSAGE.OFF));
 			Validator.SetError(chkHeader, "");
 		}
 
@@ -652,7 +652,7 @@ namespace GALVETIX.Common.DataLoader
 				return;
 			}
 
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.CUSTOMFORMAT, LoggerWrapper.LogText(CustomFormat ? LOGMESSAGE.TRUE : LOGMESSAGE.FALSE));
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.SET_CUSTOM_FORMAT_FLAG, LoggerWrapper.LogText(CustomFormat ? LOGMESSAGE.ON : LOGMESSAGE.OFF));
 			// UpdateControls has to run before PerformClick, because Windows Forms ignores
 			// PerformClick on a button that cannot be selected, and btnCustomize is enabled only
 			// once the box is checked.
@@ -678,11 +678,11 @@ namespace GALVETIX.Common.DataLoader
 		{
 			if (bSuccess)
 			{
-				LoggerWrapper.LogScarce(pnlImportBase.Logger, LOGMESSAGE.FILELOADEDOK_FILENAME, FilePath);
+				LoggerWrapper.LogScarce(pnlImportBase.Logger, LOGMESSAGE.DATA_SUCCESSFULLY_IMPORTED, FilePath);
 			}
 			else
 			{
-				LoggerWrapper.LogScarce(pnlImportBase.Logger, LOGMESSAGE.FILELOADEDBAD_FILENAME, FilePath);	
+				LoggerWrapper.LogScarce(pnlImportBase.Logger, LOGMESSAGE.IMPORT_CANCELLED, FilePath);	
 			}
 		}
 
@@ -711,7 +711,7 @@ namespace GALVETIX.Common.DataLoader
 					}
 				}
 
-				LoggerWrapper.LogScarce(pnlImportBase.Logger, LOGMESSAGE.LOCALESETTINGS_DATA, Thread.CurrentThread.CurrentCulture.EnglishName,
+				LoggerWrapper.LogScarce(pnlImportBase.Logger, LOGMESSAGE.IMPORT_PARAMETERS, Thread.CurrentThread.CurrentCulture.EnglishName,
 					loader.NumberDecimalSeparator, loader.NumberGroupSeparator);
 
 				return loader.ImportData(FilePath);
@@ -742,10 +742,10 @@ namespace GALVETIX.Common.DataLoader
 			// Reports a loader error raised in the middle of a read. It marks the preview with the
 			// read-error text that SetFileValidator maps to errorReadFile, then shows the error.
 			WaitCursor.Stop();
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.EXCEPTION_MIDSTREAM, error, errorData, e.Message, e.StackTrace);
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_LOADING_DATA_FILE, error, errorData, e.Message, e.StackTrace);
 
 			panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelErrorRead");
-			baseMessageBox.ShowError(this.ParentForm, error, pnlImportBase.AppStatus, errorData, e);
+			baseMessageBox.ShowError(this.ParentForm, (Mapper.ERRORCODE)error, pnlImportBase.AppStatus, errorData, e);
 		}
 
 		private void SetFileValidator()
@@ -753,7 +753,7 @@ namespace GALVETIX.Common.DataLoader
 			string message = string.Empty;
 
 			// configure the validator
-			if (panelFilePreview.FileStatus != ctlFilePreview.FileStatusEnum.fsOK)
+			if (panelFilePreview.FileStatus != ctlFilePreview.FileStatusEnum.StatusOk)
 			{
 				// The message is chosen by comparing the preview's error text with the resource
 				// strings set elsewhere on this page. Any other text, such as panelNoFile, leaves
@@ -849,14 +849,14 @@ namespace GALVETIX.Common.DataLoader
 			{
 				_decimalSeparator = dlg.NumberDecimalSeparator;
 				_groupSeparator = dlg.NumberGroupSeparator;
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.CUSTOMIZE_FORMAT_OK, _decimalSeparator, _groupSeparator);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ACCEPTED_CUSTOMIZE_FORMAT, _decimalSeparator, _groupSeparator);
 
 				// store the separators
 				_loader.SaveTo("regoptions", pnlImportBase.Logger);
 			}
 			else
 			{
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.CUSTOMIZE_FORMAT_CANCEL);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.CANCELLED_CUSTOMIZE_FORMAT);
 			}
 		}
 
