@@ -119,7 +119,7 @@ namespace GALVETIX.Common.Mapper
     {
         /// <summary>
         /// Holds a state and a resource key. Text builds a new ResourceManager over this assembly's
-        /// "NS.Common.Mapper.Statuses" resources on every read and uses the current UI culture. A
+        /// Constants.cszStatusResourceFile resources on every read and uses the current UI culture. A
         /// culture change at run time therefore shows in later texts, and a key missing from the
         /// resources gives null.
         /// </summary>
@@ -134,7 +134,7 @@ namespace GALVETIX.Common.Mapper
                 _text = text;
             }
             public STATUS Code { get { return _code; } }
-            public string Text { get { return new ResourceManager("NS.Common.Mapper.Statuses", Assembly.GetExecutingAssembly()).GetString(_text); } }
+            public string Text { get { return new ResourceManager(Constants.cszStatusResourceFile, Assembly.GetExecutingAssembly()).GetString(_text); } }
         };
 
         private STATUS _currentstatus;
