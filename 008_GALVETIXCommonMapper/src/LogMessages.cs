@@ -446,7 +446,7 @@ namespace GALVETIX.Common.Mapper
                 new LogMessageStruct(LOGMESSAGE.IMPORT_CANCELLED, LogMessageSeverity.Info, "Import of file \"{0}\" was cancelled."),
                 new LogMessageStruct(LOGMESSAGE.DATA_FILE_IS_EMPTY, LogMessageSeverity.Warning, "The data file \"{0}\" is empty."),
                 new LogMessageStruct(LOGMESSAGE.DATA_FILE_LOADED, LogMessageSeverity.Info, "Contents of data file \"{0}\" was successfully loaded into an internal array."),
-                new LogMessageStruct(LOGMESSAGE.ERROR_LOADING_DATA_FILE, LogMessageSeverity.Error, "Error {0} while loading preview of the data file \"{1}\"." + Environment.NewLine + "{2}" + Environment.NewLine + "{2}"),
+                new LogMessageStruct(LOGMESSAGE.ERROR_LOADING_DATA_FILE, LogMessageSeverity.Error, "Error {0} while loading preview of the data file \"{1}\"." + Environment.NewLine + "{2}" + Environment.NewLine + "{3}"),
                 new LogMessageStruct(LOGMESSAGE.PROMPT_DATA_FILE_IS_BINARY, LogMessageSeverity.Warning, "The data file \"{0}\" is binary. Asking the user if he wants to continue."),
                 new LogMessageStruct(LOGMESSAGE.CANCELLED_DATA_FILE_IS_BINARY, LogMessageSeverity.Info, "User has decided not to continue with the file. Marking the file as invalid."),
                 new LogMessageStruct(LOGMESSAGE.ACCEPTED_DATA_FILE_IS_BINARY, LogMessageSeverity.Info, "User has decided to continue with the binary file."),
