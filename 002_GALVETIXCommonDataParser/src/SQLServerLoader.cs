@@ -308,12 +308,12 @@ namespace GALVETIX.Common.DataParser
 					// CopyRows reads it.
 					int iColumnType = 
 						GlobalDataFunctions.IsDataColumnNumeric(data.Columns[i]) ? 
-						(int) Constants.ColumnType.Number : 
+						(int) GlobalConstants.ciColumnTypeNumber : 
 						GlobalDataFunctions.IsDataColumnDateTime(data.Columns[i]) ? 
-						(int) Constants.ColumnType.DateTime : 
-						(int) Constants.ColumnType.String;
+						(int) GlobalConstants.ciColumnTypeDateTime : 
+						(int) GlobalConstants.ciColumnTypeLiteral;
 						
-					col.ExtendedProperties[(object)Constants.cszColumnType] = (object)iColumnType;
+					col.ExtendedProperties[(object)GlobalConstants.cszColumnType] = (object)iColumnType;
 
 					object columns = tblType.InvokeMember("Columns", System.Reflection.BindingFlags.GetProperty, null, tbl, null);
 					Type columnsType = columns.GetType();
@@ -344,9 +344,9 @@ namespace GALVETIX.Common.DataParser
 							Regex r = new Regex(@"^(\(?'?)([^'\)]*)('?\)?)$");
 							Match m=r.Match(dridefault.ToString());
 							if (m.Success)
-								col.DefaultValue = iColumnType == (int)Constants.ColumnType.DateTime ? 
+								col.DefaultValue = iColumnType == (int)GlobalConstants.ciColumnTypeDateTime ? 
 									Convert.ToDateTime(m.Groups[2].Captures[0].ToString()) :
-									iColumnType == (int)Constants.ColumnType.Number ? 
+									iColumnType == (int)GlobalConstants.ciColumnTypeNumber ? 
 									Convert.ToSingle(m.Groups[2].Captures[0].ToString()) :
 									(object) m.Groups[2].Captures[0].ToString();
 						}
@@ -355,7 +355,7 @@ namespace GALVETIX.Common.DataParser
 
 					// For number columns, the server's NumericScale seeds the precision property,
 					// and CopyRows can only raise it from there.
-					if (iColumnType == (int) Constants.ColumnType.Number)
+					if (iColumnType == (int) GlobalConstants.ciColumnTypeNumber)
 						col.ExtendedProperties[(object)Constants.cszColumnPrecision] = columnType.InvokeMember("NumericScale", System.Reflection.BindingFlags.GetProperty, null, column, null);
 		
 					parsed.Columns.Add(col);
@@ -386,12 +386,12 @@ namespace GALVETIX.Common.DataParser
 
 				int iColumnType = 
 					GlobalDataFunctions.IsDataColumnNumeric(data.Columns[i]) ? 
-					(int) Constants.ColumnType.Number : 
+					(int) GlobalConstants.ciColumnTypeNumber : 
 					GlobalDataFunctions.IsDataColumnDateTime(data.Columns[i]) ? 
-					(int) Constants.ColumnType.DateTime : 
-					(int) Constants.ColumnType.String;
+					(int) GlobalConstants.ciColumnTypeDateTime : 
+					(int) GlobalConstants.ciColumnTypeLiteral;
 						
-				col.ExtendedProperties[(object)Constants.cszColumnType] = (object)iColumnType;
+				col.ExtendedProperties[(object)GlobalConstants.cszColumnType] = (object)iColumnType;
 		
 				parsed.Columns.Add(col);
 			}
@@ -421,21 +421,21 @@ namespace GALVETIX.Common.DataParser
 						_parsed.Rows.Add(newRow);
 					}
 					if (! Convert.IsDBNull(data.Rows[_currentRecord][i]))
-						switch ((int) _parsed.Columns[i].ExtendedProperties[(object)Constants.cszColumnType])
+						switch ((int) _parsed.Columns[i].ExtendedProperties[(object)GlobalConstants.cszColumnType])
 						{
-							case (int) Constants.ColumnType.DateTime:
+							case (int) GlobalConstants.ciColumnTypeDateTime:
 								try
 								{
 									// HasDate becomes true once any value's date part differs from
 									// Constants.cdtDefaultDatabaseDate, and the OR keeps it true
 									// after that. Values that cannot be converted are ignored.
-									_parsed.Columns[i].ExtendedProperties[(object)Constants.cszHasDate] = 
-										Convert.ToBoolean(_parsed.Columns[i].ExtendedProperties[(object)Constants.cszHasDate]) ||
+									_parsed.Columns[i].ExtendedProperties[(object)Constants.cszColumnHasDate] = 
+										Convert.ToBoolean(_parsed.Columns[i].ExtendedProperties[(object)Constants.cszColumnHasDate]) ||
 										(Convert.ToDateTime(data.Rows[_currentRecord][i]).Date != Constants.cdtDefaultDatabaseDate.Date);
 								}
 								catch (Exception) {} // do nothing
 								break;
-							case (int) Constants.ColumnType.Number:
+							case (int) GlobalConstants.ciColumnTypeNumber:
 								try
 								{
 									// The conversion acts as a check: a value that cannot become a

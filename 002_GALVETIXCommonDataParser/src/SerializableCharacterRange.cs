@@ -1,6 +1,7 @@
 /*
  * Wraps a System.Drawing CharacterRange in a struct. Its First and Length properties read and
- * write the wrapped range, and GetObjectData writes both values under the names First and Length.
+ * write the wrapped range, and GetObjectData writes both values under the names First and Length,
+ * which the serialization constructor reads back.
  */
 using System;
 using System.Drawing;
@@ -14,6 +15,23 @@ namespace GALVETIX.Common.DataParser
 		#region Private Members
 
 		private CharacterRange range;
+
+		#endregion
+
+		#region Constructors
+
+		public SerializableCharacterRange(int First, int Length)
+		{
+			range = new CharacterRange(First, Length);
+		}
+
+		/// <summary>
+		/// Reads back the two values GetObjectData wrote.
+		/// </summary>
+		private SerializableCharacterRange(SerializationInfo info, StreamingContext context)
+		{
+			range = new CharacterRange(info.GetInt32("First"), info.GetInt32("Length"));
+		}
 
 		#endregion
 
