@@ -218,8 +218,9 @@ namespace GALVETIX.Common.DataParser.Streams
           return ItemString(item, mapItems, field);
 
         // Positions are compared with posLine after eating, so a position of 5 ends the field with
-        // the fifth char of the line, and that char is kept in the field.
-        if (loader.SeparatorPositions.IndexOf(posLine) >= 0)
+        // the fifth char of the line, and that char is kept in the field. A line break at a
+        // position still ends the line.
+        if (c != '\n' && c != '\r' && loader.SeparatorPositions.IndexOf(posLine) >= 0)
         {
           bSeparator = true;
           AppendChar(item, c, ref field, false);
