@@ -410,6 +410,21 @@ namespace GALVETIX.Common.GUI.Controls
             Refresh();
         }
 
+        /// <summary>
+        /// Lays the knob out in the largest square the control holds, leaving the 8 pixels around
+        /// it that the tick marks reach into (see getMarkerPoint), and shades it from light at the
+        /// top left to dark at the bottom right of the background colour.
+        /// </summary>
+        private void setDimensions()
+        {
+            int size = Math.Min(this.Width, this.Height);
+
+            rKnob = new Rectangle(8, 8, size - 16, size - 16);
+            pKnob = new Point(rKnob.X + rKnob.Width / 2, rKnob.Y + rKnob.Height / 2);
+            bKnob = new LinearGradientBrush(rKnob, KnobUtility.getLightColor(this.BackColor, 55),
+                KnobUtility.getDarkColor(this.BackColor, 55), LinearGradientMode.ForwardDiagonal);
+        }
+
         /* Calculates the new endpoint position of the circle based on the new value.
 		 */
         private Point getKnobPosition()

@@ -60,6 +60,21 @@ namespace GALVETIX.Common.GUI.Controls
             public Rectangle position;
             public Rectangle button;
         }
+        public NSSliderBar()
+        {
+            InitializeComponent();
+
+            minimum = 0;
+            maximum = 100;
+            fillColor = SystemColors.Highlight;
+            buttonWidth = 10;
+            orientation = Orientation.Horizontal;
+            SetStyle(ControlStyles.AllPaintingInWmPaint
+                | ControlStyles.UserPaint
+                | ControlStyles.DoubleBuffer
+                | ControlStyles.ResizeRedraw, true);
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && components != null)
@@ -181,6 +196,35 @@ namespace GALVETIX.Common.GUI.Controls
 
             return position;
         }
+        /// <summary>
+        /// The track leaves half a button at each end, so the button's centre runs from one end of
+        /// the track to the other; the filled part runs from the Minimum end to the button's centre,
+        /// inside the track's 2-pixel 3D border.
+        /// </summary>
+        protected void CalculateDrawRectangles()
+        {
+            Rectangle r = this.ClientRectangle;
+            int half = buttonWidth / 2;
+            float part = (position - minimum) / Range;
+
+            if (orientation == Orientation.Horizontal)
+            {
+                drawing.slider = new Rectangle(r.Left + half, r.Top, r.Width - 2 * half, r.Height);
+                int x = drawing.slider.Left + (int)(drawing.slider.Width * part);
+                drawing.position = new Rectangle(drawing.slider.Left + 2, drawing.slider.Top + 2,
+                    Math.Max(0, x - drawing.slider.Left - 2), Math.Max(0, drawing.slider.Height - 4));
+                drawing.button = new Rectangle(x - half, r.Top, buttonWidth, r.Height);
+            }
+            else
+            {
+                drawing.slider = new Rectangle(r.Left, r.Top + half, r.Width, r.Height - 2 * half);
+                int y = drawing.slider.Bottom - (int)(drawing.slider.Height * part);
+                drawing.position = new Rectangle(drawing.slider.Left + 2, y,
+                    Math.Max(0, drawing.slider.Width - 4), Math.Max(0, drawing.slider.Bottom - 2 - y));
+                drawing.button = new Rectangle(r.Left, y - half, r.Width, buttonWidth);
+            }
+        }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             Graphics grfx = e.Graphics;

@@ -1,0 +1,7 @@
+namespace GALVETIX.Common.GUI
+{
+	public class GUIUtil
+	{
+		public delegate void NoParamMethod();
+	}
+}
