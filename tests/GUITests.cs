@@ -66,19 +66,26 @@ namespace GALVETIX.Tests
          return c.PreProcessMessage( ref m );
       }
 
-      /// <summary>Runs act on the first visible form of type T once it is shown (by a modal call that follows).</summary>
+      /// <summary>Runs act on the last visible form of type T once it is shown (by a modal call that follows).</summary>
       public static void WhenShown<T>( Action<T> act ) where T : Form
       {
          var timer = new Timer { Interval = 50 };
          timer.Tick += ( s, e ) =>
          {
-            T form = Application.OpenForms.OfType<T>().FirstOrDefault( f => f.Visible );
+            T form = Application.OpenForms.OfType<T>().LastOrDefault( f => f.Visible );
             if ( form == null )
                return;
             timer.Dispose();
             act( form );
          };
          timer.Start();
+      }
+
+      /// <summary>The button of c or of its children with that text.</summary>
+      public static Button Button( Control c, string text )
+      {
+         return c.Controls.OfType<Button>().FirstOrDefault( b => b.Text == text )
+            ?? c.Controls.Cast<Control>().Select( child => Button( child, text ) ).FirstOrDefault( b => b != null );
       }
 
       public static bool Is( Color a, Color b )

@@ -433,7 +433,7 @@ namespace GALVETIX.Common.GUI.Controls
             // pointing down, and ends at 405, the lower right. Integer arithmetic truncates before
             // the offset: with the defaults and Value 10, 270*10/25 = 108, plus 135 gives 243
             // degrees, the upper left. Equal Minimum and Maximum make this integer division throw.
-            double degree = degreeConst * Value / (Maximum - Minimum);
+            double degree = degreeConst * (Value - Minimum) / (Maximum - Minimum);
             degree = (degree + degreeOffset) * Math.PI / degreePI;
 
             // The point lies on a circle 10 pixels inside the knob's radius, around the center of
@@ -448,7 +448,7 @@ namespace GALVETIX.Common.GUI.Controls
         {
             // Same angle mapping as getKnobPosition, applied to the tick value passed in, which
             // shadows the Value property.
-            double degree = degreeConst * Value / (Maximum - Minimum);
+            double degree = degreeConst * (Value - Minimum) / (Maximum - Minimum);
             degree = (degree + degreeOffset) * Math.PI / degreePI;
 
             // The radius is half the knob width plus 7 minus length. For a 40-pixel knob a large
@@ -474,7 +474,7 @@ namespace GALVETIX.Common.GUI.Controls
                 degree = (double)(pKnob.Y - p.Y) / (double)(pKnob.X - p.X);
                 degree = Math.Atan(degree);
                 degree = degree * 180 / Math.PI + 45;
-                val = (int)(degree * (Maximum - Minimum) / degreeConst);
+                val = Minimum + (int)(degree * (Maximum - Minimum) / degreeConst);
             }
             else if (p.X > pKnob.X)
             {
@@ -483,7 +483,7 @@ namespace GALVETIX.Common.GUI.Controls
                 degree = (double)(p.Y - pKnob.Y) / (double)(p.X - pKnob.X);
                 degree = Math.Atan(degree);
                 degree = 225 + degree * 180 / Math.PI;
-                val = (int)(degree * (Maximum - Minimum) / degreeConst);
+                val = Minimum + (int)(degree * (Maximum - Minimum) / degreeConst);
             }
             // Points below the knob give angles outside 0..270 and are pinned to the ends. A point
             // nearly straight down on the left gives about -45 degrees, value -4, clamped to
