@@ -1,14 +1,15 @@
 /*
  * Writes data on one line after a prefix: scalars by the DataFormatter settings, lists as
- * [a, b], maps as {key=value, ...}, nested to MaximumDepth. Null data writes nothing, not even the
- * prefix, so "{msg}{data}" ends at the message when there is no data.
+ * [a, b], maps as {key=value, ...}, nested to MaximumDepth. There is no prefix unless one is set;
+ * null data writes nothing, not even the prefix, so "{msg}{data}" ends at the message when there
+ * is no data.
  */
 using System.Collections;
 
 namespace GALVETIX.Common.Logger.Logging.DataFormatters {
 
     public sealed class FlatDataFormatter : GALVETIX.Common.Logger.Logging.DataFormatter {
-        private string prefix = " ";
+        private string prefix = null;
 
         public string Prefix {
             get {

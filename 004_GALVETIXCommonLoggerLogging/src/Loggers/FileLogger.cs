@@ -295,9 +295,9 @@ namespace GALVETIX.Common.Logger.Logging.Loggers {
 				// a placeholder event yields it and it is created once here instead of per write.
 				new System.IO.FileInfo(pattern.Format(new Event(Level.Info, "dummy", (object)null, (string)null, (string)null))).Directory.Create();
 			}
-			// Only an unbuffered static path keeps a writer open for the logger's lifetime;
-			// buffered static batches open their own writer.
-			if (isFilePathStatic && ! IsBufferingEnabled) {
+			// Only an unbuffered static path without file closing keeps a writer open for the
+			// logger's lifetime; buffered static batches and closing writes open their own writer.
+			if (isFilePathStatic && ! IsBufferingEnabled && ! isFileClosingEnabled) {
 				streamWriter = new System.IO.StreamWriter(filePath, true, encoding, 4096);
 			}
 		}
@@ -308,6 +308,8 @@ namespace GALVETIX.Common.Logger.Logging.Loggers {
 					streamWriter.Close();
 				}
 				catch {}
+				// Write opens a new writer after a reopen instead of using the closed one.
+				streamWriter = null;
 			}
 			// The cache is static, so clearing it makes every FileLogger recreate directories on
 			// next use, not only this one.
@@ -410,8 +412,9 @@ namespace GALVETIX.Common.Logger.Logging.Loggers {
 					streamWriter.Write(eventFormatter.Format(_event));
 					if (isArchivingEnabled) {
 						// The flush pushes buffered text to the file before its length is compared
-						// with the limit.
+						// with the limit; Refresh drops the length FileInfo cached earlier.
 						streamWriter.Flush();
+						file.Refresh();
 						if (file.Length > maximumFileSize) {
 							// The writer is closed before the move; a new writer on the same path
 							// then starts a fresh file.
@@ -425,6 +428,8 @@ namespace GALVETIX.Common.Logger.Logging.Loggers {
 								file.MoveTo(archiveFilePath);
 							}
 							catch {}
+							// MoveTo pointed file at the archive; the log path gets a FileInfo again.
+							file = new System.IO.FileInfo(filePath);
 							streamWriter = new System.IO.StreamWriter(filePath, true, encoding, 4096);
 						}
 					}
