@@ -5,6 +5,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using GALVETIX.Common.DataLoader;
 using GALVETIX.Common.DataParser;
@@ -106,11 +107,16 @@ namespace GALVETIX.Tests
          return (TextFileLoader)panel.DataLoader;
       }
 
-      /// <summary>Runs act and answers each modal window it opens; gives the number answered.</summary>
+      /// <summary>
+      /// Runs act and answers each modal window it opens; gives the number answered. A failure in
+      /// answer cancels that window and is thrown when act is done.
+      /// </summary>
       internal static int Modals( Action act, Action<Form> answer )
       {
          int count = 0;
-         var seen = new List<Form>();
+         Exception error = null;
+         // windows open before act are not act's
+         List<Form> seen = Application.OpenForms.Cast<Form>().ToList();
          using ( var timer = new Timer { Interval = 50 } )
          {
             timer.Tick += ( s, e ) =>
@@ -120,11 +126,23 @@ namespace GALVETIX.Tests
                   return;
                seen.Add( form );
                count++;
-               answer( form );
+               timer.Stop();
+               try
+               {
+                  answer( form );
+               }
+               catch ( Exception x )
+               {
+                  error = error ?? x;
+                  form.DialogResult = DialogResult.Cancel;
+               }
+               timer.Start();
             };
             timer.Start();
             act();
          }
+         if ( error != null )
+            ExceptionDispatchInfo.Capture( error ).Throw();
          return count;
       }
 
@@ -339,6 +357,113 @@ namespace GALVETIX.Tests
          Assert.True( Field<CheckBox>( restored, "chkHeader" ).Checked );
          Assert.False( Field<CheckBox>( restored, "chkCustomFormat" ).Checked );
          Assert.True( Field<CheckBox>( restored, "chkConsecutive" ).Checked );
+      }
+
+      [Fact]
+      public void CustomizeDialog_ShowsThePreset_RebuildsTheSample_RefusesBadOrEqualSeparators_AndReturnsBoth()
+      {
+         var owner = new Form();
+         owner.Show();
+         hosts.Add( owner );
+         var dialog = new dlgCustomize { NumberDecimalSeparator = ".", NumberGroupSeparator = ",", Logger = logger };
+         DialogResult result = DialogResult.None;
+         Assert.Equal( 1, Modals( () => result = dialog.ShowDialog( owner ), f =>
+         {
+            var sample = Field<TextBox>( f, "txtSampleNumber" );
+            var separator = Field<ComboBox>( f, "cmbSeparator" );
+            var group = Field<ComboBox>( f, "cmbGroup" );
+            Button ok = Field<Button>( f, "btnOk" );
+            Assert.Equal( "123,456,789.00", sample.Text );
+
+            group.SelectedIndex = group.Items.IndexOf( " " );
+            Application.DoEvents();
+            Assert.Equal( "123 456 789.00", sample.Text );
+
+            // typed into the decimal combo, then the focus leaves it
+            foreach ( string typed in new[] { "", "1x" } )
+            {
+               separator.Focus();
+               separator.Text = typed;
+               Ui.Raise( separator, "OnTextChanged", EventArgs.Empty );
+               Assert.Equal( 1, Modals( () => group.Focus(), Ok ) );
+               Assert.True( separator.Focused );
+            }
+            separator.Text = "x";
+            Ui.Raise( separator, "OnTextChanged", EventArgs.Empty );
+            Assert.Equal( 0, Modals( () => group.Focus(), Ok ) );
+            Assert.Equal( "123 456 789x00", sample.Text );
+
+            group.Text = "x";
+            Assert.Equal( 1, Modals( () => ok.PerformClick(), Ok ) );
+            Assert.Equal( DialogResult.None, f.DialogResult );
+            group.Text = "'";
+            ok.PerformClick();
+         } ) );
+         Assert.Equal( DialogResult.OK, result );
+         Assert.Equal( "x", dialog.NumberDecimalSeparator );
+         Assert.Equal( "'", dialog.NumberGroupSeparator );
+         Assert.Contains( LoggerWrapper.LogText( LOGMESSAGE.SAME_SEPARATOR_SYMBOLS, "x" ), Log );
+      }
+
+      [Fact]
+      public void SeparatorSymbolsDialog_FromTheChangeButton_SetsTheLoaderTheDescriptionAndTheStoredSet_CancelChangesNothing()
+      {
+         var panel = Show( (pnlImportDelimitedFile)Sources()[ 1 ] );
+         Button change = Field<Button>( panel, "btnDelimitedFileChange" );
+         Assert.Equal( 1, Modals( () => change.PerformClick(), f =>
+         {
+            var symbol = Field<ComboBox>( f, "cmbSymbol" );
+            var list = Field<ListBox>( f, "lstSymbols" );
+            Button add = Field<Button>( f, "btnAdd" );
+            Assert.Equal( new[] { "spaces", "tabs", "commas" }, list.Items.Cast<string>() );
+            symbol.SelectedIndex = symbol.Items.IndexOf( "semicolons" );
+            add.PerformClick();
+            symbol.Text = "|";
+            add.PerformClick();
+            symbol.Text = ",";
+            Assert.Equal( 1, Modals( () => add.PerformClick(), Ok ) );
+            list.SelectedIndex = 0;
+            Field<Button>( f, "btnRemove" ).PerformClick();
+            Assert.Equal( new[] { "tabs", "commas", "semicolons", "'|'" }, list.Items.Cast<string>() );
+            Field<Button>( f, "btnOk" ).PerformClick();
+         } ) );
+         Assert.Equal( "\t,;|", Loader( panel ).SeparatorSymbols );
+         Assert.Equal( "Tabs, commas and semicolons and the symbols '|'", Field<TextBox>( panel, "txtDelimitedFileType" ).Text );
+         Assert.Contains( LoggerWrapper.LogText( LOGMESSAGE.ADDED_SYMBOL_TWICE, "commas" ), Log );
+         Assert.Equal( "\t,;|", Loader( Sources()[ 1 ] ).SeparatorSymbols );
+
+         Assert.Equal( 1, Modals( () => change.PerformClick(), f =>
+         {
+            Field<ListBox>( f, "lstSymbols" ).SelectedIndex = 0;
+            Field<Button>( f, "btnRemove" ).PerformClick();
+            Field<Button>( f, "btnCancel" ).PerformClick();
+         } ) );
+         Assert.Equal( "\t,;|", Loader( panel ).SeparatorSymbols );
+         Assert.Equal( "Tabs, commas and semicolons and the symbols '|'", Field<TextBox>( panel, "txtDelimitedFileType" ).Text );
+      }
+
+      [Theory]
+      [InlineData( 3, LOGMESSAGE.ERROR_MDB_NO_LICENSE_TO_USE )]
+      [InlineData( 4, LOGMESSAGE.ERROR_SQL_SERVER_NO_LICENSE_TO_USE )]
+      [InlineData( 5, LOGMESSAGE.ERROR_ODBC_NO_LICENSE_TO_USE )]
+      public void DatabasePanel_OpensWithItsLayout_AndReportsThatItIsNotLicensed( int source, LOGMESSAGE message )
+      {
+         pnlImportBase panel = Sources()[ source ];
+         Assert.Equal( 1, Modals( () =>
+         {
+            Show( panel );
+            for ( int i = 0; i < 10; i++ )
+               Application.DoEvents();
+         }, Ok ) );
+         Assert.False( panel.LoadEnabled );
+         Assert.Equal( Text( "panelNotLicensedToUse" ), Preview( panel ).PreviewErrorText );
+         Assert.Contains( LoggerWrapper.LogText( message ), Log );
+
+         // every control on the panel, none over another (group boxes frame theirs)
+         Control[] controls = panel.Controls.Cast<Control>().ToArray();
+         Assert.All( controls, c => Assert.True( panel.ClientRectangle.Contains( c.Bounds ), c.Name ) );
+         Control[] boxes = controls.Where( c => !( c is GroupBox ) ).ToArray();
+         Assert.All( boxes, c => Assert.DoesNotContain( boxes, d => d != c && d.Bounds.IntersectsWith( c.Bounds ) ) );
       }
    }
 }
