@@ -85,6 +85,7 @@ namespace GALVETIX.Common.Logger.Logging.Loggers
   {
    connection = _connection;
    sqlPattern = _sqlPattern;
+   eventFormatter = new XMLEventFormatter();
   }
 
   /// <summary>
