@@ -5,6 +5,7 @@
  */
 using System;
 using System.Windows.Forms;
+using GALVETIX.Common.Utils;
 
 namespace GALVETIX.Common.GUI.Dialogs
 {
