@@ -41,8 +41,40 @@ namespace GALVETIX.Common.GUI.Controls
             }
         }
 
+        private decimal _incrementAlternate = 1;
+        /// <summary>
+        /// Step of the up and down buttons and arrow keys while Shift is held.
+        /// </summary>
+        public decimal IncrementAlternate
+        {
+            get
+            {
+                return _incrementAlternate;
+            }
+            set
+            {
+                _incrementAlternate = value;
+            }
+        }
+
         public baseNumericUpDown()
         {
+        }
+
+        public override void UpButton()
+        {
+            if ((ModifierKeys & Keys.Shift) == Keys.Shift)
+                Value = Value + IncrementAlternate;
+            else
+                base.UpButton();
+        }
+
+        public override void DownButton()
+        {
+            if ((ModifierKeys & Keys.Shift) == Keys.Shift)
+                Value = Math.Max(Value - IncrementAlternate, Minimum);
+            else
+                base.DownButton();
         }
 
         protected override void OnValidating(CancelEventArgs e)
