@@ -143,15 +143,7 @@ namespace Example
          if ( !_panel.ValidateData() )
             return;
          _panel.LogBeginImport();
-         bool bSuccess = false;
-         try
-         {
-            bSuccess = _panel.ImportData();
-         }
-         catch ( Exception ex )
-         {
-            MessageBox.Show( this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error );
-         }
+         bool bSuccess = _panel.ImportData();
          _panel.LogEndImport( bSuccess );
          if ( !bSuccess )
             return;

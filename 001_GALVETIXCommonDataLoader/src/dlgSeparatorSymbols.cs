@@ -27,7 +27,6 @@ namespace GALVETIX.Common.DataLoader
         private baseButton btnRemove;
         private baseButton btnOk;
         private baseButton btnCancel;
-        private baseButton btnHelp;
 
         /// <summary>
         /// The symbols in the order of the list
@@ -84,7 +83,6 @@ namespace GALVETIX.Common.DataLoader
             this.btnRemove = new baseButton();
             this.btnOk = new baseButton();
             this.btnCancel = new baseButton();
-            this.btnHelp = new baseButton();
             this.SuspendLayout();
             //
             // lblSymbol
@@ -132,12 +130,6 @@ namespace GALVETIX.Common.DataLoader
             this.btnCancel.DialogResult = DialogResult.Cancel;
             this.btnCancel.Name = "btnCancel";
             //
-            // btnHelp
-            //
-            resources.ApplyResources(this.btnHelp, "btnHelp");
-            this.btnHelp.Name = "btnHelp";
-            this.btnHelp.Click += new EventHandler(this.btnHelp_Click);
-            //
             // dlgSeparatorSymbols
             //
             this.AcceptButton = this.btnOk;
@@ -151,7 +143,6 @@ namespace GALVETIX.Common.DataLoader
             this.Controls.Add(this.btnRemove);
             this.Controls.Add(this.btnOk);
             this.Controls.Add(this.btnCancel);
-            this.Controls.Add(this.btnHelp);
             this.Name = "dlgSeparatorSymbols";
             this.ResumeLayout(false);
         }
@@ -202,26 +193,6 @@ namespace GALVETIX.Common.DataLoader
             LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.REMOVED_SYMBOL, lstSymbols.Items[index]);
             _symbols = _symbols.Remove(index, 1);
             lstSymbols.Items.RemoveAt(index);
-        }
-
-        /// <summary>
-        /// Help clicked
-        /// </summary>
-        /// <param name="sender">Sender</param>
-        /// <param name="e">EventArgs</param>
-        private void btnHelp_Click(object sender, EventArgs e)
-        {
-            OnHelpRequested(new HelpEventArgs(Cursor.Position));
-        }
-
-        /// <summary>
-        /// Overridden event
-        /// </summary>
-        /// <param name="hevent">HelpEventArgs</param>
-        protected override void OnHelpRequested(HelpEventArgs hevent)
-        {
-            LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.HELP_TOPIC_REQUESTED, baseHelpProvider.GetHelpKeyword(this));
-            base.OnHelpRequested(hevent);
         }
     }
 }
