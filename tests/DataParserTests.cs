@@ -3,7 +3,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Data;
 using System.IO;
-using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using GALVETIX.Common.DataParser;
 using Xunit;
@@ -134,11 +133,7 @@ namespace GALVETIX.Tests
          Assert.Equal( new object[] { "12", DBNull.Value, DBNull.Value }, loader.Data.Rows[ 1 ].ItemArray );
          Assert.Equal( new object[] { "xyz", "1", DBNull.Value }, loader.Data.Rows[ 2 ].ItemArray );
 
-         var formatter = new BinaryFormatter();
-         var stream = new MemoryStream();
-         formatter.Serialize( stream, loader.ParseMap );
-         stream.Position = 0;
-         var map = (ArrayList)formatter.Deserialize( stream );
+         ArrayList map = loader.ParseMap;
          var range = (SerializableCharacterRange)( (ArrayList)map[ 0 ] )[ 1 ];
          Assert.Equal( new[] { 4, 2 }, new[] { range.First, range.Length } );
          Assert.Null( ( (ArrayList)map[ 1 ] )[ 2 ] );

@@ -76,6 +76,9 @@ namespace GALVETIX.Tests
                Assert.True( Darkest( b, angle, 45, 47 ) < 0.75f, angle.ToString() );
             foreach ( double angle in new[] { 90.0, 180.0, 315.0 } )
                Assert.True( Darkest( b, angle, 45, 47 ) > 0.8f, angle.ToString() );
+            // the pointer (an inset circle 32 pixels out) stands at the start of the arc, about (27, 72)
+            float[] pointer = Enumerable.Range( 22, 11 ).SelectMany( x => Enumerable.Range( 67, 11 ).Select( y => b.GetPixel( x, y ).GetBrightness() ) ).ToArray();
+            Assert.True( pointer.Max() - pointer.Min() > 0.15f );
 
             Ui.Raise( knob, "OnMouseDown", Mouse( 50, 20 ) );
             Ui.Raise( knob, "OnMouseUp", Mouse( 20, 50 ) );

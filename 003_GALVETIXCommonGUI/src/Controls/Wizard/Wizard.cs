@@ -6,13 +6,13 @@ using System.Windows.Forms;
 
 namespace GALVETIX.Common.GUI.Controls.Wizard
 {
-	public class Wizard : UserControl
-	{
-		private ArrayList _pages = new ArrayList();
+    public class Wizard : UserControl
+    {
+        private ArrayList _pages = new ArrayList();
 
-		public ArrayList Pages
-		{
-			get { return _pages; }
-		}
-	}
+        public ArrayList Pages
+        {
+            get { return _pages; }
+        }
+    }
 }

@@ -6,8 +6,8 @@ using System.Windows.Forms;
 
 namespace GALVETIX.Common.GUI.Controls.Wizard
 {
-	[Designer(typeof(WizardPageDesigner))]
-	public class WizardPage : Panel
-	{
-	}
+    [Designer(typeof(WizardPageDesigner))]
+    public class WizardPage : Panel
+    {
+    }
 }
