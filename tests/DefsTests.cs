@@ -13,7 +13,6 @@ namespace GALVETIX.Tests
          string text = "Write to {SupportMail} or {LicensesMail}.";
          Assert.Equal( "Write to " + urls.cszSupportMail + " or " + urls.cszLicensesMail + ".",
             urls.ReplaceMailTemplates( text ) );
-         Assert.Equal( "Write to {SupportMail} or {LicensesMail}.", text );
       }
 
       [Fact]

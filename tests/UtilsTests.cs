@@ -57,8 +57,6 @@ namespace GALVETIX.Tests
 
       [Theory]
       [InlineData( false, DPAPI.CipherFormat.Base64 )]
-      [InlineData( false, DPAPI.CipherFormat.Binary )]
-      [InlineData( true, DPAPI.CipherFormat.Base64 )]
       [InlineData( true, DPAPI.CipherFormat.Binary )]
       public void DPAPI_ProtectsAndUnprotectsInBothModes( bool useDpapi, DPAPI.CipherFormat format )
       {

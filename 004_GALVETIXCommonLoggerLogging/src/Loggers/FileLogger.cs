@@ -3,7 +3,8 @@
  * be fixed or may depend on each event. Setting FilePath sorts the path into one of three kinds:
  * static, per-event with stable directories, or volatile. Those flags choose the branch taken in
  * both Write methods. AcquireResources prepares the archive folder and the open-writer arrays, and
- * for an unbuffered static path it opens one long-lived writer, which ReleaseResources closes.
+ * for an unbuffered static path without file closing it opens one long-lived writer, which
+ * ReleaseResources closes.
  * Single events go through Write(Event), and buffered batches go through Write(Event[], int),
  * which keeps up to MaximumOpenFileCount writers open during one batch.
  */
