@@ -10,7 +10,7 @@ using System.Reflection.Emit;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using GALVETIX.Common.DataParser;
-using GUIUtil = GALVETIX.Common.GUI.GUIUtil;
+using GUIUtil = GALVETIX.Common.Utils.GUIUtil;
 using Constants = GALVETIX.Common.GUI.Constants;
 using GALVETIX.Common.GUI.Controls;
 using GALVETIX.Common.GUI.Dialogs;

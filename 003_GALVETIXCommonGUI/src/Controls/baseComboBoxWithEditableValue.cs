@@ -9,6 +9,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
+using GALVETIX.Common.Utils;
 using GALVETIX.Common.GUI.Win32;
 
 namespace GALVETIX.Common.GUI.Controls

@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using GALVETIX.Common.Utils;
 
 namespace GALVETIX.Common.GUI.Dialogs
 {

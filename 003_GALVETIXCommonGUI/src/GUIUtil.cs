@@ -1,7 +1,0 @@
-namespace GALVETIX.Common.GUI
-{
-	public class GUIUtil
-	{
-		public delegate void NoParamMethod();
-	}
-}
