@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using GALVETIX.Common.Mapper;
@@ -45,13 +47,14 @@ namespace GALVETIX.Tests
       }
 
       [Fact]
-      public void MessageText_GivesEveryMemberASeverityAndATemplateWithConsecutivePlaceholders()
+      public void MessageText_GivesEveryMemberATemplateWhosePlaceholdersFitEachUse()
       {
          LogMessages.LogMessageStruct moved = LogMessages.MessageText( LOGMESSAGE.COLUMN_MOVED );
          Assert.Equal( LogMessages.LogMessageSeverity.Info, moved.Severity );
          Assert.Equal( "Column \"a\" was moved to position 2.", String.Format( moved.Text, "a", 2 ) );
          Assert.Equal( LogMessages.LogMessageSeverity.Error, LogMessages.MessageText( LOGMESSAGE.PROCESS_ERROR ).Severity );
 
+         var placeholders = new Dictionary<LOGMESSAGE, int>();
          foreach ( LOGMESSAGE code in Enum.GetValues( typeof( LOGMESSAGE ) ) )
          {
             LogMessages.LogMessageStruct entry = LogMessages.MessageText( code );
@@ -60,7 +63,53 @@ namespace GALVETIX.Tests
                .Select( m => int.Parse( m.Groups[1].Value ) ).Distinct().OrderBy( n => n ).ToArray();
             Assert.True( used.SequenceEqual( Enumerable.Range( 0, used.Length ) ), code + ": " + entry.Text );
             String.Format( entry.Text, new object[used.Length] );
+            placeholders[code] = used.Length;
          }
+
+         // every use in 001-008 passes as many values as its template has placeholders
+         string root = AppDomain.CurrentDomain.BaseDirectory;
+         while ( !File.Exists( Path.Combine( root, "GALVETIX.Common.sln" ) ) )
+            root = Path.GetDirectoryName( root.TrimEnd( Path.DirectorySeparatorChar ) );
+         int uses = 0;
+         foreach ( string file in Directory.GetFiles( root, "*.cs", SearchOption.AllDirectories ) )
+         {
+            if ( !Regex.IsMatch( file, @"[\\/]00\d_\w+[\\/]src[\\/]" ) || file.EndsWith( "LogMessages.cs" ) || file.EndsWith( "LOGMESSAGE.cs" ) )
+               continue;
+            string text = File.ReadAllText( file );
+            foreach ( Match use in Regex.Matches( text, @"LOGMESSAGE\.(\w+)" ) )
+            {
+               uses++;
+               var code = (LOGMESSAGE)Enum.Parse( typeof( LOGMESSAGE ), use.Groups[1].Value );
+               Assert.True( placeholders[code] == ArgumentsAfter( text, use.Index + use.Length ),
+                  file + ": " + code + " wants " + placeholders[code] + " values" );
+            }
+         }
+         Assert.True( uses > 150 );
+      }
+
+      // Counts the values after the code up to the end of the call; "new object[] { ... }" counts its items.
+      private static int ArgumentsAfter( string text, int i )
+      {
+         int depth = 0, count = 0;
+         for ( ; depth >= 0 && i < text.Length ; i++ )
+         {
+            char c = text[i];
+            if ( c == '"' || c == '\'' )
+               while ( text[++i] != c )
+                  i += text[i] == '\\' ? 1 : 0;
+            else if ( c == '(' || c == '{' || c == '[' )
+               depth++;
+            else if ( c == ')' || c == '}' || c == ']' )
+               depth--;
+            else if ( c == ',' && depth == 0 )
+            {
+               Match array = Regex.Match( text.Substring( i ), @"^,\s*new object\[\d*\]\s*(\{([^{}]*)\})?\s*\)" );
+               if ( array.Success )
+                  return count + ( array.Groups[2].Value.Trim().Length == 0 ? 0 : array.Groups[2].Value.Split( ',' ).Length );
+               count++;
+            }
+         }
+         return count;
       }
    }
 }
