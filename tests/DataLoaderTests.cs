@@ -330,6 +330,7 @@ namespace GALVETIX.Tests
          var panel = Show( (pnlImportFixedWidthFile)Sources()[ 2 ] );
          panel.SelectDataFile( path );
          Assert.Equal( new ArrayList { 2, 6 }, Preview( panel ).RulerPositions );
+         Assert.Equal( Preview( panel ).Controls[ "pnlFilePreview" ].Width, Preview( panel ).Controls[ "pnlRuler" ].Width );
          Preview( panel ).RulerPositions = new ArrayList { 4 };
          byte[] state = panel.GetPanelState();
 

@@ -136,7 +136,12 @@ namespace GALVETIX.Tests
          Assert.True( palette.RemoveValue( 0.75f ) );
          Assert.False( palette.RemoveValue( 0.9f ) );
          Assert.Equal( new[] { 0f, 0.5f, 1f }, palette.Blend.Positions );
-         Assert.Equal( 6, changes );
+         palette.AddValues( 0.333f, Color.Green );
+         palette.AddValues( 0.333f, Color.Yellow );
+         palette.UpdateColor( 0.333f, Color.White );
+         Assert.Equal( new[] { 0f, 0.333f, 0.5f, 1f }, palette.Blend.Positions );
+         Assert.Equal( new[] { Color.Red, Color.White, Color.Lime, Color.Red }, palette.Blend.Colors );
+         Assert.Equal( 8, changes );
       }
 
       [Fact]
@@ -186,6 +191,17 @@ namespace GALVETIX.Tests
             Cursor.Position = list.PointToScreen( new Point( 100, list.GetItemRectangle( 2 ).Top + h / 2 ) );
             wndProc.Invoke( list, new object[] { Message.Create( list.Handle, 0x203, IntPtr.Zero, IntPtr.Zero ) } );
             Assert.Equal( new object[] { 0, 1, 2 }, list.CheckedIndices.Cast<object>().ToArray() );
+            // the toggled rows are repainted whole: their text is no longer grey on the screen
+            Application.DoEvents();
+            var screen = new Bitmap( list.Width, list.Height );
+            using ( Graphics g = Graphics.FromImage( screen ) )
+               g.CopyFromScreen( list.PointToScreen( Point.Empty ), Point.Empty, list.Size );
+            foreach ( int item in new[] { 1, 2 } )
+            {
+               Rectangle r = list.GetItemRectangle( item );
+               Color darkest = Enumerable.Range( r.Left + 2 * h, 30 ).Select( x => screen.GetPixel( x, r.Top + h / 2 ) ).OrderBy( c => c.GetBrightness() ).First();
+               Assert.True( darkest.GetBrightness() < SystemColors.GrayText.GetBrightness() - 0.1f, item + ": " + darkest );
+            }
          }
       }
 

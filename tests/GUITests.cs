@@ -463,8 +463,11 @@ namespace GALVETIX.Tests
             f.Controls.Add( single );
             f.Controls.Add( accept );
             f.AcceptButton = accept;
+            multiline.Text = "line one";
+            multiline.SelectionStart = multiline.TextLength;
             Ui.Key( multiline, Keys.Return );
             Assert.Equal( 0, clicks );
+            Assert.Equal( new[] { "line one", "" }, multiline.Lines );
             Ui.Key( single, Keys.Return );
             Assert.Equal( 1, clicks );
          }

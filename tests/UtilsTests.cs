@@ -46,6 +46,25 @@ namespace GALVETIX.Tests
       }
 
       [Fact]
+      public void FunctionProfiler_WritesTheNameAndElapsedTimeToTheDebugListeners()
+      {
+         var log = new System.IO.StringWriter();
+         var listener = new System.Diagnostics.TextWriterTraceListener( log );
+         System.Diagnostics.Trace.Listeners.Add( listener );
+         try
+         {
+            using ( new FunctionProfiler( "pnlImportTextFile::ReadFile" ) )
+            {
+            }
+         }
+         finally
+         {
+            System.Diagnostics.Trace.Listeners.Remove( listener );
+         }
+         Assert.Matches( @"pnlImportTextFile::ReadFile: \d\d:\d\d:\d\d", log.ToString() );
+      }
+
+      [Fact]
       public void BSTRWrapper_GivesAPointerThatReadsBackAsTheString()
       {
          using ( var bstr = new BSTRWrapper( "Hello, BSTR" ) )

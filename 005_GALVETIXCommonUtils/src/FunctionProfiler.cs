@@ -23,6 +23,7 @@ namespace GALVETIX.Common.Utils
          if ( disposing )
          {
             TimeSpan ts = DateTime.Now -_begTime;
+            System.Diagnostics.Debug.WriteLine( _funcName + ": " + ts );
          }
       }
    }

@@ -387,10 +387,8 @@ namespace GALVETIX.Common.GUI.Controls
 
 		public void UpdateColor( float position, Color color )
 		{
-			// positions.IndexOf uses exact float equality against the value rounded to two
-			// decimals. A stored 0.25 is found for 0.251, but a stored 0.253 is not found for
-			// 0.253. When no stop is found, a new stop is added.
-			int indx = positions.IndexOf( float.Parse(position.ToString(PositionFormat) ) );
+			// IndexOf compares positions at two decimals. When no stop is found, a new stop is added.
+			int indx = IndexOf( position );
 			if ( -1 >= indx )
 			{
 				AddValues( position, color );
@@ -409,7 +407,7 @@ namespace GALVETIX.Common.GUI.Controls
 
 		public void AddValues( float position, Color color )
 		{
-			int indx = positions.IndexOf( float.Parse(position.ToString(PositionFormat) ) );
+			int indx = IndexOf( position );
 			if ( -1 < indx )
 				return;
 

@@ -197,8 +197,10 @@ namespace GALVETIX.Common.GUI.Controls
                     // In the check column only the 0x201 message toggles. Both messages return
                     // early, so the base control never sees the click and the selection does not
                     // move.
-                    if (m.Msg == 0x201)
+                    if (m.Msg == 0x201) {
                         this.SetItemChecked(index, !GetItemChecked(index));
+                        Invalidate(GetItemRectangle(index));
+                    }
                     return;
                 } else {
                     // Outside the check column, 0x203 toggles the item. A 0x201 on the already
@@ -206,6 +208,7 @@ namespace GALVETIX.Common.GUI.Controls
                     // and change the selection.
                     if (m.Msg == 0x203) {
                         this.SetItemChecked(index, !GetItemChecked(index));
+                        Invalidate(GetItemRectangle(index));
                     }
                     if (index == SelectedIndex)
                         return;

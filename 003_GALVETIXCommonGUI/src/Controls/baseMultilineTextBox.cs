@@ -1,6 +1,6 @@
 /*
  * Text box that is always multiline, because its Multiline setter ignores the value, and that
- * passes a plain Return to dialog-key processing as Alt+Return.
+ * passes a plain Return to dialog-key processing as Alt+Return, then inserts the line break itself.
  */
 using System.Windows.Forms;
 
@@ -31,7 +31,9 @@ namespace GALVETIX.Common.GUI.Controls
 		protected override bool ProcessDialogKey(Keys keyData)
 		{
 			if (keyData == Keys.Return) { // prevent default dialog from clossing when in multiline
-				return base.ProcessDialogKey (Keys.Alt | Keys.Return);
+				if (!base.ProcessDialogKey (Keys.Alt | Keys.Return))
+					SelectedText = System.Environment.NewLine; // not left to the native edit control: Mono's drops the key
+				return true;
 			}
 			return base.ProcessDialogKey (keyData);
 		}

@@ -2146,6 +2146,7 @@ namespace GALVETIX.Common.GUI.Controls
 			else
 			{
 				pnlRuler.Visible						= true;
+				pnlRuler.Width							= pnlFilePreview.Width;
 				pnlFilePreview.Location					= new Point(pnlFilePreview.Location.X, pnlRuler.Location.Y + pnlRuler.Size.Height);
 				vPreviewScrollBar.Location				= new Point(vPreviewScrollBar.Location.X, pnlRuler.Location.Y + pnlRuler.Size.Height);
 				using (GdiHdc hdc						= new GdiHdc(pnlFilePreview))
