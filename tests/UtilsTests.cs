@@ -85,6 +85,8 @@ namespace GALVETIX.Tests
          Assert.NotNull( cipher );
          Assert.NotEqual( clear, cipher );
          Assert.Equal( clear, DPAPI.UnProtectData( useDpapi, cipher, "entropy8", format ) );
+         if ( useDpapi )
+            Assert.Null( DPAPI.UnProtectData( useDpapi, cipher, "entropy9", format ) );
       }
 
       [Fact]

@@ -2,7 +2,8 @@
  * Stand-in for the Windows system libraries (crypt32, kernel32, gdi32, user32) that the libraries
  * call through P/Invoke. It is not Windows.
  * - crypt32: CryptProtectData / CryptUnprotectData are not DPAPI: they only apply a reversible
- *   transform keyed by the entropy blob, so data round-trips but NOTHING IS PROTECTED.
+ *   transform keyed by the entropy blob, so data round-trips but NOTHING IS PROTECTED. The blob keeps
+ *   a check value of the entropy, so that another entropy is refused, as DPAPI refuses it.
  * - gdi32 / user32: the few GDI calls the GUI library paints with, drawn through libgdiplus. Under
  *   Mono an HDC (Graphics.GetHdc) is the libgdiplus GpGraphics itself, which stays busy until
  *   ReleaseHdc, so every call draws through a second GpGraphics made from it (GdipCreateFromHDC),
@@ -25,6 +26,19 @@ typedef struct { int cbData; unsigned char *pbData; } DATA_BLOB;
 
 /* Marks a blob made by this stand-in, so that a foreign or damaged blob is refused. */
 static const unsigned char blob_magic[4] = { 'W', 'S', 'T', 'B' };
+/* The magic, then the check value of the entropy, then the data. */
+#define BLOB_HEADER (sizeof blob_magic + sizeof(uint32_t))
+
+/* FNV-1a over the entropy blob (none counts as empty). */
+static uint32_t entropy_check(const DATA_BLOB *entropy)
+{
+    uint32_t h = 2166136261u;
+    int i;
+    if (entropy != NULL && entropy->pbData != NULL)
+        for (i = 0; i < entropy->cbData; i++)
+            h = (h ^ entropy->pbData[i]) * 16777619u;
+    return h;
+}
 
 static unsigned char key_byte(const DATA_BLOB *entropy, int i)
 {
@@ -37,16 +51,18 @@ int CryptProtectData(DATA_BLOB *in, const uint16_t *description, DATA_BLOB *entr
                      void *prompt, int flags, DATA_BLOB *out)
 {
     int i;
+    uint32_t check = entropy_check(entropy);
     (void)description; (void)reserved; (void)prompt; (void)flags;
     if (in == NULL || out == NULL || in->cbData < 0)
         return 0;
-    out->pbData = malloc((size_t)in->cbData + sizeof blob_magic);
+    out->pbData = malloc((size_t)in->cbData + BLOB_HEADER);
     if (out->pbData == NULL)
         return 0;
     memcpy(out->pbData, blob_magic, sizeof blob_magic);
+    memcpy(out->pbData + sizeof blob_magic, &check, sizeof check);
     for (i = 0; i < in->cbData; i++)
-        out->pbData[sizeof blob_magic + i] = in->pbData[i] ^ key_byte(entropy, i);
-    out->cbData = in->cbData + (int)sizeof blob_magic;
+        out->pbData[BLOB_HEADER + i] = in->pbData[i] ^ key_byte(entropy, i);
+    out->cbData = in->cbData + (int)BLOB_HEADER;
     return 1;
 }
 
@@ -54,16 +70,18 @@ int CryptUnprotectData(DATA_BLOB *in, void *description, DATA_BLOB *entropy, voi
                        void *prompt, int flags, DATA_BLOB *out)
 {
     int i, n;
+    uint32_t check = entropy_check(entropy);
     (void)description; (void)reserved; (void)prompt; (void)flags;
-    if (in == NULL || out == NULL || in->cbData < (int)sizeof blob_magic
-        || memcmp(in->pbData, blob_magic, sizeof blob_magic) != 0)
+    if (in == NULL || out == NULL || in->cbData < (int)BLOB_HEADER
+        || memcmp(in->pbData, blob_magic, sizeof blob_magic) != 0
+        || memcmp(in->pbData + sizeof blob_magic, &check, sizeof check) != 0)
         return 0;
-    n = in->cbData - (int)sizeof blob_magic;
+    n = in->cbData - (int)BLOB_HEADER;
     out->pbData = malloc(n > 0 ? (size_t)n : 1);
     if (out->pbData == NULL)
         return 0;
     for (i = 0; i < n; i++)
-        out->pbData[i] = in->pbData[sizeof blob_magic + i] ^ key_byte(entropy, i);
+        out->pbData[i] = in->pbData[BLOB_HEADER + i] ^ key_byte(entropy, i);
     out->cbData = n;
     return 1;
 }
