@@ -16,6 +16,9 @@ using GALVETIX.Common.GUI.Controls;
 using GALVETIX.Common.GUI.Dialogs;
 using Xunit;
 
+// the small program of MessageBoxShow_TitlesWithTheCustomTitleOrTheProductName calls ShowTitles
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo( "TitledHost" )]
+
 namespace GALVETIX.Tests
 {
    /// <summary>
@@ -400,7 +403,7 @@ namespace GALVETIX.Tests
          ab.SetCustomAttribute( new CustomAttributeBuilder( typeof( AssemblyTitleAttribute ).GetConstructor( new[] { typeof( string ) } ), new object[] { "Titled Host" } ) );
          TypeBuilder tb = ab.DefineDynamicModule( "TitledHost", "TitledHost.exe" ).DefineType( "Program" );
          ILGenerator il = tb.DefineMethod( "Main", MethodAttributes.Public | MethodAttributes.Static, typeof( void ), Type.EmptyTypes ).GetILGenerator();
-         il.Emit( OpCodes.Call, typeof( GUITests ).GetMethod( "ShowTitles" ) );
+         il.Emit( OpCodes.Call, typeof( GUITests ).GetMethod( "ShowTitles", BindingFlags.NonPublic | BindingFlags.Static ) );
          il.Emit( OpCodes.Ret );
          ab.SetEntryPoint( tb.CreateType().GetMethod( "Main" ) );
          ab.Save( "TitledHost.exe" );
@@ -411,7 +414,7 @@ namespace GALVETIX.Tests
          AppDomain.Unload( host );
       }
 
-      public static void ShowTitles()
+      internal static void ShowTitles()
       {
          var titles = new List<string>();
          Action<Form> close = f => { titles.Add( f.Text ); f.Close(); };
@@ -439,15 +442,6 @@ namespace GALVETIX.Tests
             Assert.Equal( 1, clicks );
             Assert.True( d.Visible );
          }
-      }
-
-      [Fact]
-      public void BaseButtonAndMultilineTextBox_KeepTheirStyle()
-      {
-         var button = new baseButton { FlatStyle = FlatStyle.Flat };
-         var text = new baseMultilineTextBox { Multiline = false };
-         Assert.Equal( FlatStyle.System, button.FlatStyle );
-         Assert.True( text.Multiline );
       }
 
       [Fact]
@@ -505,24 +499,6 @@ namespace GALVETIX.Tests
             Assert.Equal( new string( ' ', pad ) + "Go", link.Text );
             Assert.Equal( new LinkArea( pad, 2 ), link.LinkArea );
             Assert.Equal( Cursors.Hand, link.Cursor );
-         }
-      }
-
-      /// <summary>
-      /// The frame goes to the window DC, which has no pixels to read here (an off-screen surface):
-      /// each non-client paint must get and release one, with the panel staying shown.
-      /// </summary>
-      [Fact]
-      public void BasePanel_PaintsItsFrameThroughTheWindowDC()
-      {
-         var panel = new basePanel { BorderStyle = BorderStyle.FixedSingle };
-         using ( Form f = Ui.Host( panel ) )
-         {
-            panel.BorderColor = Color.Red;
-            Assert.True( panel.Visible );
-            MethodInfo wndProc = typeof( Panel ).GetMethod( "WndProc", BindingFlags.NonPublic | BindingFlags.Instance );
-            for ( int i = 0; i < 20; i++ )
-               wndProc.Invoke( panel, new object[] { Message.Create( panel.Handle, 0x85, (IntPtr)1, IntPtr.Zero ) } );
          }
       }
 

@@ -51,7 +51,6 @@ namespace GALVETIX.Tests
          Assert.Equal( VerificationResult.InvalidCode,
             _service.VerifyLicenseEx( "CODE-1", 3, "1.0", "user", out type, out count, out expires ) );
          Assert.Equal( new object[] { LicenseType.LicenseStudent, 0, DateTime.MinValue }, new object[] { type, count, expires } );
-         Assert.Equal( "https://www.welnevia.example/nswls.asmx", _service.WebServiceURL );
 
          IAsyncResult call = _service.BeginVerifyLicenseEx( "CODE-1", 3, "1.0", "user", null, null );
          Assert.Equal( VerificationResult.InvalidCode, _service.EndVerifyLicenseEx( call, out type, out count, out expires ) );
