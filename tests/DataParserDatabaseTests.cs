@@ -13,7 +13,9 @@ namespace GALVETIX.Tests
    // its finalizer kills the process under Mono.
    public class DataParserDatabaseTests : IDisposable
    {
-      private const string Driver = "/usr/lib/x86_64-linux-gnu/odbc/libsqlite3odbc.so";
+      // the bare name, as libsqliteodbc's own odbcinst entry gives it: unixODBC finds it in the
+      // machine's multiarch odbc folder (x86_64-linux-gnu, aarch64-linux-gnu, ...)
+      private const string Driver = "libsqlite3odbc.so";
       private readonly string dir = Path.Combine( Path.GetTempPath(), "dataparser-db-" + Guid.NewGuid().ToString( "N" ) );
 
       public DataParserDatabaseTests()
