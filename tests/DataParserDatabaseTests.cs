@@ -60,17 +60,22 @@ namespace GALVETIX.Tests
          var loader = new ODBCLoader();
          int count = -1;
          ERRORCODE code = ERRORCODE.NOERROR;
+         Exception reported = null;
          loader.RecordCount += n => count = n;
-         loader.ImportError += ( c, d, e ) => code = c;
+         loader.ImportError += ( c, d, e ) => { code = c; reported = e; };
 
          DataTable rows = loader.LoadData( false, dsn, "points" );
          Assert.Equal( 2, count );
          Assert.Equal( new object[] { "b", 2.25 }, rows.Rows[ 1 ].ItemArray );
 
          count = -1;
-         Assert.Throws<Exception>( () => loader.ImportData( false, dsn, "points" ) );
+         Exception ex = Assert.Throws<Exception>( () => loader.ImportData( false, dsn, "points" ) );
          Assert.Equal( 2, count );
          Assert.Equal( ERRORCODE.IMPORTDATA_OPEN, code );
+         // the cause of an error that no COM call wrapped is kept
+         Assert.NotNull( ex.InnerException );
+         Assert.Same( ex.InnerException, reported );
+         Assert.NotNull( Assert.Throws<Exception>( () => loader.LoadSchemaPreview( false, dsn ) ).InnerException );
       }
 
       [Fact]
@@ -82,6 +87,7 @@ namespace GALVETIX.Tests
          Exception ex = Assert.Throws<Exception>( () => loader.PingServer( "127.0.0.1,1", "user", "password" ) );
          Assert.IsType<SqlException>( ex.InnerException );
          Assert.Equal( ERRORCODE.IMPORTDATA_OPEN, code );
+         Assert.NotNull( Assert.Throws<Exception>( () => loader.LoadDatabases( "127.0.0.1,1", "user", "password" ) ).InnerException );
       }
    }
 }

@@ -72,6 +72,11 @@ namespace GALVETIX.Tests
          Assert.Equal( true, Prop( when, Constants.cszColumnHasDate ) );
          Assert.Equal( new DateTime( 2020, 2, 1 ), Convert.ToDateTime( data.Rows[ 1 ][ 2 ] ) );
          Assert.Equal( GlobalConstants.ciColumnTypeLiteral, Prop( name, GlobalConstants.cszColumnType ) );
+
+         // a blank cell above the first date does not turn the date column into text
+         loader = Loader( "," );
+         Assert.True( loader.ImportData( Write( "1,\n2,2020-03-04\n" ) ) );
+         Assert.Equal( GlobalConstants.ciColumnTypeDateTime, Prop( loader.Data.Columns[ 1 ], GlobalConstants.cszColumnType ) );
       }
 
       [Fact]

@@ -17,10 +17,10 @@ namespace GALVETIX.Common.DataParser
 		public const string cszColumnHasDate = "HasDate";
 
     // Replacable actions
-    public const string csMSAccessProvider = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=\"{0}\";";
+    public const string csMSAccessProvider = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0};";
     /// <summary>
-    /// Each credential template is appended only when its value is given, in GetConnectionString;
-    /// the file name alone is wrapped in double quotes.
+    /// Each credential template is appended only when its value is given, in GetConnectionString,
+    /// which wraps every value in double quotes.
     /// </summary>
     public const string csMSAccessPassword = "Jet OLEDB:Database Password={0};";
     public const string csMSAccessUserPassword = "User ID={0};Password={1};";

@@ -305,9 +305,9 @@ namespace GALVETIX.Common.DataParser
       catch (Exception e)  
       {
         // InvokeMember wraps a COM error in a TargetInvocationException, which is why its
-        // InnerException is the one reported and rethrown.
-        FireImportError(error, String.Empty, e.InnerException);
-        throw new Exception(String.Empty, e.InnerException);
+        // InnerException is the one reported and rethrown; an unwrapped error goes as it is.
+        FireImportError(error, String.Empty, e.InnerException ?? e);
+        throw new Exception(String.Empty, e.InnerException ?? e);
       }
 
       // Do stuff
@@ -375,9 +375,9 @@ namespace GALVETIX.Common.DataParser
         Type connectionType = Type.GetTypeFromProgID("ADODB.Connection");
         object connection = connectionType.InvokeMember(null, System.Reflection.BindingFlags.CreateInstance, null, null, null);
 
-        // Compares the ADODB Version string with the minimum as plain strings. Below it, or when
+        // Compares the ADODB Version string with the minimum as version numbers. Below it, or when
         // the COM class cannot be created or read, the database loaders count as unavailable.
-        if (String.Compare((string)connectionType.InvokeMember("Version", System.Reflection.BindingFlags.GetProperty, null, connection, null), Constants.cszMinimumMDACVersion) < 0)
+        if (new Version((string)connectionType.InvokeMember("Version", System.Reflection.BindingFlags.GetProperty, null, connection, null)) < new Version(Constants.cszMinimumMDACVersion))
           return false;
 			}
 			catch (System.Exception)

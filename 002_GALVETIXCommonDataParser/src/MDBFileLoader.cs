@@ -29,10 +29,19 @@ namespace GALVETIX.Common.DataParser
     /// </summary>
     private static string GetConnectionString(string filename, string dbpassword, string user, string password, string systemdb)
     {
-      return String.Format(Constants.csMSAccessProvider, filename) +
-        (user != null ? String.Format(Constants.csMSAccessUserPassword, user, password) : String.Empty) +
-        (dbpassword != null ? String.Format(Constants.csMSAccessPassword, dbpassword) : String.Empty) +
-        (systemdb != null ? String.Format(Constants.csMSAccessSystemDB, systemdb) : String.Empty);
+      return String.Format(Constants.csMSAccessProvider, Quote(filename)) +
+        (user != null ? String.Format(Constants.csMSAccessUserPassword, Quote(user), Quote(password)) : String.Empty) +
+        (dbpassword != null ? String.Format(Constants.csMSAccessPassword, Quote(dbpassword)) : String.Empty) +
+        (systemdb != null ? String.Format(Constants.csMSAccessSystemDB, Quote(systemdb)) : String.Empty);
+    }
+
+    /// <summary>
+    /// Encloses a value in double quotes, doubling any double quote inside, so a ';' or '=' in it
+    /// stays part of the value.
+    /// </summary>
+    private static string Quote(string value)
+    {
+      return "\"" + (value ?? String.Empty).Replace("\"", "\"\"") + "\"";
     }
 
     /// <summary>

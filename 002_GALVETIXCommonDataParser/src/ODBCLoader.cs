@@ -72,9 +72,10 @@ namespace GALVETIX.Common.DataParser
       }
       catch (System.Exception e)
       {
-        // Errors from InvokeMember arrive wrapped, so the inner exception is the one reported.
-        FireImportError(error, String.Empty, e.InnerException);
-        throw new Exception(String.Empty, e.InnerException);
+        // Errors from InvokeMember arrive wrapped, so the inner exception is the one reported;
+        // an unwrapped error goes as it is.
+        FireImportError(error, String.Empty, e.InnerException ?? e);
+        throw new Exception(String.Empty, e.InnerException ?? e);
       }
 
       return arr;

@@ -25,8 +25,8 @@ namespace GALVETIX.Common.DataParser
 		/// </summary>
 		public static string ArcFileName(string fileName, int iNo)
 		{
-			return string.Format("{0}.{1}", Path.GetDirectoryName(fileName) + Path.DirectorySeparatorChar + 
-				Path.GetFileNameWithoutExtension(fileName), iNo);
+			return string.Format("{0}.{1}", Path.Combine(Path.GetDirectoryName(fileName), 
+				Path.GetFileNameWithoutExtension(fileName)), iNo);
 		}
 
 		public const string cszShortCompanyName = "WelneVia";

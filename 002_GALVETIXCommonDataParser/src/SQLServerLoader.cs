@@ -122,9 +122,9 @@ namespace GALVETIX.Common.DataParser
 			{
 				// InvokeMember wraps errors thrown inside the COM call in a
 				// TargetInvocationException, so the inner exception carries the real cause and is
-				// what gets reported and rethrown.
-				FireImportError(laststep, string.Empty, e.InnerException);
-				throw new Exception(string.Empty, e.InnerException);
+				// what gets reported and rethrown; an unwrapped error goes as it is.
+				FireImportError(laststep, string.Empty, e.InnerException ?? e);
+				throw new Exception(string.Empty, e.InnerException ?? e);
 			}
 			return databases;
 		}
@@ -189,8 +189,8 @@ namespace GALVETIX.Common.DataParser
 			}
 			catch (Exception e)
 			{
-				FireImportError(laststep, string.Empty, e.InnerException);
-				throw new Exception(string.Empty, e.InnerException);
+				FireImportError(laststep, string.Empty, e.InnerException ?? e);
+				throw new Exception(string.Empty, e.InnerException ?? e);
 			}
 			return tables;
 		}
@@ -364,8 +364,8 @@ namespace GALVETIX.Common.DataParser
 			}
 			catch (Exception e)
 			{
-				FireImportError(laststep, string.Empty, e.InnerException);
-				throw new Exception(string.Empty, e.InnerException);
+				FireImportError(laststep, string.Empty, e.InnerException ?? e);
+				throw new Exception(string.Empty, e.InnerException ?? e);
 			}
 			
 			return CopyRows(data, parsed);

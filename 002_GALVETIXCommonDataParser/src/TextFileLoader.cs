@@ -176,6 +176,9 @@ namespace GALVETIX.Common.DataParser
             try
             {
                 _filePath   = filePath;
+                // The stream of an earlier import or monitor is closed for real before a new one opens.
+                if (_stream != null)
+                    _stream.FinalClose();
                 // Use bair file stream, below, for tail monitoring
                 _stream = new NoCloseFileStream(   filePath,
                                                     FileMode.Open, 
@@ -480,13 +483,16 @@ namespace GALVETIX.Common.DataParser
                                                     (aDate.Date != System.DateTime.Now.Date);
                             
                                 // Before a numeric column becomes a date column, every earlier row
-                                // must also parse as a date. If any of them fails, the shared
+                                // must also parse as a date, blank ones aside. If any of them fails, the shared
                                 // catch below makes the column STRING instead.
                                 if (Convert.ToInt32(((Hashtable)table.Columns[i].ExtendedProperties)["ColumnType"])==NUMERIC_FIELD)
                                 {
                                     // change the type of the column from NUMERIC to DATETIME
                                     for (int j = 0; j<table.Rows.Count; j++)
                                     {
+                                        // A blank cell holds no value to test.
+                                        if (Convert.IsDBNull(table.Rows[j][i]))
+                                            continue;
                                         aDate       = Convert.ToDateTime(table.Rows[j][i], _locale);
                                         dateCOL     = (dateCOL || (aDate.Date != System.DateTime.Now.Date));
                                     }
