@@ -17,6 +17,9 @@ namespace GALVETIX.Tests
             new[] { start.AddDays( 10 ), start, start.AddDays( 5 ) }, 0f, 100f );
          Assert.Equal( new[] { 100f, 0f, 50f }, scaled );
          Assert.Equal( new[] { 0f, 0f }, ArrayUtils.DateTimeToFloatScale( new[] { start, start }, 0f, 1f ) );
+         // a lower bound above zero moves the whole range
+         Assert.Equal( new[] { 20f, 10f, 15f }, ArrayUtils.DateTimeToFloatScale(
+            new[] { start.AddDays( 10 ), start, start.AddDays( 5 ) }, 10f, 20f ) );
 
          Assert.Null( ArrayUtils.DateTimeToFloatScale( new DateTime[0], 0f, 1f ) );
          Assert.Null( ArrayUtils.DateTimeToFloatScale( new[] { start }, 2f, 2f ) );

@@ -6,15 +6,15 @@ namespace GALVETIX.Common.Utils
    {
       private ArrayUtils() { }
 
-      public static float[] DateTimeToFloatScale( DateTime[] source, float MaxScale, float maxScale )
+      public static float[] DateTimeToFloatScale( DateTime[] source, float minScale, float maxScale )
       {
          if ( source.Length == 0 )
             return null;
 
-         if ( MaxScale == maxScale )
+         if ( minScale == maxScale )
             return null;
 
-         float scale = maxScale-MaxScale;
+         float scale = maxScale-minScale;
 
          // Get max and min dates
          long min = source[0].Ticks;
@@ -31,7 +31,7 @@ namespace GALVETIX.Common.Utils
          // Convert DateTime to float
          float[] retVal = new float[source.Length];
          for ( int i = 0 ; i < source.Length ; i++ )
-            retVal[i] = ( 0 < range ) ? scale*( source[i].Ticks-min )/range : 0;
+            retVal[i] = minScale + ( ( 0 < range ) ? scale*( source[i].Ticks-min )/range : 0 );
 
          return retVal;
       }

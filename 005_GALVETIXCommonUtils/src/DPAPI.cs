@@ -177,6 +177,8 @@ namespace GALVETIX.Common.Utils
          finally
          {
             PInvoke.LocalFree( dpinp_encText.pbData );
+            Marshal.FreeHGlobal( dinp_clearText.pbData );
+            Marshal.FreeHGlobal( dinp_entropy.pbData );
          }
          if( encBytesArray != null )
          {
@@ -292,6 +294,8 @@ namespace GALVETIX.Common.Utils
          finally
          {
             PInvoke.LocalFree( doup_clearText.pbData );
+            Marshal.FreeHGlobal( dinp_cipherText.pbData );
+            Marshal.FreeHGlobal( dinp_entropy.pbData );
          }
          if( decByteArray != null )
          {

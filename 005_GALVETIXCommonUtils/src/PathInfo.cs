@@ -18,7 +18,7 @@ namespace GALVETIX.Common.Utils
       public static string ArcFileName( string fileName, int iNo)
       {
          return String.Format( "{0}.{1}",
-            Path.GetDirectoryName( fileName ) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension( fileName ) , iNo );
+            Path.Combine( Path.GetDirectoryName( fileName ), Path.GetFileNameWithoutExtension( fileName ) ), iNo );
       }
    }
 }

@@ -252,7 +252,7 @@ namespace GALVETIX.Common.Defs
     {
       // The extension is dropped and the number is added after the name. For example,
       // ArcFileName(@"C:\logs\app.log", 2) gives C:\logs\app.2.
-      return String.Format("{0}.{1}",System.IO.Path.GetDirectoryName(fileName) + System.IO.Path.DirectorySeparatorChar + System.IO.Path.GetFileNameWithoutExtension(fileName), iNo);
+      return String.Format("{0}.{1}",System.IO.Path.Combine(System.IO.Path.GetDirectoryName(fileName), System.IO.Path.GetFileNameWithoutExtension(fileName)), iNo);
     }
   }
 

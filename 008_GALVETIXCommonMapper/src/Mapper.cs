@@ -48,12 +48,11 @@ namespace GALVETIX.Common.Mapper
         }
         /// <summary>
         /// Swaps the extension of fileName for the number and keeps the directory: "logs\app.txt"
-        /// with 3 gives "logs\app.3". A name with no directory part gives an empty directory, so
-        /// the result starts with a separator, as in "\app.3".
+        /// with 3 gives "logs\app.3". A name with no directory part stays without one, as in "app.3".
         /// </summary>
         public static string ArcFileName(string fileName, int iNo)
         {
-            return String.Format("{0}.{1}", Path.GetDirectoryName(fileName) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(fileName), iNo);
+            return String.Format("{0}.{1}", Path.Combine(Path.GetDirectoryName(fileName), Path.GetFileNameWithoutExtension(fileName)), iNo);
         }
     }
 
