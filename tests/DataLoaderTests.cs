@@ -181,6 +181,7 @@ namespace GALVETIX.Tests
 
             var memory = new MemoryStream();
             Assert.True( store.SaveToStream( memory, logger ) );
+            Assert.True( store.SaveToStream( new MemoryStream(), null ) );
             read = null;
             Assert.True( store.LoadFromStream( new MemoryStream( memory.ToArray() ), logger ) );
             Assert.Equal( "settings " + zip, read );

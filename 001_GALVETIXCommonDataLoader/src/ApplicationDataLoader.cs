@@ -130,7 +130,8 @@ namespace GALVETIX.Common.DataLoader
                 }
             
                 error = ERRORCODE.SAVE_CREATEFILE;
-                using (Stream saveStream = new FileStream(outputFile, FileMode.Create, FileAccess.Write, FileShare.None))
+                // Written beside the file first, so a failed save leaves the old file whole.
+                using (Stream saveStream = new FileStream(outputFile + ".tmp", FileMode.Create, FileAccess.Write, FileShare.None))
                 {
                     using (GZipOutputStream gzStream = _bZip ? new GZipOutputStream(saveStream) : null)
                     {
@@ -138,6 +139,9 @@ namespace GALVETIX.Common.DataLoader
                         if (StreamReady != null) StreamReady(false, formatter, (gzStream != null) ? gzStream : saveStream, logger);
                     }
                 }
+                error = ERRORCODE.SAVE_CREATEFILE;
+                File.Copy(outputFile + ".tmp", outputFile, true);
+                File.Delete(outputFile + ".tmp");
                 if (logger != null) LoggerWrapper.LogVerbose(logger, LOGMESSAGE.FILE_SAVED, filename);
                 ret = true;
             }
@@ -162,12 +166,12 @@ namespace GALVETIX.Common.DataLoader
                 {
                     if (StreamReady != null) StreamReady(false, formatter, (gzStream != null) ? gzStream : toStream, logger);
                 }
-                LoggerWrapper.LogVerbose(logger, LOGMESSAGE.STREAM_SAVED);
+                if (logger != null) LoggerWrapper.LogVerbose(logger, LOGMESSAGE.STREAM_SAVED);
                 ret = true;
             }
             catch (Exception e)
             {
-                LoggerWrapper.LogScarce(logger, LOGMESSAGE.ERROR_SAVING_STREAM, e.Message, e.StackTrace);
+                if (logger != null) LoggerWrapper.LogScarce(logger, LOGMESSAGE.ERROR_SAVING_STREAM, e.Message, e.StackTrace);
             }
             return ret;
         }

@@ -25,8 +25,8 @@ namespace GALVETIX.Common.DataLoader
 		public const string cszCSVIcon					= "GALVETIX.Common.DataLoader.Images.csv.ico";
 		public const string cszTextIcon					= "GALVETIX.Common.DataLoader.Images.text.ico";
 		public const string cszAccessIcon				= "GALVETIX.Common.DataLoader.Images.access.ico";
-		public const string cszSQLServerIcon			= "GALVETIX.Common.DataLoader.Images.odbc.ico";
-		public const string cszODBCIcon					= "GALVETIX.Common.DataLoader.Images.sqlserver.ico";
+		public const string cszSQLServerIcon			= "GALVETIX.Common.DataLoader.Images.sqlserver.ico";
+		public const string cszODBCIcon					= "GALVETIX.Common.DataLoader.Images.odbc.ico";
 
 		public const string cszExtensionCSV				= ".csv";
 		public const string cszExtensionText			= ".txt";

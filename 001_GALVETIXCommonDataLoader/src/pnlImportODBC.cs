@@ -858,9 +858,10 @@ namespace GALVETIX.Common.DataLoader
 				{
 					LoggerWrapper.LogVerbose(Logger, LOGMESSAGE.SELECTED_FILE_DSN, dialogOpenFile.FileName);
 					FileDataSourceName = txtFilePath.Text = dialogOpenFile.FileName;
-					// The comparison ignores case because both sides are upper-cased; the result
-					// decides where the next dialog opens.
-					SetFileDSNInitialFolder = Path.GetFullPath(FileDataSourceName).ToUpper() == Constants.csDSNDefaultPath.ToUpper();
+					// The file's folder, with its closing separator, is compared with the default
+					// folder; both sides are upper-cased, and the result decides where the next
+					// dialog opens.
+					SetFileDSNInitialFolder = (Path.GetDirectoryName(Path.GetFullPath(FileDataSourceName)) + Path.DirectorySeparatorChar).ToUpper() == Constants.csDSNDefaultPath.ToUpper();
 					SetControlsAfterEditing();
 					return;
 				}

@@ -811,7 +811,7 @@ namespace GALVETIX.Common.DataLoader
 				}
 				else if(panelFilePreview.PreviewErrorText==GlobalFunctions.AssemblyResourceManager.GetString("panelNoDatabase"))
 				{
-					sError = SetError( panelFilePreview, "errorNoTable", null, true);
+					sError = SetError( panelFilePreview, "errorNoDatabase", null, true);
 					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_NO_SQL_SERVER_DATABASE, new object[0]);
 					Validator.SetError(cmbDatabase, sError);
 					cmbDatabase.Focus();
@@ -1060,7 +1060,9 @@ namespace GALVETIX.Common.DataLoader
 						// Reconnecting to the server restored by SaveState also reopens its
 						// database, so the user does not have to pick it again.
 						if(ServerName==_lastServerName)
-							ConnectToLastDatabase( BrowsingEnabled, ServerName, _lastDatabaseName);
+							ConnectToLastDatabase( BrowsingEnabled, ServerName, 
+								rdSQLServer.Checked?txtUser.Text:null,
+								rdSQLServer.Checked?txtUserPassword.Text:null, _lastDatabaseName);
 						Connected = true;
 					}
 				}
@@ -1511,12 +1513,12 @@ namespace GALVETIX.Common.DataLoader
 						}
 						// Takes the browsing mode read here, because BrowsingEnabled may not be
 						// set yet when the state is restored.
-						ConnectToLastDatabase( bBrowsing, sServer, sDatabase);
+						ConnectToLastDatabase( bBrowsing, sServer, null, null, sDatabase);
 					}
 				}
 				catch(Exception e)
 				{
-					LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_SQL_SERVER_CANNOT_CONNECT, new object[2] {sServer, e.InnerException.Message});
+					LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_SQL_SERVER_CANNOT_CONNECT, new object[2] {sServer, (e.InnerException ?? e).Message});
 					return;
 				}
 				// Reached only when the server answered; a failure returns earlier without setting
@@ -1543,7 +1545,7 @@ namespace GALVETIX.Common.DataLoader
 			EnableControls();
 		}
 
-		private void ConnectToLastDatabase(bool browsing, string server, string database) 
+		private void ConnectToLastDatabase(bool browsing, string server, string user, string password, string database) 
 		{
 			try
 			{
@@ -1552,7 +1554,7 @@ namespace GALVETIX.Common.DataLoader
 				if(browsing)
 				{
 					using(new BooleanHolder(ResettingControls))
-						cmbTable.Items.AddRange( (string[]) ((SQLServerLoader)DataLoader).LoadTables( server, null, null, database).ToArray(typeof(string)));
+						cmbTable.Items.AddRange( (string[]) ((SQLServerLoader)DataLoader).LoadTables( server, user, password, database).ToArray(typeof(string)));
 					if(cmbTable.Items.Count==0)
 					{
 						LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_SQL_SERVER_DATABASE_IS_EMPTY, new object[2] {database, server});
@@ -1562,7 +1564,7 @@ namespace GALVETIX.Common.DataLoader
 				}
 				else
 				{
-					((SQLServerLoader)DataLoader).PingDatabase( server, null, null, database);
+					((SQLServerLoader)DataLoader).PingDatabase( server, user, password, database);
 				}
 				LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_SQL_SERVER_DB_IS_LOADED, new object[2] {database, server});
 				// The database combo is set only after the check passes; otherwise DatabaseName

@@ -375,6 +375,7 @@ namespace GALVETIX.Common.DataLoader
 				{
 					fOk = false;
 					iReadFileStep = ReadFileSteps.rfReadError;
+					panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelErrorRead");
 				}
 
 				DataLoader.ImportError -= importErrorHandler;
