@@ -187,6 +187,16 @@ namespace GALVETIX.Tests
             Assert.Equal( new[] { "added 1", "moved 1 2", "moved 2 1", "added 2", "added 3", "add error", "removed 1", "remove error" }, events );
             Assert.Equal( new object[] { 2, 3 }, p.RulerPositions.ToArray() );
          }
+
+         // the ruler turned on after the status: a resize and a paint still measure the lines
+         ctlFilePreview q = FilePreview( "abcd" );
+         using ( Form f = Ui.Host( q ) )
+         {
+            q.FileStatus = ctlFilePreview.FileStatusEnum.StatusOk;
+            q.ShowRuler = true;
+            q.Width -= 10;
+            Assert.NotEmpty( Ui.Ink( Ui.Snap( Ui.Child( q, "pnlFilePreview" ) ), 2, 10, 1, 60 ) );
+         }
       }
 
       [Fact]
@@ -500,6 +510,16 @@ namespace GALVETIX.Tests
             Assert.Equal( new LinkArea( pad, 2 ), link.LinkArea );
             Assert.Equal( Cursors.Hand, link.Cursor );
          }
+      }
+
+      [Fact]
+      public void BasePanel_BorderColorKeepsAHiddenPanelHidden()
+      {
+         var panel = new basePanel { BorderStyle = BorderStyle.FixedSingle };
+         panel.Hide();
+         panel.BorderColor = Color.Red;
+         Assert.False( panel.Visible );
+         Assert.Equal( Color.Red, panel.BorderColor );
       }
 
       [Fact]

@@ -222,7 +222,8 @@ namespace GALVETIX.Common.GUI.Controls
             //Draw The Circle
             grfx.FillEllipse(bKnob, rKnob);
             grfx.SmoothingMode = SmoothingMode.AntiAlias;
-            grfx.DrawEllipse(new Pen(BackColor), rKnob);
+            using (Pen pen = new Pen(BackColor))
+                grfx.DrawEllipse(pen, rKnob);
             // OnGotFocus and OnLostFocus invalidate the control, so the focus rectangle and dotted
             // ring appear and vanish with focus.
             if (this.Focused)
@@ -234,22 +235,26 @@ namespace GALVETIX.Common.GUI.Controls
             // The pointer is a 6x6 inset circle centered on the point getKnobPosition places 10
             // pixels inside the knob's edge.
             Point p = getKnobPosition();
-            KnobUtility.DrawInsetCircle(ref grfx,new Rectangle(p.X-3,p.Y-3,6,6),new Pen(BackColor));
+            using (Pen pen = new Pen(BackColor))
+                KnobUtility.DrawInsetCircle(ref grfx,new Rectangle(p.X-3,p.Y-3,6,6),pen);
 
 
 
             // Ticks run from Minimum to Maximum in steps; small ticks are 3 pixels long and large
             // ones 5, both starting 7 pixels outside the knob's edge (see getMarkerPoint).
+            using (Pen tickPen = new Pen(ForeColor,1))
+            {
             if(_ShowSmallScale)
                 for(int i=Minimum;i<=Maximum;i+=_SmallChange)
                 {
-                    grfx.DrawLine(new Pen(ForeColor,1),getMarkerPoint(0,i),getMarkerPoint(3,i));
+                    grfx.DrawLine(tickPen,getMarkerPoint(0,i),getMarkerPoint(3,i));
                 }
             if(_ShowLargeScale)
                 for(int i=Minimum;i<=Maximum;i+=_LargeChange)
                 {
-                    grfx.DrawLine(new Pen(ForeColor,1),getMarkerPoint(0,i),getMarkerPoint(5,i));
+                    grfx.DrawLine(tickPen,getMarkerPoint(0,i),getMarkerPoint(5,i));
                 }
+            }
         }
 
         protected override void OnMouseDown(MouseEventArgs e)
@@ -261,6 +266,7 @@ namespace GALVETIX.Common.GUI.Controls
                 isKnobRotating = true;
                 StartChange();
             }
+            base.OnMouseDown(e);
         }
         /// <summary>
         /// Claiming the four arrow keys as input keys makes them reach OnKeyDown instead of moving
@@ -294,6 +300,7 @@ namespace GALVETIX.Common.GUI.Controls
             }
             Cursor = Cursors.Default;
             EndChange();
+            base.OnMouseUp(e);
         }
         protected override void OnMouseMove(MouseEventArgs e)
         {
@@ -307,8 +314,7 @@ namespace GALVETIX.Common.GUI.Controls
                 int newValue = getValueFromPosition(p);
                 Value = newValue;
             }
-
-
+            base.OnMouseMove(e);
         }
 
         protected override void OnLostFocus(EventArgs e)
@@ -387,6 +393,8 @@ namespace GALVETIX.Common.GUI.Controls
             {
                 components.Dispose();
             }
+            if (disposing)
+                DottedPen.Dispose();
             base.Dispose(disposing);
         }
 
@@ -605,6 +613,8 @@ namespace GALVETIX.Common.GUI.Controls
                 g.DrawArc(LightPen, r2, -45, 180);
                 g.DrawArc(DarkPen, r2, 135, 180);
             }
+            DarkPen.Dispose();
+            LightPen.Dispose();
         }
     }
 }

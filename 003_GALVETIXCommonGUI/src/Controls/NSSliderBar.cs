@@ -242,12 +242,14 @@ namespace GALVETIX.Common.GUI.Controls
                 this.Enabled ? Border3DStyle.Bump : Border3DStyle.Flat);
 
             // Fill the position indicator
-            grfx.FillRectangle(new SolidBrush(
-                this.Enabled ? this.FillColor : Color.LightSlateGray), drawing.position);
+            using (Brush brush = new SolidBrush(
+                this.Enabled ? this.FillColor : Color.LightSlateGray))
+                grfx.FillRectangle(brush, drawing.position);
 
             // Draw the button
             ControlPaint.DrawButton(grfx, drawing.button,
                 this.Enabled ? ButtonState.Normal : ButtonState.Inactive );
+            base.OnPaint(e);
         }
         protected override void OnLostFocus(EventArgs e)
         {

@@ -279,17 +279,19 @@ namespace GALVETIX.Common.GUI.Controls
 
 			if ( 1 == blend.Colors.Length )
 			{
-				brush = new SolidBrush( blend.Colors[0] );
-				g.FillRectangle( brush, r );
+				using ( brush = new SolidBrush( blend.Colors[0] ) )
+					g.FillRectangle( brush, r );
 				return;
 			}
 
 			Color colorFrom = blend.Colors[0];
 			Color colorTo = blend.Colors[ blend.Colors.Length - 1 ];
 
-			LinearGradientBrush gradient = new LinearGradientBrush( r, colorFrom, colorTo, LinearGradientMode.Horizontal );
-			gradient.InterpolationColors = blend;
-			g.FillRectangle( gradient, r );
+			using ( LinearGradientBrush gradient = new LinearGradientBrush( r, colorFrom, colorTo, LinearGradientMode.Horizontal ) )
+			{
+				gradient.InterpolationColors = blend;
+				g.FillRectangle( gradient, r );
+			}
 		}
 
 		protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
@@ -340,9 +342,11 @@ namespace GALVETIX.Common.GUI.Controls
 				points[2].Y = y;
 				points[3].X = points[0].X;
 				points[3].Y = points[0].Y;
-				g.FillPolygon( new SolidBrush( (Color)colors[i] ), points );
+				using ( Brush brush = new SolidBrush( (Color)colors[i] ) )
+					g.FillPolygon( brush, points );
 				g.DrawPolygon( pen, points );
 			}
+			pen.Dispose();
 		}
 
 		/// <summary>

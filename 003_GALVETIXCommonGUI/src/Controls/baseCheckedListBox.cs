@@ -147,8 +147,12 @@ namespace GALVETIX.Common.GUI.Controls
                 // rows show the image as is; unchecked rows show the version from
                 // GUIFunctions.GetDisabledImage.
                 if (ItemImages[e.Index] != null) {
-                    e.Graphics.DrawImage( (CheckedIndices.Contains(e.Index)) ? (Image) ItemImages[e.Index] : 
-                        GUIFunctions.GetDisabledImage(this, new Bitmap((Image)ItemImages[e.Index])), ix, e.Bounds.Y, e.Bounds.Height, e.Bounds.Height);
+                    if (CheckedIndices.Contains(e.Index))
+                        e.Graphics.DrawImage( (Image) ItemImages[e.Index], ix, e.Bounds.Y, e.Bounds.Height, e.Bounds.Height);
+                    else
+                        using (Bitmap copy = new Bitmap((Image)ItemImages[e.Index]))
+                        using (Image disabled = GUIFunctions.GetDisabledImage(this, copy))
+                            e.Graphics.DrawImage( disabled, ix, e.Bounds.Y, e.Bounds.Height, e.Bounds.Height);
                 }
                 ix+= e.Bounds.Height;
             }
@@ -159,8 +163,8 @@ namespace GALVETIX.Common.GUI.Controls
             e.Graphics.DrawString(Items[e.Index].ToString(), 
                 e.Font, 
                 !CheckedIndices.Contains(e.Index) && !AlwaysChecked && (AlwaysImageItems == null || !AlwaysImageItems.Contains(e.Index)) ? 
-                    new SolidBrush(SystemColors.GrayText) : ((HighlightedItems != null && HighlightedItems.Contains(e.Index)) ? 
-                        new SolidBrush(Color.Red) : 
+                    SystemBrushes.GrayText : ((HighlightedItems != null && HighlightedItems.Contains(e.Index)) ? 
+                        Brushes.Red : 
                         ((e.State & DrawItemState.Selected) > 0 ? 
                             SystemBrushes.HighlightText : 
                             SystemBrushes.ControlText )), 

@@ -54,7 +54,9 @@ namespace GALVETIX.Common.GUI.Controls
 					// Measuring needs the window handle, so setting Text while Image is set
 					// creates the handle. For an image 32 wide and a space 4 wide, 32/4 + 2 gives
 					// 10 leading spaces.
-					float fSpaceW = System.Drawing.Graphics.FromHwnd(this.Handle).MeasureString(cSpace.ToString(), Font).Width; // this is different than using
+					float fSpaceW;
+					using (System.Drawing.Graphics g = System.Drawing.Graphics.FromHwnd(this.Handle))
+						fSpaceW = g.MeasureString(cSpace.ToString(), Font).Width; // this is different than using
 																																// this.CreateGraphics().MeasureString()
 					ix = Convert.ToInt32(this.Image.Width/fSpaceW)+2;
 				}

@@ -44,9 +44,12 @@ namespace GALVETIX.Common.GUI.Controls
             set { 
                 _borderColor = value; 
                 // Hiding and then showing forces the frame to be repainted; a plain Invalidate
-                // repaints only the client area and would leave the old border colour.
-                Hide();
-                Show();
+                // repaints only the client area and would leave the old border colour. A hidden
+                // panel stays hidden and gets the new colour when it is shown.
+                if (Visible) {
+                    Hide();
+                    Show();
+                }
             }
         }
         #endregion
@@ -70,7 +73,8 @@ namespace GALVETIX.Common.GUI.Controls
                         // For a panel sized 200×1, a single line from (0,0) to (199,0) covers the
                         // whole window instead.
                         if (Size.Height == 1 || Size.Width == 1) {
-                            g.DrawLine(new Pen(BorderColor), new Point(0,0), new Point(Size.Width-1, Size.Height-1));
+                            using (Pen pen = new Pen(BorderColor))
+                                g.DrawLine(pen, new Point(0,0), new Point(Size.Width-1, Size.Height-1));
                         } else {
                             ControlPaint.DrawBorder(g, new Rectangle(0, 0, Size.Width, Size.Height), BorderColor, ButtonBorderStyle.Solid);
                         }

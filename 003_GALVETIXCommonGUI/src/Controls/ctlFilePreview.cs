@@ -973,7 +973,7 @@ namespace GALVETIX.Common.GUI.Controls
 					LineCountWidth(hdc.Hdc, out nLineCountWidth);
 					if (FileStatusOk)
 					{
-						wa									= IsRulerVisible ? _aFixedTextWidth : ColumnWidths(hdc.Hdc, false);
+						wa									= IsRulerVisible && null != _aFixedTextWidth ? _aFixedTextWidth : ColumnWidths(hdc.Hdc, false);
 						for (i = 0;i < wa.Count;i++)
 							nMax							+= (int)wa[i];
 					}
@@ -1190,7 +1190,8 @@ namespace GALVETIX.Common.GUI.Controls
 			using (Bitmap	bitmap						= new Bitmap(Assembly.GetExecutingAssembly().GetManifestResourceStream(pattern)))
 			{
 				int			nBrushSize					= x1 == x2 ? bitmap.Size.Width : bitmap.Size.Height;
-				IntPtr		hBrush						= Win32.Gdi32.CreatePatternBrush(bitmap.GetHbitmap());
+				IntPtr		hBitmap						= bitmap.GetHbitmap();
+				IntPtr		hBrush						= Win32.Gdi32.CreatePatternBrush(hBitmap);
 				RECT		rect						= new RECT(
 															x1,
 															y1,
@@ -1200,6 +1201,7 @@ namespace GALVETIX.Common.GUI.Controls
 
 				Gdi32.FillRect(hdc, ref rect, hBrush);
 				Gdi32.DeleteObject(hBrush);
+				Gdi32.DeleteObject(hBitmap);
 			}
 		}
 
@@ -1373,10 +1375,10 @@ namespace GALVETIX.Common.GUI.Controls
 					else
 					{
 						int			nLineCountWidth;
-						// The cached whole-file widths apply only when the ruler shows; otherwise
-						// widths come from the rows on screen, so table columns can widen or
-						// narrow while scrolling.
-						ArrayList	columnWidthArray				= IsRulerVisible ? _aFixedTextWidth : ColumnWidths(hdc.Hdc, false);
+						// The cached whole-file widths apply only when the ruler shows and SetPanels
+						// has measured them; otherwise widths come from the rows on screen, so table
+						// columns can widen or narrow while scrolling.
+						ArrayList	columnWidthArray				= IsRulerVisible && null != _aFixedTextWidth ? _aFixedTextWidth : ColumnWidths(hdc.Hdc, false);
 						int			nHeight							= LineHeight(hdc.Hdc);
 						// y is the top of the first visible row, below the fixed header row in
 						// table mode and shifted up by the part already scrolled past. Example:

@@ -48,7 +48,9 @@ namespace GALVETIX.Common.GUI.Dialogs
 			dlg.ErrorDescription = urlConstants.ReplaceMailTemplates( longError );
 			dlg.ErrorDetails = e.Message;
 
-			return dlg.ShowDialog( owner );
+			DialogResult result = dlg.ShowDialog( owner );
+			dlg.Dispose();
+			return result;
 		}
 		/// <summary>
 		/// Converts the status value to its text and uses the string overload.
