@@ -8,6 +8,8 @@ using System.Net.Sockets;
 using System.Threading;
 using System.Xml;
 using GALVETIX.Common.Logger.Logging;
+using GALVETIX.Common.Logger.Logging.EventFormatters;
+using GALVETIX.Common.Logger.Logging.Exceptions;
 using GALVETIX.Common.Logger.Logging.Loggers;
 using Mono.Data.Sqlite;
 using Xunit;
@@ -133,11 +135,26 @@ asyncore.loop()
          Assert.Equal( "Warning", doc.DocumentElement.GetAttribute( "level" ) );
          Assert.Equal( "x", doc.DocumentElement[ "data" ].InnerText.Trim() );
          Assert.Equal( "3", ( (string[]) rows[ 1 ] )[ 0 ] );
+
+         // a batch whose connection does not open goes to the exception handler
+         var handler = new LoggerTests.RecordingHandler();
+         logger.ExceptionHandler = handler;
+         logger.Open();
+         logger.LogInfo( "lost", null );
+         connection.Close();
+         connection.ConnectionString = "Data Source=" + Path.Combine( dir, "missing", "log.db" );
+         logger.Close();
+         Assert.IsType<LoggerException>( Assert.Single( handler.Exceptions ) );
       }
 
       [Fact]
       public void EmailLogger_SendsEventsThroughSmtpWithTheTemplateTheirFilterChooses()
       {
+         // a pattern formatter given before any template becomes the body of the template set later
+         var plain = new EmailLogger { EventFormatter = new PatternEventFormatter( "{msg}!" ) };
+         plain.DefaultEmailTemplate = new EmailTemplate( "a@app.test", "b@example.test", null, null, "s", "body" );
+         Assert.Equal( "{msg}!", plain.DefaultEmailTemplate.Body );
+
          string mailDir = Directory.CreateDirectory( Path.Combine( dir, "mail" ) ).FullName;
          File.WriteAllText( Path.Combine( dir, "sink.py" ), SMTP_SINK );
          using ( Process smtp = Process.Start( new ProcessStartInfo( "python3", "-W ignore sink.py mail" ) { WorkingDirectory = dir, UseShellExecute = false } ) )

@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading;
 using System.Xml;
 using GALVETIX.Common.Logger.Logging;
@@ -50,7 +51,7 @@ namespace GALVETIX.Tests
          }
       }
 
-      private class RecordingHandler : IExceptionHandler
+      internal class RecordingHandler : IExceptionHandler
       {
          public readonly ArrayList Exceptions = new ArrayList();
          public void Handle( LoggerException exception ) { Exceptions.Add( exception ); }
@@ -298,13 +299,28 @@ namespace GALVETIX.Tests
             Assert.Throws<ArgumentException>( () => f.Pattern = bad );
          Assert.StartsWith( "{ln:uc,1w}", f.Pattern );
          Assert.StartsWith( "W|hel...", f.Format( e ) );
+
+         // a suffix set twice, then a new pattern: the line ends with the suffix once
+         f.Suffix = ";";
+         f.Suffix = "!";
+         f.Pattern = "{msg}";
+         Assert.Equal( "hello!", f.Format( e ) );
+         // a formatter without a data formatter takes a new encoding
+         var bare = new BareFormatter();
+         bare.Encoding = Encoding.Unicode;
+         Assert.Same( Encoding.Unicode, bare.Encoding );
+      }
+
+      private class BareFormatter : EventFormatter
+      {
+         public override string Format( Event e ) { return e.Message; }
       }
 
       [Fact]
       public void SimpleEventFormatter_WritesTimestampMessageAndData()
       {
          var e = new Event( Level.Info, "hello", new[] { 1, 2 } );
-         Assert.Equal( e.Timestamp.ToString( "yyyy-MM-dd HH:mm:ss.fff" ) + "  hello [1, 2]\r\n", new SimpleEventFormatter().Format( e ) );
+         Assert.Equal( e.Timestamp.ToString( "yyyy-MM-dd HH:mm:ss.fff" ) + " hello [1, 2]\r\n", new SimpleEventFormatter().Format( e ) );
       }
 
       [Fact]

@@ -176,7 +176,7 @@ namespace GALVETIX.Common.Logger.Logging {
                 return encoding;
             }
             // Requires a non-null value and the hook's approval, then stores the value and passes
-            // it to the current data formatter so that both use the same encoding.
+            // it to the current data formatter, if one is set, so that both use the same encoding.
             set {
                 if (value == null) {
                     throw new System.ArgumentNullException();
@@ -185,9 +185,9 @@ namespace GALVETIX.Common.Logger.Logging {
                     if (!UpdateEncoding(value)) {
                         throw new System.ArgumentException("Invalid encoding");
                     }
-                    dataFormatter.Encoding = encoding;
                     encoding = value;
-                    dataFormatter.Encoding = encoding;
+                    if (dataFormatter != null)
+                        dataFormatter.Encoding = encoding;
                 }
             }
         }

@@ -95,11 +95,11 @@ namespace GALVETIX.Common.Logger.Logging.EventFormatters {
         }
 
         /// <summary>
-        /// Rebuilds the token list from patternSource and the suffix field whenever a suffix is
+        /// Rebuilds the token list from patternSource and the new suffix whenever a suffix is
         /// set, and always accepts.
         /// </summary>
         protected override bool UpdateSuffix(string _newSuffix) {
-            tokens = new GALVETIX.Common.Logger.Logging.Common.Pattern.PatternParser(true, true, false, true, true).Parse(patternSource + suffix);
+            tokens = new GALVETIX.Common.Logger.Logging.Common.Pattern.PatternParser(true, true, false, true, true).Parse(patternSource + _newSuffix);
             return true;
         }
 
@@ -135,7 +135,7 @@ namespace GALVETIX.Common.Logger.Logging.EventFormatters {
                 }
             }
 
-            sb.Append(suffix);
+            // The suffix is already the last part of the tokens.
             // Every fifth event the line length is sampled, and a length above bufferSize becomes
             // the new starting capacity. After 1500 samples, which is 7500 events, the capacity
             // drops back to 64, so one long line does not keep buffers large indefinitely.

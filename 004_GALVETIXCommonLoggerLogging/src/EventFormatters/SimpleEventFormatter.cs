@@ -47,9 +47,8 @@ namespace GALVETIX.Common.Logger.Logging.EventFormatters {
             sb.Append(dateStrings[_event.Timestamp.Minute]).Append(COLON_CHAR);
             sb.Append(dateStrings[_event.Timestamp.Second]).Append(PERIOD_CHAR);
             sb.Append(millisecondStrings[_event.Timestamp.Millisecond]);
-            // A space always follows the timestamp, and the message and the data each add their
-            // own leading space only when they are non-null.
-            sb.Append(SPACE_CHAR);
+            // The message and the data each add their own leading space only when they are
+            // non-null.
             if (_event.Message != null) {
                 sb.Append(SPACE_CHAR).Append(_event.Message);
             }

@@ -182,7 +182,8 @@ namespace GALVETIX.Common.Logger.Logging.Loggers
      connection.Open();
      this.connectionState = connection.State;
     }
-    IDbCommand command = connection.CreateCommand();
+    using (IDbCommand command = connection.CreateCommand())
+    {
     if (this.isTransactionEnabled)
     {
      transaction = connection.BeginTransaction(this.transactionIsolationLevel);
@@ -193,6 +194,7 @@ namespace GALVETIX.Common.Logger.Logging.Loggers
     if (transaction != null)
     {
      transaction.Commit();
+    }
     }
 
    }
@@ -211,6 +213,11 @@ namespace GALVETIX.Common.Logger.Logging.Loggers
     this.connectionState = connection.State;
     throw new LoggerException(this, _event, e);
    }
+   finally
+   {
+    if (transaction != null)
+     transaction.Dispose();
+   }
   }
   /// <summary>
   /// Writes buffered events, within a single transaction if
@@ -228,7 +235,8 @@ namespace GALVETIX.Common.Logger.Logging.Loggers
      connection.Open();
      this.connectionState = connection.State;
     }
-    IDbCommand command = connection.CreateCommand();
+    using (IDbCommand command = connection.CreateCommand())
+    {
     if (this.isTransactionEnabled)
     {
      transaction = connection.BeginTransaction(this.transactionIsolationLevel);
@@ -251,8 +259,9 @@ namespace GALVETIX.Common.Logger.Logging.Loggers
     {
      transaction.Commit();
     }
+    }
    }
-   catch
+   catch (Exception e)
    {
     if (transaction != null)
     {
@@ -265,6 +274,13 @@ namespace GALVETIX.Common.Logger.Logging.Loggers
      }
     }
     this.connectionState = connection.State;
+    // The buffered events are lost, so the failure goes to the exception handler.
+    throw new LoggerException(this, null, e);
+   }
+   finally
+   {
+    if (transaction != null)
+     transaction.Dispose();
    }
   }
   /// <summary>

@@ -204,8 +204,10 @@ namespace GALVETIX.Common.Logger.Logging.Loggers
 
    lock (monitor)
    {
-    // Change the body pattern of the default template to the one passed in.
-    this.defaultTemplate.Body = ((PatternEventFormatter)_eventFormatter).Pattern;
+    // Change the body pattern of the default template to the one passed in; a template set
+    // later takes the pattern from the DefaultTemplate setter.
+    if (this.defaultTemplate != null)
+     this.defaultTemplate.Body = ((PatternEventFormatter)_eventFormatter).Pattern;
    }
    return true;
   }

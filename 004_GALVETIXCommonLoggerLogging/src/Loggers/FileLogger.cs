@@ -176,9 +176,9 @@ namespace GALVETIX.Common.Logger.Logging.Loggers {
 					if (IsOpen) {
 						throw new System.ApplicationException("Cannot set this property while the logger is open");
 					}
-					// A blank value becomes null, which makes AcquireResources refuse to open
+					// A null or blank value becomes null, which makes AcquireResources refuse to open
 					// while archiving is enabled.
-					value = value.Trim();
+					value = (value == null) ? string.Empty : value.Trim();
 					if (value.Length == 0) {
 						archiveDirectoryPath = null;
 					}
@@ -402,9 +402,8 @@ namespace GALVETIX.Common.Logger.Logging.Loggers {
 				if (isFileClosingEnabled) {
 					// With file closing on, each event opens the file in append mode, writes and
 					// closes, so no handle is held between events.
-					System.IO.StreamWriter streamWriter = new System.IO.StreamWriter(filePath, true, encoding, 256);
-					streamWriter.Write(eventFormatter.Format(_event));
-					streamWriter.Close();
+					using (System.IO.StreamWriter streamWriter = new System.IO.StreamWriter(filePath, true, encoding, 256))
+						streamWriter.Write(eventFormatter.Format(_event));
 					if (isArchivingEnabled) {
 						ArchiveFile(filePath);
 					}
@@ -446,9 +445,8 @@ namespace GALVETIX.Common.Logger.Logging.Loggers {
 					}
 					// This local shadows the streamWriter field, so the long-lived writer is not
 					// touched.
-					System.IO.StreamWriter streamWriter = new System.IO.StreamWriter(_filePath, true, encoding, 256);
-					streamWriter.Write(eventFormatter.Format(_event));
-					streamWriter.Close();
+					using (System.IO.StreamWriter streamWriter = new System.IO.StreamWriter(_filePath, true, encoding, 256))
+						streamWriter.Write(eventFormatter.Format(_event));
 				}
 				else {
 					string _filePath = pattern.Format(_event);
@@ -456,9 +454,8 @@ namespace GALVETIX.Common.Logger.Logging.Loggers {
 						ValidateDirectory(_filePath);
 					}
 					if (isFileClosingEnabled) {
-						System.IO.StreamWriter streamWriter = new System.IO.StreamWriter(_filePath, true, encoding, 256);
-						streamWriter.Write(eventFormatter.Format(_event));
-						streamWriter.Close();
+						using (System.IO.StreamWriter streamWriter = new System.IO.StreamWriter(_filePath, true, encoding, 256))
+							streamWriter.Write(eventFormatter.Format(_event));
 						if (isArchivingEnabled) {
 							ArchiveFile(_filePath);
 						}
@@ -490,9 +487,8 @@ namespace GALVETIX.Common.Logger.Logging.Loggers {
 			if (isDirectoryPathNonStatic) {
 				ValidateDirectory(_filePath);
 			}
-			System.IO.StreamWriter streamWriter = new System.IO.StreamWriter(_filePath, true, encoding, 256);
-			streamWriter.Write(eventFormatter.Format(_event));
-			streamWriter.Close();
+			using (System.IO.StreamWriter streamWriter = new System.IO.StreamWriter(_filePath, true, encoding, 256))
+				streamWriter.Write(eventFormatter.Format(_event));
 		}
 
 		/// <summary>
@@ -505,11 +501,11 @@ namespace GALVETIX.Common.Logger.Logging.Loggers {
 			if (isFilePathStatic) {
 				// A static path gets one writer with a larger buffer for the whole batch; this
 				// branch does not archive.
-				System.IO.StreamWriter streamWriter = new System.IO.StreamWriter(filePath, true, encoding, 8192);
-				for (int i = 0; i < length; i++) {
-					streamWriter.Write(eventFormatter.Format(events[i]));
+				using (System.IO.StreamWriter streamWriter = new System.IO.StreamWriter(filePath, true, encoding, 8192)) {
+					for (int i = 0; i < length; i++) {
+						streamWriter.Write(eventFormatter.Format(events[i]));
+					}
 				}
-				streamWriter.Close();
 			}
 			else {
 				if (isFilePathVolatile) {
@@ -566,10 +562,10 @@ namespace GALVETIX.Common.Logger.Logging.Loggers {
 							}
 						}
 						if (! alreadyWritten) {
-							if (! pattern.IsDirectoryPathStatic) {
-								ValidateDirectory(_filePath);
-							}
 							try {
+								if (! pattern.IsDirectoryPathStatic) {
+									ValidateDirectory(_filePath);
+								}
 								streamWriter = new System.IO.StreamWriter(_filePath, true, encoding, 8192);
 								streamWriter.Write(eventFormatter.Format(_event));
 							}
