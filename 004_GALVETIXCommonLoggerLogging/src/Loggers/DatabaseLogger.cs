@@ -184,17 +184,17 @@ namespace GALVETIX.Common.Logger.Logging.Loggers
     }
     using (IDbCommand command = connection.CreateCommand())
     {
-    if (this.isTransactionEnabled)
-    {
-     transaction = connection.BeginTransaction(this.transactionIsolationLevel);
-     command.Transaction = transaction;
-    }
-    command.CommandText = CreateSQL(_event);
-    command.ExecuteNonQuery();
-    if (transaction != null)
-    {
-     transaction.Commit();
-    }
+     if (this.isTransactionEnabled)
+     {
+      transaction = connection.BeginTransaction(this.transactionIsolationLevel);
+      command.Transaction = transaction;
+     }
+     command.CommandText = CreateSQL(_event);
+     command.ExecuteNonQuery();
+     if (transaction != null)
+     {
+      transaction.Commit();
+     }
     }
 
    }
@@ -237,28 +237,28 @@ namespace GALVETIX.Common.Logger.Logging.Loggers
     }
     using (IDbCommand command = connection.CreateCommand())
     {
-    if (this.isTransactionEnabled)
-    {
-     transaction = connection.BeginTransaction(this.transactionIsolationLevel);
-     command.Transaction = transaction;
-    }
-    for (int i = 0; i < length; i++)
-    {
-     try
+     if (this.isTransactionEnabled)
      {
-      command.CommandText = CreateSQL(events[i]);
-      command.ExecuteNonQuery();
+      transaction = connection.BeginTransaction(this.transactionIsolationLevel);
+      command.Transaction = transaction;
      }
-     catch (Exception e)
+     for (int i = 0; i < length; i++)
      {
-      LoggerException re = new LoggerException(this, events[i], e);
-      ExceptionHandler.Handle(re);
+      try
+      {
+       command.CommandText = CreateSQL(events[i]);
+       command.ExecuteNonQuery();
+      }
+      catch (Exception e)
+      {
+       LoggerException re = new LoggerException(this, events[i], e);
+       ExceptionHandler.Handle(re);
+      }
      }
-    }
-    if (transaction != null)
-    {
-     transaction.Commit();
-    }
+     if (transaction != null)
+     {
+      transaction.Commit();
+     }
     }
    }
    catch (Exception e)

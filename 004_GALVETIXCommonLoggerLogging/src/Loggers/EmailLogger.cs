@@ -205,7 +205,7 @@ namespace GALVETIX.Common.Logger.Logging.Loggers
    lock (monitor)
    {
     // Change the body pattern of the default template to the one passed in; a template set
-    // later takes the pattern from the DefaultTemplate setter.
+    // later takes the pattern from the DefaultEmailTemplate setter.
     if (this.defaultTemplate != null)
      this.defaultTemplate.Body = ((PatternEventFormatter)_eventFormatter).Pattern;
    }
