@@ -52,9 +52,9 @@ namespace GALVETIX.Common.Mapper {
 
     #pragma warning disable 0169
     private struct ErrorStruct {
-      public ErrorStruct(ERRORCODE code, string text){
+      public ErrorStruct(ERRORCODE code, string resourceKey){
         _code  = code;
-        _text  = text;
+        _resourceKey = resourceKey;
       }
 
       ERRORCODE _code;
@@ -62,11 +62,11 @@ namespace GALVETIX.Common.Mapper {
         get { return _code; }
       }
 
-      string _text;
+      string _resourceKey;
       public string ShortName {
         get {
           ResourceManager rm = new ResourceManager(Constants.cszErrorResourceFile, Assembly.GetExecutingAssembly());
-          string text = rm.GetString(_text);
+          string text = rm.GetString(_resourceKey);
           // A missing key makes GetString return null, so nIndex falls back to -1 and the property
           // returns null. For the text "A" + NewLine + "B", the result is "A".
           int nIndex = text?.IndexOf(Environment.NewLine, 0) ?? -1;
@@ -80,7 +80,7 @@ namespace GALVETIX.Common.Mapper {
       public string Description {
         get {
           ResourceManager rm = new ResourceManager(Constants.cszErrorResourceFile, Assembly.GetExecutingAssembly());
-          string text = rm.GetString(_text);
+          string text = rm.GetString(_resourceKey);
           int nIndex = text?.IndexOf(Environment.NewLine, 0) ?? -1;
           if(nIndex >= 0) {
             // This skips the separator itself. On Windows, "A\r\nB" gives nIndex 1, so the

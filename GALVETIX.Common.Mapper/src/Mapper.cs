@@ -125,15 +125,15 @@ namespace GALVETIX.Common.Mapper
         private struct StatusStruct
         {
             private STATUS _code;
-            private string _text;
+            private string _resourceKey;
 
-            public StatusStruct(STATUS code, string text)
+            public StatusStruct(STATUS code, string resourceKey)
             {
                 _code = code;
-                _text = text;
+                _resourceKey = resourceKey;
             }
             public STATUS Code { get { return _code; } }
-            public string Text { get { return new ResourceManager(Constants.cszStatusResourceFile, Assembly.GetExecutingAssembly()).GetString(_text); } }
+            public string Text { get { return new ResourceManager(Constants.cszStatusResourceFile, Assembly.GetExecutingAssembly()).GetString(_resourceKey); } }
         };
 
         private STATUS _currentstatus;
