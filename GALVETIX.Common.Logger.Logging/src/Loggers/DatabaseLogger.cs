@@ -251,8 +251,7 @@ namespace GALVETIX.Common.Logger.Logging.Loggers
       }
       catch (Exception e)
       {
-       LoggerException re = new LoggerException(this, events[i], e);
-       ExceptionHandler.Handle(re);
+       ExceptionHandler.Handle(new LoggerException(this, events[i], e));
       }
      }
      if (transaction != null)

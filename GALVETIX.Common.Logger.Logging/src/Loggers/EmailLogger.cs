@@ -16,7 +16,7 @@ namespace GALVETIX.Common.Logger.Logging.Loggers
  /// <b>EmailLogger</b> sends events out as e-mail messages.
  /// The fields of the e-mail message (e.g., from, to, cc,
  /// subject body, etc.) are formatted using
- /// respective <see cref="GALVETIX.Common.Logger.Logging.Common.Pattern.Pattern"/>s for each field.
+ /// respective <see cref="GALVETIX.Common.Logger.Logging.Common.Pattern.Patterns.Pattern"/>s for each field.
  /// The patterns for all fields of the e-mail message are hereafter referred to as "template".<br>
  /// Every template is associated with one filter.
  /// Whenever <see cref="Logger.Log(Event)"/>
@@ -271,12 +271,12 @@ namespace GALVETIX.Common.Logger.Logging.Loggers
      throw new ApplicationException("The specified filter is already mapped to a template");
     }
 
-    // 1. Add the filter to the list
+    // Add the filter to the list
     this.filtersList.Add(_filter);
-    // 2. Add the filter to the filter->template association list
+    // Add the filter to the filter->template association list
     this.filterTemplateMap.Add(_filter, _template);
 
-    // 3. Add the filter to the template->filter association list
+    // Add the filter to the template->filter association list
 
     // Try to retrieve a list of filters already associated with this template
     filters = (ArrayList)this.templateFilterMap[_template];
@@ -312,22 +312,22 @@ namespace GALVETIX.Common.Logger.Logging.Loggers
     throw new ArgumentNullException();
    }
 
-   ArrayList removedfilters;
+   ArrayList removedFilters;
 
    lock (monitor)
    {
-    removedfilters = (ArrayList)templateFilterMap[_template];
+    removedFilters = (ArrayList)templateFilterMap[_template];
 
     // paranoia -- have to make sure the template has been registered
-    if (removedfilters == null)
+    if (removedFilters == null)
     {
      return;
     }
 
     // remove all reverse-mappings for template->filter
-    for (int i = 0; i < removedfilters.Count; i++)
+    for (int i = 0; i < removedFilters.Count; i++)
     {
-     Filter filter = (Filter)removedfilters[i];
+     Filter filter = (Filter)removedFilters[i];
      this.filterTemplateMap.Remove(filter);
      // remove the filter from the filter list
      this.filtersList.Remove(filter);
@@ -374,11 +374,11 @@ namespace GALVETIX.Common.Logger.Logging.Loggers
     filtersList.Remove(_filter);
 
     // remove this filter from the filter array from the forward-mapping for template->filter[]
-    ArrayList removedfilters = (ArrayList)templateFilterMap[template];
-    removedfilters.Remove(_filter);
+    ArrayList templateFilters = (ArrayList)templateFilterMap[template];
+    templateFilters.Remove(_filter);
     // if this was the last filter associated with this template, go ahead
     // and clean out the mapping
-    if (removedfilters.Count == 0)
+    if (templateFilters.Count == 0)
     {
      templateFilterMap.Remove(template);
     }
@@ -479,14 +479,14 @@ namespace GALVETIX.Common.Logger.Logging.Loggers
   /// <deprecated/>
   protected override void Write(Event _event)
   {
-   Filter _filter;
+   Filter filter;
    EmailTemplate template = defaultTemplate;
    for (int i = 0; i < filtersArray.Length; i++)
    {
-    _filter = filtersArray[i];
-    if (_filter.Accepts(_event))
+    filter = filtersArray[i];
+    if (filter.Accepts(_event))
     {
-     template = (EmailTemplate)filterTemplateMap[_filter];
+     template = (EmailTemplate)filterTemplateMap[filter];
      break;
     }
    }
