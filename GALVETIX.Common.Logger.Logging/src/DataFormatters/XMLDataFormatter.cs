@@ -256,7 +256,7 @@ namespace GALVETIX.Common.Logger.Logging.DataFormatters {
             // Null gets the null type and the literal text null, so it never reaches GetType.
             if (data == null) {
                 sb.Append(startTag).Append(typeAttribute).Append(nullTypeDescriptor).Append(START_TAG_END);
-                sb.Append(GALVETIX.Common.Logger.Logging.DataFormatters.XMLDataFormatter.nullValue);
+                sb.Append(nullValue);
                 sb.Append(endTag);
                 return;
             }
@@ -266,8 +266,7 @@ namespace GALVETIX.Common.Logger.Logging.DataFormatters {
             // be written as a list of characters.
             if (type == DataFormatter.STRING) {
                 sb.Append(startTag).Append(typeAttribute).Append(stringTypeDescriptor).Append(START_TAG_END);
-                string escaped = Escape((string) data);
-                sb.Append(escaped);
+                sb.Append(Escape((string) data));
                 sb.Append(endTag);
                 return;
             }

@@ -142,9 +142,9 @@ namespace GALVETIX.Common.Logger.Logging.EventFormatters {
             sampleCount++;
 
             if (sampleCount == SAMPLE_FREQUENCY) {
-                int l = sb.Length;
-                if (l > bufferSize) {
-                    bufferSize = l;
+                int length = sb.Length;
+                if (length > bufferSize) {
+                    bufferSize = length;
                 }
                 sampleCount = 0;
                 sampleTickCount++;
@@ -168,8 +168,7 @@ namespace GALVETIX.Common.Logger.Logging.EventFormatters {
                 // Parses before assigning, so a parse exception leaves both the old tokens and the
                 // old pattern in place.
                 lock (monitor) {
-                    GALVETIX.Common.Logger.Logging.Common.Pattern.Token[] t = new GALVETIX.Common.Logger.Logging.Common.Pattern.PatternParser(true, true, false, true, true).Parse(value + suffix);
-                    tokens = t;
+                    tokens = new GALVETIX.Common.Logger.Logging.Common.Pattern.PatternParser(true, true, false, true, true).Parse(value + suffix);
                     patternSource = value;
                 }
             }

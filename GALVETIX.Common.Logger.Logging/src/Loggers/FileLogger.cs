@@ -28,7 +28,7 @@ namespace GALVETIX.Common.Logger.Logging.Loggers {
 		private static string[] dateStrings        = Constants.DateStrings;
 		private static string[] millisecondStrings = Constants.MillisecondStrings;
 		private static string[] yearStrings        = Constants.YearStrings;
-		private static string   NEW_LINE           = new string(new char[] { (char) 13, (char) 10 });
+		private static string   NEW_LINE           = new string(new char[] { '\r', '\n' });
 		/// <summary>
 		/// Cache of directory full paths already created, shared by every FileLogger in the
 		/// process; ValidateDirectory fills it and ReleaseResources empties it.
@@ -294,7 +294,7 @@ namespace GALVETIX.Common.Logger.Logging.Loggers {
 			if (pattern.IsDirectoryPathStatic) {
 				// A static directory does not vary with the event, so formatting the pattern with
 				// a placeholder event yields it and it is created once here instead of per write.
-				new System.IO.FileInfo(pattern.Format(new Event(Level.Info, "dummy", (object)null, (string)null, (string)null))).Directory.Create();
+				new System.IO.FileInfo(pattern.Format(new Event(Level.Info, "dummy", null, null, null))).Directory.Create();
 			}
 			// Only an unbuffered static path without file closing keeps a writer open for the
 			// logger's lifetime; buffered static batches and closing writes open their own writer.
