@@ -181,27 +181,27 @@ namespace GALVETIX.Common.Logger.Logging.DataFormatters {
             // The XMLFormatOptions setter already holds this lock when it calls here; .NET
             // monitors are reentrant, so the nested lock does not block.
             lock (monitor) {
-                GALVETIX.Common.Logger.Logging.Xml.XMLFormatOptions o = xmlFormatOptions;
+                GALVETIX.Common.Logger.Logging.Xml.XMLFormatOptions options = xmlFormatOptions;
                 // Example: IndentationWidth 3 gives three spaces, and newLineIndentation becomes
                 // CRLF plus three spaces.
-                this.indentation = "".PadLeft(o.IndentationWidth);
+                this.indentation = "".PadLeft(options.IndentationWidth);
                 this.newLineIndentation = NEW_LINE + this.indentation;
 
-                string s = o.GetFormattedElementName(dataElementName);
-                this.dataStartTag = "<" + s + " ";
-                this.dataEndTag = "</" + s + ">";
-                s = o.GetFormattedElementName(entryElementName);
-                this.entryStartTag = "<" + s + ">";
-                this.entryEndTag = "</" + s + ">";
-                s = o.GetFormattedElementName(keyElementName);
-                this.keyStartTag = "<" + s + " ";
-                this.keyEndTag = "</" + s + ">";
-                s = o.GetFormattedElementName(valueElementName);
-                this.valueStartTag = "<" + s + " ";
-                this.valueEndTag = "</" + s + ">";
+                string name = options.GetFormattedElementName(dataElementName);
+                this.dataStartTag = "<" + name + " ";
+                this.dataEndTag = "</" + name + ">";
+                name = options.GetFormattedElementName(entryElementName);
+                this.entryStartTag = "<" + name + ">";
+                this.entryEndTag = "</" + name + ">";
+                name = options.GetFormattedElementName(keyElementName);
+                this.keyStartTag = "<" + name + " ";
+                this.keyEndTag = "</" + name + ">";
+                name = options.GetFormattedElementName(valueElementName);
+                this.valueStartTag = "<" + name + " ";
+                this.valueEndTag = "</" + name + ">";
                 // Ends with the opening quote, so the descriptor and START_TAG_END complete the
                 // attribute.
-                this.typeAttribute = o.GetFormattedAttributeName(typeAttributeName) + "=\"";
+                this.typeAttribute = options.GetFormattedAttributeName(typeAttributeName) + "=\"";
             }
         }
 
@@ -409,14 +409,14 @@ namespace GALVETIX.Common.Logger.Logging.DataFormatters {
                     return;
                 } else if (data is System.Xml.XmlDocument) {
                     sb.Append(startTag).Append(typeAttribute).Append(xmlTypeDescriptor).Append(START_TAG_END);
-                    System.Xml.XmlDocument x = (System.Xml.XmlDocument) data;
-                    x.WriteContentTo(new System.Xml.XmlTextWriter(new System.IO.StringWriter(sb)));
+                    System.Xml.XmlDocument document = (System.Xml.XmlDocument) data;
+                    document.WriteContentTo(new System.Xml.XmlTextWriter(new System.IO.StringWriter(sb)));
                     sb.Append(endTag);
                     return;
                 } else if (data is System.Xml.XmlNode) {
                     sb.Append(startTag).Append(typeAttribute).Append(xmlTypeDescriptor).Append(START_TAG_END);
-                    System.Xml.XmlNode x = (System.Xml.XmlNode) data;
-                    x.WriteTo(new System.Xml.XmlTextWriter(new System.IO.StringWriter(sb)));
+                    System.Xml.XmlNode node = (System.Xml.XmlNode) data;
+                    node.WriteTo(new System.Xml.XmlTextWriter(new System.IO.StringWriter(sb)));
                     sb.Append(endTag);
                     return;
                 } else if (type == DataFormatter.TIMESPAN) {
@@ -436,10 +436,10 @@ namespace GALVETIX.Common.Logger.Logging.DataFormatters {
                 } else if (type.IsArray) {
                     if (depth < MaximumDepth) {
                         sb.Append(startTag).Append(typeAttribute).Append(listTypeDescriptor).Append(START_TAG_END);
-                        int d = depth + 1;
-                        System.Array a = (System.Array) data;
-                        for (int n = 0; n < a.Length; n++) {
-                            FormatData(a.GetValue(n), sb, d, valueStartTag, valueEndTag);
+                        int childDepth = depth + 1;
+                        System.Array array = (System.Array) data;
+                        for (int n = 0; n < array.Length; n++) {
+                            FormatData(array.GetValue(n), sb, childDepth, valueStartTag, valueEndTag);
                         }
                         if (xmlFormatOptions.IsIndentationEnabled) {
                             sb.Append(newLineIndentation);
@@ -453,7 +453,7 @@ namespace GALVETIX.Common.Logger.Logging.DataFormatters {
                 } else if (data is System.Collections.IDictionary) {
                     if (depth < MaximumDepth) {
                         sb.Append(startTag).Append(typeAttribute).Append(dictionaryTypeDescriptor).Append(START_TAG_END);
-                        int d = depth + 2;
+                        int childDepth = depth + 2;
                         System.Collections.IDictionary dict = (System.Collections.IDictionary) data;
                         // Keys come in the dictionary's own enumeration order, and each value is
                         // fetched again through the indexer.
@@ -465,8 +465,8 @@ namespace GALVETIX.Common.Logger.Logging.DataFormatters {
                                 }
                             }
                             sb.Append(entryStartTag);
-                            FormatData(key, sb, d, keyStartTag, keyEndTag);
-                            FormatData(dict[key], sb, d, valueStartTag, valueEndTag);
+                            FormatData(key, sb, childDepth, keyStartTag, keyEndTag);
+                            FormatData(dict[key], sb, childDepth, valueStartTag, valueEndTag);
                             if (xmlFormatOptions.IsIndentationEnabled) {
                                 sb.Append(newLineIndentation);
                                 for (int n = 0; n < depth; n++) {
@@ -487,9 +487,9 @@ namespace GALVETIX.Common.Logger.Logging.DataFormatters {
                 } else if (data is System.Collections.IEnumerable) {
                     if (depth < MaximumDepth) {
                         sb.Append(startTag).Append(typeAttribute).Append(listTypeDescriptor).Append(START_TAG_END);
-                        int d = depth + 1;
-                        foreach (object obj in (System.Collections.IEnumerable) data) {
-                            FormatData(obj, sb, d, valueStartTag, valueEndTag);
+                        int childDepth = depth + 1;
+                        foreach (object item in (System.Collections.IEnumerable) data) {
+                            FormatData(item, sb, childDepth, valueStartTag, valueEndTag);
                         }
                         if (xmlFormatOptions.IsIndentationEnabled) {
                             sb.Append(newLineIndentation);
@@ -587,24 +587,24 @@ namespace GALVETIX.Common.Logger.Logging.DataFormatters {
         /// instance's cached tags match the copied options.
         /// </summary>
         public override GALVETIX.Common.Logger.Logging.DataFormatter Copy() {
-            GALVETIX.Common.Logger.Logging.DataFormatters.XMLDataFormatter xdf = new GALVETIX.Common.Logger.Logging.DataFormatters.XMLDataFormatter();
-            xdf.XMLFormatOptions = xmlFormatOptions.Copy();
-            GALVETIX.Common.Logger.Logging.TypeFormatter[] tf = TypeFormatters;
-            for (int n = 0; n < tf.Length; n++) {
+            GALVETIX.Common.Logger.Logging.DataFormatters.XMLDataFormatter copy = new GALVETIX.Common.Logger.Logging.DataFormatters.XMLDataFormatter();
+            copy.XMLFormatOptions = xmlFormatOptions.Copy();
+            GALVETIX.Common.Logger.Logging.TypeFormatter[] typeFormatters = TypeFormatters;
+            for (int n = 0; n < typeFormatters.Length; n++) {
                 // Each type formatter is added as its own Copy() rather than the same instance.
-                xdf.AddTypeFormatter(tf[n].Copy());
+                copy.AddTypeFormatter(typeFormatters[n].Copy());
             }
-            xdf.dateTimeFormat = dateTimeFormat;
-            xdf.decimalFormat = decimalFormat;
-            xdf.doubleFormat = doubleFormat;
-            xdf.falseValue = falseValue;
-            xdf.floatFormat = floatFormat;
-            xdf.integerFormat = integerFormat;
-            xdf.isKeySortingEnabled = isKeySortingEnabled;
-            xdf.isListSortingEnabled = isListSortingEnabled;
-            xdf.longFormat = longFormat;
-            xdf.trueValue = trueValue;
-            return xdf;
+            copy.dateTimeFormat = dateTimeFormat;
+            copy.decimalFormat = decimalFormat;
+            copy.doubleFormat = doubleFormat;
+            copy.falseValue = falseValue;
+            copy.floatFormat = floatFormat;
+            copy.integerFormat = integerFormat;
+            copy.isKeySortingEnabled = isKeySortingEnabled;
+            copy.isListSortingEnabled = isListSortingEnabled;
+            copy.longFormat = longFormat;
+            copy.trueValue = trueValue;
+            return copy;
         }
     }
 }
