@@ -1018,24 +1018,24 @@ namespace GALVETIX.Common.GUI.Controls
 		private int LineCountWidth(IntPtr hdc, out int nLineCountWidth)
 		{
 			SIZE				size;
-			int					nStart;
-			int					nMax;
+			int					nLineHeight;
+			int					nFirstLine;
 			int					i;
 
-			nStart								= LineHeight(hdc);
-			nMax								= (vPreviewScrollBar.Value / nStart) + 1;
+			nLineHeight							= LineHeight(hdc);
+			nFirstLine							= (vPreviewScrollBar.Value / nLineHeight) + 1;
 			using (BSTRWrapper wrapper			= new BSTRWrapper((0).ToString()))
 				Gdi32.GetTextExtentPoint32W(hdc, wrapper.StringPtr, (0).ToString().Length, out size);
 			nLineCountWidth						= size.cx + ciPanelBorderWidth + ciCellBorderWidth + ciPaddingWidth * 2;
 			// Measures up to the line reaching the bottom edge, capped at the line or row count,
 			// so the column widens only when wider numbers scroll into view.
-			for (i = nMax;i <= Math.Min((vPreviewScrollBar.Value + pnlFilePreview.ClientRectangle.Height - ciPanelBorderWidth * 2 - (IsFile ? 0 : nStart)) / nStart + 1, IsFile ? FilePreview.Count : Rows);i++)
+			for (i = nFirstLine;i <= Math.Min((vPreviewScrollBar.Value + pnlFilePreview.ClientRectangle.Height - ciPanelBorderWidth * 2 - (IsFile ? 0 : nLineHeight)) / nLineHeight + 1, IsFile ? FilePreview.Count : Rows);i++)
 				using (BSTRWrapper wrapper		= new BSTRWrapper(i.ToString()))
 				{
 					Gdi32.GetTextExtentPoint32W(hdc, wrapper.StringPtr, i.ToString().Length, out size);
 					nLineCountWidth					= Math.Max(nLineCountWidth, size.cx + ciPanelBorderWidth + ciCellBorderWidth + ciPaddingWidth * 2);
 				}
-			return nMax;
+			return nFirstLine;
 		}
 
 		/// <summary>
@@ -1384,10 +1384,10 @@ namespace GALVETIX.Common.GUI.Controls
 						// table mode and shifted up by the part already scrolled past. Example:
 						// height 16 and Value 40 in file mode give y = -8.
 						int			y								= (IsFile ? 0 : nHeight) - vPreviewScrollBar.Value % nHeight;
-						int			v;
+						int			nFirstLine;
 						RECT		rcLine;
 
-						v											= LineCountWidth(hdc.Hdc, out nLineCountWidth);
+						nFirstLine									= LineCountWidth(hdc.Hdc, out nLineCountWidth);
 						// The header row does not scroll vertically. It is clipped to the right of
 						// the line-number column so horizontally scrolled headers do not paint
 						// over that column.
@@ -1489,7 +1489,7 @@ namespace GALVETIX.Common.GUI.Controls
 
 						// Rows start at the first visible line number from LineCountWidth and stop
 						// past the last line or near the bottom edge.
-						for (int	j	= v;
+						for (int	j	= nFirstLine;
 									j <= (IsFile ? FilePreview.Count : Rows) && y <= pnlFilePreview.ClientRectangle.Height - 2;
 									y	+= nHeight,
 									j++
@@ -1826,16 +1826,16 @@ namespace GALVETIX.Common.GUI.Controls
 
 				try
 				{
-					int		h1;
-					int		h2;
-					int		w;
+					int		nLineCountWidth;
+					int		yFixed;
+					int		xFixed;
 
-					LineCountWidth(hdc.Hdc, out h1);
-					FixedFontSymbolMetrics(hdc.Hdc, out h2, out w);
-					Gdi32.IntersectClipRect(hdc.Hdc, h1 + ciCellBorderWidth, 0, pnlFilePreview.ClientRectangle.Right, pnlRuler.ClientRectangle.Bottom);
+					LineCountWidth(hdc.Hdc, out nLineCountWidth);
+					FixedFontSymbolMetrics(hdc.Hdc, out yFixed, out xFixed);
+					Gdi32.IntersectClipRect(hdc.Hdc, nLineCountWidth + ciCellBorderWidth, 0, pnlFilePreview.ClientRectangle.Right, pnlRuler.ClientRectangle.Bottom);
 					{
 						RECT	rect					= new RECT(
-															h1 + ciCellBorderWidth - hPreviewScrollBar.Value,
+															nLineCountWidth + ciCellBorderWidth - hPreviewScrollBar.Value,
 															0,
 															pnlRuler.ClientRectangle.Right,
 															pnlRuler.Height
@@ -1854,19 +1854,19 @@ namespace GALVETIX.Common.GUI.Controls
 							);
 						{
 							// y is the tick baseline, one pixel below the numeral row of height
-							// h2. Ticks run from y+4 up to y for every tenth character, to y+1 for
+							// yFixed. Ticks run from y+4 up to y for every tenth character, to y+1 for
 							// every fifth, and to y+3 for the rest.
-							int y		= h2 + ciCellBorderWidth;
+							int y		= yFixed + ciCellBorderWidth;
 							int x;
 
 							// Runs from the first character index scrolled into view across the
 							// panel width in characters, so ticks left of the view are not drawn.
-							for (	x	= hPreviewScrollBar.Value / w;
-									x	< rect.Width / w + 1;
+							for (	x	= hPreviewScrollBar.Value / xFixed;
+									x	< rect.Width / xFixed + 1;
 									x	++
 								)
 							{
-								int		xx			= rect.Left + x * w;
+								int		xx			= rect.Left + x * xFixed;
 
 								Gdi32.MoveToEx(hdc.Hdc, xx, y + ci10ScaleHeight, IntPtr.Zero);
 								switch (x % 10)
@@ -1890,14 +1890,14 @@ namespace GALVETIX.Common.GUI.Controls
 												wrapper.StringPtr,
 												text.Length, out size
 											);
-											if (xx - size.cx / 2 >= h1 + ciCellBorderWidth)
+											if (xx - size.cx / 2 >= nLineCountWidth + ciCellBorderWidth)
 												if (xx + size.cx / 2 <= pnlFilePreview.ClientRectangle.Right)
 												{
 													RECT			rcNumeral	= new RECT(
-																					xx-w*4,
+																					xx-xFixed*4,
 																					0,
-																					xx+w*4,
-																					h2
+																					xx+xFixed*4,
+																					yFixed
 																				);
 
 													Win32.User32.DrawTextW(
@@ -1936,14 +1936,14 @@ namespace GALVETIX.Common.GUI.Controls
 					// The arrow tip sits ciColumnBreakOffset below the tick row's bottom line and
 					// the arrow widens downward by ciColumnBreakArrowSize; the break line runs
 					// from the panel bottom up to the arrow's base edge.
-					int positionArrowBase = h2 + ciCellBorderWidth + ci10ScaleHeight + ciCellBorderWidth + ciColumnBreakOffset;
+					int positionArrowBase = yFixed + ciCellBorderWidth + ci10ScaleHeight + ciCellBorderWidth + ciColumnBreakOffset;
 					int positionArrowHeight = positionArrowBase + ciColumnBreakArrowSize;
 					for (int i = 0;i < _rulerPositions.Count;i++)
 					{
 						int		n					= (int)_rulerPositions[i];
-						int		xPosition			= n * w + (h1 + ciCellBorderWidth - hPreviewScrollBar.Value);
+						int		xPosition			= n * xFixed + (nLineCountWidth + ciCellBorderWidth - hPreviewScrollBar.Value);
 
-						if (xPosition >= h1)
+						if (xPosition >= nLineCountWidth)
 							if (xPosition < pnlRuler.ClientRectangle.Right)
 							{
 								Gdi32.SelectObject(hdc.Hdc, _bInFocus && n == _currentFocus ? hPenScaleHighlighted : hPenScale);
@@ -1969,7 +1969,7 @@ namespace GALVETIX.Common.GUI.Controls
 
 					if (_currentPosition >= 0)
 					{
-						int		xPosition			= _currentPosition*w + (h1 + ciCellBorderWidth - hPreviewScrollBar.Value);
+						int		xPosition			= _currentPosition*xFixed + (nLineCountWidth + ciCellBorderWidth - hPreviewScrollBar.Value);
 
 						PaintPatternLine(hdc.Hdc, "GALVETIX.Common.GUI.Images.focus.bmp", xPosition, pnlRuler.ClientRectangle.Bottom, xPosition, 0);
 					}
@@ -2101,26 +2101,26 @@ namespace GALVETIX.Common.GUI.Controls
 
 		/// <summary>
 		/// Invalidates a strip two character widths wide, centred on the break position's x, in the
-		/// preview and, when shown, in the ruler. iLineHeight receives the second out value of
+		/// preview and, when shown, in the ruler. xFixed receives the second out value of
 		/// FixedFontSymbolMetrics, the character width, and serves as the x step.
 		/// </summary>
 		private void InvalidatePanels(int position)
 		{
 			int					xDevice;
-			int					iLineWidth;
-			int					iLineHeight;
+			int					yFixed;
+			int					xFixed;
 
 			using (GdiHdc hdc							= new GdiHdc(pnlFilePreview))
 			{
 				int				nLineCountWidth;
 
 				LineCountWidth(hdc.Hdc, out nLineCountWidth);
-				FixedFontSymbolMetrics(hdc.Hdc, out iLineWidth, out iLineHeight);
-				xDevice										= position * iLineHeight + (nLineCountWidth + ciCellBorderWidth - hPreviewScrollBar.Value);
+				FixedFontSymbolMetrics(hdc.Hdc, out yFixed, out xFixed);
+				xDevice										= position * xFixed + (nLineCountWidth + ciCellBorderWidth - hPreviewScrollBar.Value);
 			}
-			pnlFilePreview.Invalidate(new Rectangle(xDevice - iLineHeight, 0, 2 * iLineHeight, pnlFilePreview.Height));
+			pnlFilePreview.Invalidate(new Rectangle(xDevice - xFixed, 0, 2 * xFixed, pnlFilePreview.Height));
 			if (ShowRuler)
-				pnlRuler.Invalidate(new Rectangle(xDevice - iLineHeight, 0, 2 * iLineHeight, pnlRuler.Height));
+				pnlRuler.Invalidate(new Rectangle(xDevice - xFixed, 0, 2 * xFixed, pnlRuler.Height));
 		}
 
 		private void InvalidatePanels()
@@ -2185,13 +2185,12 @@ namespace GALVETIX.Common.GUI.Controls
 
 				Win32.User32.ScreenToClient(pnlFilePreview.Handle,ref p);
 
-				int		iLineHeight;
-				int		iLineWidth;
+				int		xFixed;
+				int		yFixed;
 				int		position;
-				int		n;
 
 				LineCountWidth(hdc.Hdc, out nLineCountWidth);
-				FixedFontSymbolMetrics(hdc.Hdc, out iLineWidth, out iLineHeight);
+				FixedFontSymbolMetrics(hdc.Hdc, out yFixed, out xFixed);
 				position													= Convert.ToInt32(
 																					Math.Round(
 																						(
@@ -2201,16 +2200,15 @@ namespace GALVETIX.Common.GUI.Controls
 																										nLineCountWidth + ciCellBorderWidth - hPreviewScrollBar.Value
 																									)
 																								)
-																							/ (float)iLineHeight
+																							/ (float)xFixed
 																						)
 																					)
 																				);
-				n															= position <= 0
+				return position <= 0
 																				?	int.MinValue
 																				:	position >= MaxTextChars
 																					?	int.MaxValue
 																					:	position;
-				return n;
 			}
 		}
 
@@ -2227,11 +2225,11 @@ namespace GALVETIX.Common.GUI.Controls
 
 			using (GdiHdc hdc		= new GdiHdc(pnlFilePreview))
 			{
-				int	iLineWidth;
-				int	iLineHeight;
+				int	yFixed;
+				int	xFixed;
 
 				LineCountWidth(hdc.Hdc, out nLineCountWidth);
-				FixedFontSymbolMetrics(hdc.Hdc, out iLineWidth, out iLineHeight);
+				FixedFontSymbolMetrics(hdc.Hdc, out yFixed, out xFixed);
 				n					= Convert.ToInt32(
 							Math.Floor(
 								(
@@ -2245,7 +2243,7 @@ namespace GALVETIX.Common.GUI.Controls
 														nLineCountWidth + ciCellBorderWidth - hPreviewScrollBar.Value
 													)
 										)
-									/ (float)iLineHeight
+									/ (float)xFixed
 								)
 							) + (rel < 0 ? 1 : 0)
 						);
@@ -2294,16 +2292,16 @@ namespace GALVETIX.Common.GUI.Controls
 
 				LineCountWidth(hdc.Hdc, out nLineCountWidth);
 
-				int		iLineHeight;
-				int		iLineWidth;
+				int		xFixed;
+				int		yFixed;
 				int		xPosition;
 
-				FixedFontSymbolMetrics(hdc.Hdc, out iLineWidth, out iLineHeight);
-				xPosition					= pos * iLineHeight + (nLineCountWidth + ciCellBorderWidth - hPreviewScrollBar.Value);
+				FixedFontSymbolMetrics(hdc.Hdc, out yFixed, out xFixed);
+				xPosition					= pos * xFixed + (nLineCountWidth + ciCellBorderWidth - hPreviewScrollBar.Value);
 				if (xPosition < nLineCountWidth)
-					hPreviewScrollBar.Value	= pos * iLineHeight - iLineHeight / 2 + 1;
+					hPreviewScrollBar.Value	= pos * xFixed - xFixed / 2 + 1;
 				else if (xPosition >= pnlFilePreview.ClientRectangle.Right)
-					hPreviewScrollBar.Value	= pos * iLineHeight + iLineHeight / 2 + (nLineCountWidth + ciCellBorderWidth - pnlFilePreview.ClientRectangle.Right);
+					hPreviewScrollBar.Value	= pos * xFixed + xFixed / 2 + (nLineCountWidth + ciCellBorderWidth - pnlFilePreview.ClientRectangle.Right);
 				else
 					return;
 			}
@@ -2480,11 +2478,11 @@ namespace GALVETIX.Common.GUI.Controls
 
 				using (GdiHdc hdc		= new GdiHdc(pnlFilePreview))
 				{
-					int	iLineWidth,
-						iLineHeight;
+					int	yFixed,
+						xFixed;
 
-					FixedFontSymbolMetrics(hdc.Hdc, out iLineWidth, out iLineHeight);
-					delta			= iLineHeight;
+					FixedFontSymbolMetrics(hdc.Hdc, out yFixed, out xFixed);
+					delta			= xFixed;
 				}
 				{
 					int		rel;
@@ -2529,11 +2527,11 @@ namespace GALVETIX.Common.GUI.Controls
 
 			if (_currentPosition >= 0)
 			{
-				int		temp;
+				int		dropPosition;
 
-				temp					= _currentPosition;
+				dropPosition			= _currentPosition;
 				_currentPosition		= -1;
-				MovePosition(_mousedownPosition, temp);
+				MovePosition(_mousedownPosition, dropPosition);
 				_currentPositionMoved	= false;
 				tmrMouse.Enabled		= false;
 				tmrScroll.Enabled		= false;
@@ -2573,12 +2571,12 @@ namespace GALVETIX.Common.GUI.Controls
 				pos							= pos == int.MinValue ? 1 : pos == int.MaxValue ? MaxTextChars - 1 : pos;
 				if (pos != _currentPosition)
 				{
-					int	temp				= _currentPosition;
+					int	previousPosition	= _currentPosition;
 
 					_currentPosition		= pos;
 					_currentPositionMoved	= true;
 					tmrMouse.Enabled		= false;
-					InvalidatePanels(temp);
+					InvalidatePanels(previousPosition);
 					InvalidatePanels(_currentPosition);
 				}
 			}
