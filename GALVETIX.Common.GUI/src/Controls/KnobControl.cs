@@ -452,11 +452,10 @@ namespace GALVETIX.Common.GUI.Controls
 
         /* Calculates the new end point for the marker lines which are placed around the knob.
 		 */
-        private Point getMarkerPoint(int length,int Value)
+        private Point getMarkerPoint(int length,int tickValue)
         {
-            // Same angle mapping as getKnobPosition, applied to the tick value passed in, which
-            // shadows the Value property.
-            double degree = degreeConst * (Value - Minimum) / (Maximum - Minimum);
+            // Same angle mapping as getKnobPosition, applied to the tick value passed in.
+            double degree = degreeConst * (tickValue - Minimum) / (Maximum - Minimum);
             degree = (degree + degreeOffset) * Math.PI / degreePI;
 
             // The radius is half the knob width plus 7 minus length. For a 40-pixel knob a large
@@ -548,9 +547,7 @@ namespace GALVETIX.Common.GUI.Controls
                 B = (byte)(c.B - d);
             }
 
-            Color ret = System.Drawing.Color.FromArgb(R, G, B);
-
-            return ret;
+            return System.Drawing.Color.FromArgb(R, G, B);
         }
 
         /* Calculates the lighter color using the color c for a value d
@@ -578,9 +575,7 @@ namespace GALVETIX.Common.GUI.Controls
                 B = (byte)(c.B + d);
             }
 
-            Color ret = System.Drawing.Color.FromArgb(R, G, B);
-
-            return ret;
+            return System.Drawing.Color.FromArgb(R, G, B);
         }
         public static bool isPointinRectangle(Point p, Rectangle r)
         {
@@ -599,8 +594,8 @@ namespace GALVETIX.Common.GUI.Controls
         public static void DrawInsetCircle(ref Graphics g, Rectangle r, Pen p)
         {
             // Light and dark pens are p's color shifted by 50 per channel in each direction.
-            Pen DarkPen = new Pen(KnobUtility.getDarkColor(p.Color, (byte)50));
-            Pen LightPen = new Pen(KnobUtility.getLightColor(p.Color, (byte)50));
+            Pen DarkPen = new Pen(KnobUtility.getDarkColor(p.Color, 50));
+            Pen LightPen = new Pen(KnobUtility.getLightColor(p.Color, 50));
 
             /* Creates the Highlight and DarkerBorder of
              */

@@ -183,8 +183,7 @@ namespace GALVETIX.Common.GUI.Controls
 
 		public bool IsInPalette( float position )
 		{
-			bool b = ( 0 <= IndexOf( position ) );
-			return b;
+			return ( 0 <= IndexOf( position ) );
 		}
 
 		/// <summary>
@@ -418,15 +417,14 @@ namespace GALVETIX.Common.GUI.Controls
 			// The first stop ever added ignores position and creates two stops of that colour, at
 			// 0 and 1.
 			bool atLimits = ( 0 == positions.Count );
-			Color c = color;
 
 			if ( atLimits )
 			{
 				positions.Add( (float)0.0 );
 				positions.Add( (float)1.0 );
 
-				colors.Add( c );
-				colors.Add( c );
+				colors.Add( color );
+				colors.Add( color );
 			}
 			else
 			{
@@ -436,7 +434,7 @@ namespace GALVETIX.Common.GUI.Controls
 				// lists stay aligned.
 				positions.Sort();
 				int index = positions.IndexOf( position );
-				colors.Insert( index, c );
+				colors.Insert( index, color );
 			}
 			// No repaint here; OnMouseDown invalidates after calling this.
 			blend = Blend;
