@@ -1064,9 +1064,9 @@ namespace GALVETIX.Common.GUI.Controls
 					{
 						if (TableColumnSetup != null)
 						{
-							bool	b;
+							bool	bIsRightAligned;
 
-							TableColumnSetup(i, out b, out text);
+							TableColumnSetup(i, out bIsRightAligned, out text);
 						}
 					}
 					else
@@ -1122,10 +1122,10 @@ namespace GALVETIX.Common.GUI.Controls
 						{
 							if (TableCellText != null)
 							{
-								bool	b;
+								bool	bExists;
 
-								TableCellText(j - 1, i, out b, out text);
-								if (!b)
+								TableCellText(j - 1, i, out bExists, out text);
+								if (!bExists)
 									text			= string.Empty;
 							}
 						}
@@ -1642,9 +1642,9 @@ namespace GALVETIX.Common.GUI.Controls
 										}
 										if (TableCellText != null)
 										{
-											bool	b;
-											TableCellText(j-1, q, out b, out strRow);
-											if (!b)
+											bool	bExists;
+											TableCellText(j-1, q, out bExists, out strRow);
+											if (!bExists)
 												strRow			= string.Empty;
 										}
 									}
