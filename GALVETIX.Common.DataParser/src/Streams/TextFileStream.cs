@@ -46,11 +46,11 @@ namespace GALVETIX.Common.DataParser.Streams
     private int pos = 0;
     private int length = 0;
 
-    public TextFileStream(TextFileLoader l, StreamReader s, bool b)
+    public TextFileStream(TextFileLoader loader, StreamReader stream, bool fireEvents)
     {
-      stream = s;
-      loader = l;
-      fireEvents = b;
+      this.stream = stream;
+      this.loader = loader;
+      this.fireEvents = fireEvents;
     }
 
     public bool IsEOS
@@ -198,8 +198,8 @@ namespace GALVETIX.Common.DataParser.Streams
 
   internal class FixedWidthFileStream : TextFileStream
   {
-    public FixedWidthFileStream(TextFileLoader l, StreamReader s, bool b)
-      : base(l, s, b)
+    public FixedWidthFileStream(TextFileLoader loader, StreamReader stream, bool fireEvents)
+      : base(loader, stream, fireEvents)
     {
     }
 
@@ -265,8 +265,8 @@ namespace GALVETIX.Common.DataParser.Streams
 
   internal class SVFileStream : TextFileStream
   {
-    public SVFileStream(TextFileLoader l, StreamReader s, bool b)
-      : base(l, s, b)
+    public SVFileStream(TextFileLoader loader, StreamReader stream, bool fireEvents)
+      : base(loader, stream, fireEvents)
     {
     }
 
@@ -306,9 +306,9 @@ namespace GALVETIX.Common.DataParser.Streams
 						{
 							do
 							{
-								char cE = GetNextChar(false);
+								char next = GetNextChar(false);
 
-								if (loader.SeparatorSymbols.IndexOf(cE) == -1)
+								if (loader.SeparatorSymbols.IndexOf(next) == -1)
 									break;
 
 								GetNextChar(true);
