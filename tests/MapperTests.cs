@@ -73,7 +73,7 @@ namespace GALVETIX.Tests
          int uses = 0;
          foreach ( string file in Directory.GetFiles( root, "*.cs", SearchOption.AllDirectories ) )
          {
-            if ( !Regex.IsMatch( file, @"[\\/]00\d_\w+[\\/]src[\\/]" ) || file.EndsWith( "LogMessages.cs" ) || file.EndsWith( "LOGMESSAGE.cs" ) )
+            if ( !Regex.IsMatch( file, @"[\\/](GALVETIX\.Common\.[\w.]+|SDK\.OpenGL)[\\/]src[\\/]" ) || file.EndsWith( "LogMessages.cs" ) || file.EndsWith( "LOGMESSAGE.cs" ) )
                continue;
             string text = File.ReadAllText( file );
             foreach ( Match use in Regex.Matches( text, @"LOGMESSAGE\.(\w+)" ) )
