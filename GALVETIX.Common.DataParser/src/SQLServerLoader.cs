@@ -74,11 +74,11 @@ namespace GALVETIX.Common.DataParser
 			Type oType = Type.GetTypeFromProgID("SQLDMO.Application");
 			object oBrowser = oType.InvokeMember(null, System.Reflection.BindingFlags.CreateInstance, null, null, null);
 			object oList = oType.InvokeMember("ListAvailableSQLServers", System.Reflection.BindingFlags.InvokeMethod, null, oBrowser, null);
-			Type sqlType = oList.GetType();
+			Type listType = oList.GetType();
 
-			int iCount  = (int)sqlType.InvokeMember("Count", System.Reflection.BindingFlags.GetProperty, null, oList, null);
+			int iCount  = (int)listType.InvokeMember("Count", System.Reflection.BindingFlags.GetProperty, null, oList, null);
 			for(int i=1; i<=iCount; i++)
-				servers.Add((string)sqlType.InvokeMember("Item", System.Reflection.BindingFlags.InvokeMethod, null, oList, new object[] {i}));
+				servers.Add((string)listType.InvokeMember("Item", System.Reflection.BindingFlags.InvokeMethod, null, oList, new object[] {i}));
 
 			return servers;
 		}
@@ -97,16 +97,16 @@ namespace GALVETIX.Common.DataParser
 			{
 				laststep = ERRORCODE.IMPORTDATA_OPEN;
 
-				Type oServer = Type.GetTypeFromProgID("SQLDMO.SQLServer");
-				object sql = oServer.InvokeMember(null, System.Reflection.BindingFlags.CreateInstance, null, null, null);
+				Type serverType = Type.GetTypeFromProgID("SQLDMO.SQLServer");
+				object dmoServer = serverType.InvokeMember(null, System.Reflection.BindingFlags.CreateInstance, null, null, null);
 				// LoginSecure is true only when both credentials are null, which matches the
 				// integrated-security rule in GetConnectionString.
-				oServer.InvokeMember("LoginSecure", System.Reflection.BindingFlags.SetProperty, null, sql, new object[] {user == null && password == null});
-				oServer.InvokeMember("Connect", System.Reflection.BindingFlags.InvokeMethod, null, sql, new object[] {server, user, password});
+				serverType.InvokeMember("LoginSecure", System.Reflection.BindingFlags.SetProperty, null, dmoServer, new object[] {user == null && password == null});
+				serverType.InvokeMember("Connect", System.Reflection.BindingFlags.InvokeMethod, null, dmoServer, new object[] {server, user, password});
 
 				laststep = ERRORCODE.IMPORTDATA_READ_SCHEMA;
 
-				object dbs = oServer.InvokeMember("Databases", System.Reflection.BindingFlags.GetProperty, null, sql, null);
+				object dbs = serverType.InvokeMember("Databases", System.Reflection.BindingFlags.GetProperty, null, dmoServer, null);
 				Type dbsType = dbs.GetType();
 				int iCount  = (int)dbsType.InvokeMember("Count", System.Reflection.BindingFlags.GetProperty, null, dbs, null);
 				for(int i=1; i<=iCount; i++)
@@ -116,7 +116,7 @@ namespace GALVETIX.Common.DataParser
 					if(!(bool)dbType.InvokeMember("SystemObject", System.Reflection.BindingFlags.GetProperty, null, db, null))
 						databases.Add((string)dbType.InvokeMember("Name", System.Reflection.BindingFlags.GetProperty, null, db, null));
 				}
-				oServer.InvokeMember("DisConnect", System.Reflection.BindingFlags.InvokeMethod, null, sql, null);
+				serverType.InvokeMember("DisConnect", System.Reflection.BindingFlags.InvokeMethod, null, dmoServer, null);
 			}
 			catch (Exception e)
 			{
@@ -161,14 +161,14 @@ namespace GALVETIX.Common.DataParser
 			{
 				laststep = ERRORCODE.IMPORTDATA_OPEN;
 
-				Type oServer = Type.GetTypeFromProgID("SQLDMO.SQLServer");
-				object sql = oServer.InvokeMember(null, System.Reflection.BindingFlags.CreateInstance, null, null, null);
-				oServer.InvokeMember("LoginSecure", System.Reflection.BindingFlags.SetProperty, null, sql, new object[] {user == null && password == null});
-				oServer.InvokeMember("Connect", System.Reflection.BindingFlags.InvokeMethod, null, sql, new object[] {server, user, password});
+				Type serverType = Type.GetTypeFromProgID("SQLDMO.SQLServer");
+				object dmoServer = serverType.InvokeMember(null, System.Reflection.BindingFlags.CreateInstance, null, null, null);
+				serverType.InvokeMember("LoginSecure", System.Reflection.BindingFlags.SetProperty, null, dmoServer, new object[] {user == null && password == null});
+				serverType.InvokeMember("Connect", System.Reflection.BindingFlags.InvokeMethod, null, dmoServer, new object[] {server, user, password});
 
 				laststep = ERRORCODE.IMPORTDATA_READ_SCHEMA;
 
-				object dbs = oServer.InvokeMember("Databases", System.Reflection.BindingFlags.GetProperty, null, sql, null);
+				object dbs = serverType.InvokeMember("Databases", System.Reflection.BindingFlags.GetProperty, null, dmoServer, null);
 				Type dbsType = dbs.GetType();
 
 				object db = dbsType.InvokeMember("Item", System.Reflection.BindingFlags.InvokeMethod, null, dbs, new object[] {database, null});
@@ -185,7 +185,7 @@ namespace GALVETIX.Common.DataParser
 					if(!(bool)tableType.InvokeMember("SystemObject", System.Reflection.BindingFlags.GetProperty, null, table, null))
 						tables.Add((string)tableType.InvokeMember("Name", System.Reflection.BindingFlags.GetProperty, null, table, null));
 				}
-				oServer.InvokeMember("DisConnect", System.Reflection.BindingFlags.InvokeMethod, null, sql, null);
+				serverType.InvokeMember("DisConnect", System.Reflection.BindingFlags.InvokeMethod, null, dmoServer, null);
 			}
 			catch (Exception e)
 			{
@@ -274,14 +274,14 @@ namespace GALVETIX.Common.DataParser
 			{
 				laststep = ERRORCODE.IMPORTDATA_OPEN;
 
-				Type oServer = Type.GetTypeFromProgID("SQLDMO.SQLServer");
-				object sql = oServer.InvokeMember(null, System.Reflection.BindingFlags.CreateInstance, null, null, null);
-				oServer.InvokeMember("LoginSecure", System.Reflection.BindingFlags.SetProperty, null, sql, new object[] {user == null && password == null});
-				oServer.InvokeMember("Connect", System.Reflection.BindingFlags.InvokeMethod, null, sql, new object[] {server, user, password});
+				Type serverType = Type.GetTypeFromProgID("SQLDMO.SQLServer");
+				object dmoServer = serverType.InvokeMember(null, System.Reflection.BindingFlags.CreateInstance, null, null, null);
+				serverType.InvokeMember("LoginSecure", System.Reflection.BindingFlags.SetProperty, null, dmoServer, new object[] {user == null && password == null});
+				serverType.InvokeMember("Connect", System.Reflection.BindingFlags.InvokeMethod, null, dmoServer, new object[] {server, user, password});
 
 				laststep = ERRORCODE.IMPORTDATA_READ;
 
-				object dbs = oServer.InvokeMember("Databases", System.Reflection.BindingFlags.GetProperty, null, sql, null);
+				object dbs = serverType.InvokeMember("Databases", System.Reflection.BindingFlags.GetProperty, null, dmoServer, null);
 				Type dbsType = dbs.GetType();
 
 				object db = dbsType.InvokeMember("Item", System.Reflection.BindingFlags.InvokeMethod, null, dbs, new object[] {database, null});
@@ -324,15 +324,15 @@ namespace GALVETIX.Common.DataParser
 					
 					// A bound default is read from Default first; if that is null, the text of the
 					// column's DRIDefault constraint is used instead.
-					object dridefault = columnType.InvokeMember("Default", System.Reflection.BindingFlags.GetProperty, null, column, null);
-					if (dridefault == null)
+					object defaultValue = columnType.InvokeMember("Default", System.Reflection.BindingFlags.GetProperty, null, column, null);
+					if (defaultValue == null)
 					{
-						object cstraints = columnType.InvokeMember("DRIDefault", System.Reflection.BindingFlags.GetProperty, null, column, null);
-						if (cstraints != null)
-							dridefault = columnType.InvokeMember("Text", System.Reflection.BindingFlags.GetProperty, null, cstraints, null);
+						object driDefault = columnType.InvokeMember("DRIDefault", System.Reflection.BindingFlags.GetProperty, null, column, null);
+						if (driDefault != null)
+							defaultValue = columnType.InvokeMember("Text", System.Reflection.BindingFlags.GetProperty, null, driDefault, null);
 					}
 
-					if(dridefault != null)
+					if(defaultValue != null)
 					{
 						try 
 						{
@@ -342,7 +342,7 @@ namespace GALVETIX.Common.DataParser
 							// float or a string, depending on the column type. A value that does
 							// not match, or fails to convert, leaves the column without a default.
 							Regex r = new Regex(@"^(\(?'?)([^'\)]*)('?\)?)$");
-							Match m=r.Match(dridefault.ToString());
+							Match m=r.Match(defaultValue.ToString());
 							if (m.Success)
 								col.DefaultValue = iColumnType == (int)GlobalConstants.ciColumnTypeDateTime ? 
 									Convert.ToDateTime(m.Groups[2].Captures[0].ToString()) :
@@ -360,7 +360,7 @@ namespace GALVETIX.Common.DataParser
 		
 					parsed.Columns.Add(col);
 				}
-				oServer.InvokeMember("DisConnect", System.Reflection.BindingFlags.InvokeMethod, null, sql, null);
+				serverType.InvokeMember("DisConnect", System.Reflection.BindingFlags.InvokeMethod, null, dmoServer, null);
 			}
 			catch (Exception e)
 			{
@@ -400,28 +400,28 @@ namespace GALVETIX.Common.DataParser
 		}
 
 		/// <summary>
-		/// Copies rows by index from data into _parsed while Interrupted stays false. It fires
+		/// Copies rows by index from data into parsed while Interrupted stays false. It fires
 		/// FireLoadProgress once per row and refines the column metadata from each non-null value
 		/// along the way.
 		/// </summary>
-		private DataTable CopyRows(DataTable data, DataTable _parsed)
+		private DataTable CopyRows(DataTable data, DataTable parsed)
 		{
 			// _currentRecord is class state that both indexes the row being copied and tracks
 			// progress; resetting it makes each import start at the first row.
 			_currentRecord = 0;
 			while(!Interrupted && _currentRecord < data.Rows.Count)
 			{
-				for(int i=0; i<_parsed.Columns.Count; i++)
+				for(int i=0; i<parsed.Columns.Count; i++)
 				{
-					// A new row is appended at column 0, so row _currentRecord of _parsed exists
+					// A new row is appended at column 0, so row _currentRecord of parsed exists
 					// before any cell is assigned; with zero columns no rows are added.
 					if (i == 0)
 					{
-						DataRow newRow = _parsed.NewRow();
-						_parsed.Rows.Add(newRow);
+						DataRow newRow = parsed.NewRow();
+						parsed.Rows.Add(newRow);
 					}
 					if (! Convert.IsDBNull(data.Rows[_currentRecord][i]))
-						switch ((int) _parsed.Columns[i].ExtendedProperties[(object)GlobalConstants.cszColumnType])
+						switch ((int) parsed.Columns[i].ExtendedProperties[(object)GlobalConstants.cszColumnType])
 						{
 							case (int) GlobalConstants.ciColumnTypeDateTime:
 								try
@@ -429,8 +429,8 @@ namespace GALVETIX.Common.DataParser
 									// HasDate becomes true once any value's date part differs from
 									// Constants.cdtDefaultDatabaseDate, and the OR keeps it true
 									// after that. Values that cannot be converted are ignored.
-									_parsed.Columns[i].ExtendedProperties[(object)Constants.cszColumnHasDate] = 
-										Convert.ToBoolean(_parsed.Columns[i].ExtendedProperties[(object)Constants.cszColumnHasDate]) ||
+									parsed.Columns[i].ExtendedProperties[(object)Constants.cszColumnHasDate] = 
+										Convert.ToBoolean(parsed.Columns[i].ExtendedProperties[(object)Constants.cszColumnHasDate]) ||
 										(Convert.ToDateTime(data.Rows[_currentRecord][i]).Date != Constants.cdtDefaultDatabaseDate.Date);
 								}
 								catch (Exception) {} // do nothing
@@ -445,8 +445,8 @@ namespace GALVETIX.Common.DataParser
 									// stored 2 and a value precision of 4 give 4, and it only
 									// grows across rows.
 									float disregard = Convert.ToSingle(data.Rows[_currentRecord][i]);
-									_parsed.Columns[i].ExtendedProperties[(object)Constants.cszColumnPrecision] =
-										Math.Max(Convert.ToInt32(_parsed.Columns[i].ExtendedProperties[(object)Constants.cszColumnPrecision]), 
+									parsed.Columns[i].ExtendedProperties[(object)Constants.cszColumnPrecision] =
+										Math.Max(Convert.ToInt32(parsed.Columns[i].ExtendedProperties[(object)Constants.cszColumnPrecision]), 
 										GlobalFunctions.GetPrecisionLength(data.Rows[_currentRecord][i], System.Threading.Thread.CurrentThread.CurrentCulture));
 								}
 								catch (Exception) {} // do nothing
@@ -455,12 +455,12 @@ namespace GALVETIX.Common.DataParser
 
 					// The raw value, DBNull included, is copied unchanged whatever the metadata
 					// checks above found.
-					_parsed.Rows[_currentRecord][i] = data.Rows[_currentRecord][i];
+					parsed.Rows[_currentRecord][i] = data.Rows[_currentRecord][i];
 				}
 				FireLoadProgress();
                                 _currentRecord++;
 			}
-			return _parsed;
+			return parsed;
 		}
 
 		/// <summary>
