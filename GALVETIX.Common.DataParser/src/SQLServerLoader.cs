@@ -214,13 +214,13 @@ namespace GALVETIX.Common.DataParser
 					laststep = ERRORCODE.IMPORTDATA_READ;
 					// The table name is wrapped in brackets with each ] doubled, so a]b becomes
 					// [a]]b] and stays one quoted identifier; a null name gives empty brackets.
-					SqlCommand cmd = new SqlCommand (string.Format("SELECT * FROM [{0}]", (table ?? string.Empty).Replace("]", "]]")), con);
+					SqlCommand cmd = new SqlCommand (string.Format(Constants.csSQLServerSQLSelect, (table ?? string.Empty).Replace("]", "]]")), con);
 					SqlDataAdapter sda = new SqlDataAdapter(cmd);
 					DataSet ds = new DataSet ();
 					sda.Fill (ds);
 					// SqlDataAdapter.Fill names the first result table Table, which is how the
 					// loaded rows are found in the DataSet.
-					data = ds.Tables["Table"];
+					data = ds.Tables[Constants.csDefaultTable];
 					// _maxRecords is set to the row total; CopyRows later walks _currentRecord
 					// from 0 up to this same count.
 					_maxRecords = data.Rows.Count;
@@ -308,12 +308,12 @@ namespace GALVETIX.Common.DataParser
 					// CopyRows reads it.
 					int iColumnType = 
 						GlobalDataFunctions.IsDataColumnNumeric(data.Columns[i]) ? 
-						(int) GlobalConstants.ciColumnTypeNumber : 
+						GlobalConstants.ciColumnTypeNumber : 
 						GlobalDataFunctions.IsDataColumnDateTime(data.Columns[i]) ? 
-						(int) GlobalConstants.ciColumnTypeDateTime : 
-						(int) GlobalConstants.ciColumnTypeLiteral;
+						GlobalConstants.ciColumnTypeDateTime : 
+						GlobalConstants.ciColumnTypeLiteral;
 						
-					col.ExtendedProperties[(object)GlobalConstants.cszColumnType] = (object)iColumnType;
+					col.ExtendedProperties[GlobalConstants.cszColumnType] = iColumnType;
 
 					object columns = tblType.InvokeMember("Columns", System.Reflection.BindingFlags.GetProperty, null, tbl, null);
 					Type columnsType = columns.GetType();
@@ -341,12 +341,12 @@ namespace GALVETIX.Common.DataParser
 							// (0) yields 0 and ('abc') yields abc. That text becomes a DateTime, a
 							// float or a string, depending on the column type. A value that does
 							// not match, or fails to convert, leaves the column without a default.
-							Regex r = new Regex(@"^(\(?'?)([^'\)]*)('?\)?)$");
+							Regex r = new Regex(Constants.cszSQLServerREGEXDefault);
 							Match m=r.Match(defaultValue.ToString());
 							if (m.Success)
-								col.DefaultValue = iColumnType == (int)GlobalConstants.ciColumnTypeDateTime ? 
+								col.DefaultValue = iColumnType == GlobalConstants.ciColumnTypeDateTime ? 
 									Convert.ToDateTime(m.Groups[2].Captures[0].ToString()) :
-									iColumnType == (int)GlobalConstants.ciColumnTypeNumber ? 
+									iColumnType == GlobalConstants.ciColumnTypeNumber ? 
 									Convert.ToSingle(m.Groups[2].Captures[0].ToString()) :
 									(object) m.Groups[2].Captures[0].ToString();
 						}
@@ -355,8 +355,8 @@ namespace GALVETIX.Common.DataParser
 
 					// For number columns, the server's NumericScale seeds the precision property,
 					// and CopyRows can only raise it from there.
-					if (iColumnType == (int) GlobalConstants.ciColumnTypeNumber)
-						col.ExtendedProperties[(object)Constants.cszColumnPrecision] = columnType.InvokeMember("NumericScale", System.Reflection.BindingFlags.GetProperty, null, column, null);
+					if (iColumnType == GlobalConstants.ciColumnTypeNumber)
+						col.ExtendedProperties[Constants.cszColumnPrecision] = columnType.InvokeMember("NumericScale", System.Reflection.BindingFlags.GetProperty, null, column, null);
 		
 					parsed.Columns.Add(col);
 				}
@@ -386,12 +386,12 @@ namespace GALVETIX.Common.DataParser
 
 				int iColumnType = 
 					GlobalDataFunctions.IsDataColumnNumeric(data.Columns[i]) ? 
-					(int) GlobalConstants.ciColumnTypeNumber : 
+					GlobalConstants.ciColumnTypeNumber : 
 					GlobalDataFunctions.IsDataColumnDateTime(data.Columns[i]) ? 
-					(int) GlobalConstants.ciColumnTypeDateTime : 
-					(int) GlobalConstants.ciColumnTypeLiteral;
+					GlobalConstants.ciColumnTypeDateTime : 
+					GlobalConstants.ciColumnTypeLiteral;
 						
-				col.ExtendedProperties[(object)GlobalConstants.cszColumnType] = (object)iColumnType;
+				col.ExtendedProperties[GlobalConstants.cszColumnType] = iColumnType;
 		
 				parsed.Columns.Add(col);
 			}
@@ -421,21 +421,21 @@ namespace GALVETIX.Common.DataParser
 						parsed.Rows.Add(newRow);
 					}
 					if (! Convert.IsDBNull(data.Rows[_currentRecord][i]))
-						switch ((int) parsed.Columns[i].ExtendedProperties[(object)GlobalConstants.cszColumnType])
+						switch ((int) parsed.Columns[i].ExtendedProperties[GlobalConstants.cszColumnType])
 						{
-							case (int) GlobalConstants.ciColumnTypeDateTime:
+							case GlobalConstants.ciColumnTypeDateTime:
 								try
 								{
 									// HasDate becomes true once any value's date part differs from
 									// Constants.cdtDefaultDatabaseDate, and the OR keeps it true
 									// after that. Values that cannot be converted are ignored.
-									parsed.Columns[i].ExtendedProperties[(object)Constants.cszColumnHasDate] = 
-										Convert.ToBoolean(parsed.Columns[i].ExtendedProperties[(object)Constants.cszColumnHasDate]) ||
+									parsed.Columns[i].ExtendedProperties[Constants.cszColumnHasDate] = 
+										Convert.ToBoolean(parsed.Columns[i].ExtendedProperties[Constants.cszColumnHasDate]) ||
 										(Convert.ToDateTime(data.Rows[_currentRecord][i]).Date != Constants.cdtDefaultDatabaseDate.Date);
 								}
 								catch (Exception) {} // do nothing
 								break;
-							case (int) GlobalConstants.ciColumnTypeNumber:
+							case GlobalConstants.ciColumnTypeNumber:
 								try
 								{
 									// The conversion acts as a check: a value that cannot become a
@@ -444,9 +444,9 @@ namespace GALVETIX.Common.DataParser
 									// value's precision under the current thread culture, so a
 									// stored 2 and a value precision of 4 give 4, and it only
 									// grows across rows.
-									float disregard = Convert.ToSingle(data.Rows[_currentRecord][i]);
-									parsed.Columns[i].ExtendedProperties[(object)Constants.cszColumnPrecision] =
-										Math.Max(Convert.ToInt32(parsed.Columns[i].ExtendedProperties[(object)Constants.cszColumnPrecision]), 
+									Convert.ToSingle(data.Rows[_currentRecord][i]);
+									parsed.Columns[i].ExtendedProperties[Constants.cszColumnPrecision] =
+										Math.Max(Convert.ToInt32(parsed.Columns[i].ExtendedProperties[Constants.cszColumnPrecision]), 
 										GlobalFunctions.GetPrecisionLength(data.Rows[_currentRecord][i], System.Threading.Thread.CurrentThread.CurrentCulture));
 								}
 								catch (Exception) {} // do nothing
