@@ -449,7 +449,7 @@ namespace GALVETIX.Common.DataParser
 
                         // Cells are stored as read; this block only decides the column's type, and
                         // ConvertData converts the values later.
-                        int columnType  = Convert.ToInt32(((Hashtable)table.Columns[i].ExtendedProperties)["ColumnType"]);
+                        int columnType  = Convert.ToInt32(table.Columns[i].ExtendedProperties[GlobalConstants.cszColumnType]);
                         bool tryDate    = (columnType == DATETIME_FIELD);
 
                         if (columnType == NUMERIC_FIELD)
@@ -460,8 +460,8 @@ namespace GALVETIX.Common.DataParser
                                 // parses under _locale. Precision keeps the largest digit count
                                 // seen in the column.
                                 Convert.ToSingle(parsedRow[i], _locale);
-                                ((Hashtable)table.Columns[i].ExtendedProperties)["Precision"] = Math.Max(
-                                                                                                        Convert.ToInt32(((Hashtable)table.Columns[i].ExtendedProperties)["Precision"]),
+                                table.Columns[i].ExtendedProperties[Constants.cszColumnPrecision] = Math.Max(
+                                                                                                        Convert.ToInt32(table.Columns[i].ExtendedProperties[Constants.cszColumnPrecision]),
                                                                                                         GlobalFunctions.GetPrecisionLength(parsedRow[i], _locale));
                             }
                             catch (Exception)
@@ -479,13 +479,13 @@ namespace GALVETIX.Common.DataParser
 
                                 // A time-only string parses to today's date, so HasDate stays
                                 // false while every value is a bare time.
-                                bool dateCOL   = Convert.ToBoolean(((Hashtable)table.Columns[i].ExtendedProperties)["HasDate"]) ||
+                                bool dateCOL   = Convert.ToBoolean(table.Columns[i].ExtendedProperties[Constants.cszColumnHasDate]) ||
                                                     (aDate.Date != System.DateTime.Now.Date);
                             
                                 // Before a numeric column becomes a date column, every earlier row
                                 // must also parse as a date, blank ones aside. If any of them fails, the shared
                                 // catch below makes the column STRING instead.
-                                if (Convert.ToInt32(((Hashtable)table.Columns[i].ExtendedProperties)["ColumnType"])==NUMERIC_FIELD)
+                                if (Convert.ToInt32(table.Columns[i].ExtendedProperties[GlobalConstants.cszColumnType])==NUMERIC_FIELD)
                                 {
                                     // change the type of the column from NUMERIC to DATETIME
                                     for (int j = 0; j<table.Rows.Count; j++)
@@ -496,13 +496,13 @@ namespace GALVETIX.Common.DataParser
                                         aDate       = Convert.ToDateTime(table.Rows[j][i], _locale);
                                         dateCOL     = (dateCOL || (aDate.Date != System.DateTime.Now.Date));
                                     }
-                                    ((Hashtable)table.Columns[i].ExtendedProperties)["ColumnType"] = DATETIME_FIELD;
+                                    table.Columns[i].ExtendedProperties[GlobalConstants.cszColumnType] = DATETIME_FIELD;
                                 }
-                                ((Hashtable)table.Columns[i].ExtendedProperties)["HasDate"] = dateCOL;
+                                table.Columns[i].ExtendedProperties[Constants.cszColumnHasDate] = dateCOL;
                             }
                             catch (Exception)
                             {
-                                ((Hashtable)table.Columns[i].ExtendedProperties)["ColumnType"] = STRING_FIELD;                            
+                                table.Columns[i].ExtendedProperties[GlobalConstants.cszColumnType] = STRING_FIELD;                            
                             }
                         }
 
@@ -553,7 +553,7 @@ namespace GALVETIX.Common.DataParser
                 {
                     if (!Convert.IsDBNull(tbl.Rows[_currentRecord][i])) 
                     {
-                        switch (Convert.ToInt32(((Hashtable)tbl.Columns[i].ExtendedProperties)["ColumnType"]))
+                        switch (Convert.ToInt32(tbl.Columns[i].ExtendedProperties[GlobalConstants.cszColumnType]))
                         {
                             // This succeeds because Parse kept the column NUMERIC only while every
                             // value passed ToSingle with the same _locale.
