@@ -56,7 +56,7 @@ namespace GALVETIX.Common.DataParser
     public ArrayList LoadSchemaPreview(string filename, string dbpassword, string user, string password, string systemdb)
     {
       ERRORCODE error = ERRORCODE.NOERROR;
-      ArrayList arr = new ArrayList();
+      ArrayList tableNames = new ArrayList();
 
       try
       {
@@ -75,7 +75,7 @@ namespace GALVETIX.Common.DataParser
           DataTable dt = conn.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, new object[] {null, null, null, Constants.csSchemaFilterTables});
 
           foreach (DataRow row in dt.Rows)
-            arr.Add(row[Constants.csSchemaColumnTableName]);
+            tableNames.Add(row[Constants.csSchemaColumnTableName]);
         
           conn.Close();
         }
@@ -86,7 +86,7 @@ namespace GALVETIX.Common.DataParser
         throw new Exception(String.Empty, e);
       }
 
-      return arr;
+      return tableNames;
     }
 
     /// <summary>

@@ -36,7 +36,7 @@ namespace GALVETIX.Common.DataParser
     public ArrayList LoadSchemaPreview(bool bFileDSN, string DSN)
     {
       ERRORCODE error = ERRORCODE.NOERROR;
-      ArrayList arr = new ArrayList();
+      ArrayList tableNames = new ArrayList();
 
       try
       {
@@ -65,7 +65,7 @@ namespace GALVETIX.Common.DataParser
           
           string sType = (string)tableType.InvokeMember("Type", System.Reflection.BindingFlags.GetProperty, null, table, null);
           if (sType == Constants.csSchemaFilterTables)
-            arr.Add((string)tableType.InvokeMember("Name", System.Reflection.BindingFlags.GetProperty, null, table, null));
+            tableNames.Add((string)tableType.InvokeMember("Name", System.Reflection.BindingFlags.GetProperty, null, table, null));
         }
 
         connectionType.InvokeMember("Close", System.Reflection.BindingFlags.InvokeMethod, null, connection, null);
@@ -78,7 +78,7 @@ namespace GALVETIX.Common.DataParser
         throw new Exception(String.Empty, e.InnerException ?? e);
       }
 
-      return arr;
+      return tableNames;
     }
 
     /// <summary>

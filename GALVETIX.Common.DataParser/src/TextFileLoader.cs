@@ -339,10 +339,10 @@ namespace GALVETIX.Common.DataParser
             _currentRecord                  = 0;
             
             DataTable table                 = new DataTable();
-            int z                           = 0;
+            int line                        = 0;
 
             // Skip the initial lines
-            for (z = 0; z < this.SkipLines; z++)
+            for (line = 0; line < this.SkipLines; line++)
             {
                 // A SkipLines value larger than the file just stops skipping at the end of input.
                 if (stream.Peek() >= 0)
@@ -479,7 +479,7 @@ namespace GALVETIX.Common.DataParser
 
                                 // A time-only string parses to today's date, so HasDate stays
                                 // false while every value is a bare time.
-                                bool dateCOL   = Convert.ToBoolean(table.Columns[i].ExtendedProperties[Constants.cszColumnHasDate]) ||
+                                bool hasDate   = Convert.ToBoolean(table.Columns[i].ExtendedProperties[Constants.cszColumnHasDate]) ||
                                                     (aDate.Date != System.DateTime.Now.Date);
                             
                                 // Before a numeric column becomes a date column, every earlier row
@@ -494,11 +494,11 @@ namespace GALVETIX.Common.DataParser
                                         if (Convert.IsDBNull(table.Rows[j][i]))
                                             continue;
                                         aDate       = Convert.ToDateTime(table.Rows[j][i], _locale);
-                                        dateCOL     = (dateCOL || (aDate.Date != System.DateTime.Now.Date));
+                                        hasDate     = (hasDate || (aDate.Date != System.DateTime.Now.Date));
                                     }
                                     table.Columns[i].ExtendedProperties[GlobalConstants.cszColumnType] = DATETIME_FIELD;
                                 }
-                                table.Columns[i].ExtendedProperties[Constants.cszColumnHasDate] = dateCOL;
+                                table.Columns[i].ExtendedProperties[Constants.cszColumnHasDate] = hasDate;
                             }
                             catch (Exception)
                             {
