@@ -5,17 +5,17 @@ namespace GALVETIX.Common.Utils
 {
    public class BSTRWrapper : IDisposable
    {
-      private IntPtr _string;
+      private IntPtr _bstr;
       public IntPtr StringPtr
       {
          get
          {
-            return _string;
+            return _bstr;
          }
       }
       public BSTRWrapper( string s )
       {
-         _string = Marshal.StringToBSTR( s );
+         _bstr = Marshal.StringToBSTR( s );
       }
 
       public void Dispose()
@@ -27,7 +27,7 @@ namespace GALVETIX.Common.Utils
       protected virtual void Dispose( bool disposing )
       {
          if ( disposing )
-            Marshal.FreeBSTR( _string );
+            Marshal.FreeBSTR( _bstr );
       }
    }
 }

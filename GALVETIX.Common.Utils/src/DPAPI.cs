@@ -65,7 +65,7 @@ namespace GALVETIX.Common.Utils
          }
          #endregion
 
-         public static IntPtr NullPtr = ( (IntPtr) ( (int) ( 0 ) ) );
+         public static IntPtr NullPtr = ( (IntPtr) ( 0 ) );
       }
       #endregion
 
