@@ -53,10 +53,10 @@ namespace GALVETIX.Common.Defs
     /// </summary>
     public string ReplaceMailTemplates(string text)
     {
-      string _text = text;
-      _text = _text.Replace(cszSupportMailTemplate, cszSupportMail);
-      _text = _text.Replace(cszLicensesMailTemplate, cszLicensesMail);
-      return _text;
+      string result = text;
+      result = result.Replace(cszSupportMailTemplate, cszSupportMail);
+      result = result.Replace(cszLicensesMailTemplate, cszLicensesMail);
+      return result;
     }
   }
 
