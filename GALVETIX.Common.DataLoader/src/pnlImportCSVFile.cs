@@ -65,7 +65,7 @@ namespace GALVETIX.Common.DataLoader
 		{
 			get
 			{
-				return new Bitmap(GetType().Assembly.GetManifestResourceStream("GALVETIX.Common.DataLoader.Images.csv.ico"));
+				return new Bitmap(GetType().Assembly.GetManifestResourceStream(Constants.cszCSVIcon));
 			}
 		}
 
@@ -262,7 +262,7 @@ namespace GALVETIX.Common.DataLoader
 			FileInfo fileInfo = new FileInfo(fileName);
 			// Upper-casing both sides makes the test case-insensitive, so "data.CSV" matches,
 			// while a name without an extension gives an empty Extension and fails.
-			return (fileInfo.Extension.ToUpper() == ".csv".ToUpper());
+			return (fileInfo.Extension.ToUpper() == Constants.cszExtensionCSV.ToUpper());
 		}
 
 		private void chkConsecutive_CheckedChanged(object sender, System.EventArgs e)

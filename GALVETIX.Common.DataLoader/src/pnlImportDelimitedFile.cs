@@ -55,7 +55,7 @@ namespace GALVETIX.Common.DataLoader
 			// The handler is attached before LoadFrom so that a stored value can replace the
 			// default set just above; when nothing is delivered, the default stays.
 			_loader.StreamReady += new ApplicationDataLoader.StreamReadyHandler(Layout_StreamReady);
-			_loader.LoadFrom("delimited", Logger);
+			_loader.LoadFrom(Constants.cszDelimitedFile, Logger);
 
 			// Built after loading so the read-only box describes the separators actually in
 			// effect.
@@ -103,7 +103,7 @@ namespace GALVETIX.Common.DataLoader
 		{
 			// A new Bitmap is built from the embedded icon on every read, so each caller receives
 			// its own image.
-			get { return new Bitmap(GetType().Assembly.GetManifestResourceStream("GALVETIX.Common.DataLoader.Images.text.ico")); }
+			get { return new Bitmap(GetType().Assembly.GetManifestResourceStream(Constants.cszTextIcon)); }
 		}
 
 		/// <summary>
@@ -343,7 +343,7 @@ namespace GALVETIX.Common.DataLoader
 
 				// It is not yet known at this time what the filename will be if the user opens a file.
 				// So this settings has to be saved with a fixed pre-known file name.
-				_loader.SaveTo("delimited", Logger);
+				_loader.SaveTo(Constants.cszDelimitedFile, Logger);
 			}
 			else
 			{
@@ -566,7 +566,7 @@ namespace GALVETIX.Common.DataLoader
 			// Both sides are upper-cased, so "data.CSV" and "notes.txt" are accepted while
 			// "data.tsv" is not.
 			string ext = info.Extension.ToUpper();
-			return ext == ".csv".ToUpper() || ext == ".txt".ToUpper();
+			return ext == Constants.cszExtensionCSV.ToUpper() || ext == Constants.cszExtensionText.ToUpper();
 		}
 
 		private void SetMergeConsecutive()

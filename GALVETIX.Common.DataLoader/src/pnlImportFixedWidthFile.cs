@@ -69,7 +69,7 @@ namespace GALVETIX.Common.DataLoader
         public override System.Drawing.Image DataImage
         {
             // Each read builds a new Bitmap from the embedded icon stream.
-            get { return new Bitmap(this.GetType().Assembly.GetManifestResourceStream("GALVETIX.Common.DataLoader.Images.fixed.ico")); }
+            get { return new Bitmap(this.GetType().Assembly.GetManifestResourceStream(Constants.cszFixedLengthIcon)); }
         }
 
         /// <summary>
@@ -525,7 +525,7 @@ namespace GALVETIX.Common.DataLoader
             FileInfo file = new FileInfo(fileName);
             // Both sides are upper-cased, so the match ignores case: "DATA.TXT" and "data.txt"
             // both pass, while "data.csv" fails.
-            return (file.Extension.ToUpper() == ".txt".ToUpper());
+            return (file.Extension.ToUpper() == Constants.cszExtensionText.ToUpper());
         }
 
         protected override void PostSelectFile()

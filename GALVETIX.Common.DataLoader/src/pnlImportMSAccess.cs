@@ -131,7 +131,7 @@ namespace GALVETIX.Common.DataLoader
 		/// <summary>
 		/// Data source icon. 
 		/// </summary>
-		public override Image DataImage { get { return new Bitmap(this.GetType().Assembly.GetManifestResourceStream("GALVETIX.Common.DataLoader.Images.access.ico")); } }
+		public override Image DataImage { get { return new Bitmap(this.GetType().Assembly.GetManifestResourceStream(Constants.cszAccessIcon)); } }
 
 		/// <summary>
 		/// Control with file preview representation.
@@ -734,7 +734,7 @@ namespace GALVETIX.Common.DataLoader
 		{
 			// Both sides are uppercased, so the match ignores case: "Sales.Mdb" gives ".MDB" and
 			// matches, while "sales.accdb" gives ".ACCDB" and does not.
-			return new FileInfo(fileName).Extension.ToUpper() == ".mdb".ToUpper();
+			return new FileInfo(fileName).Extension.ToUpper() == Constants.cszExtensionMDB.ToUpper();
 		}
 
 		/// <summary>
@@ -1234,7 +1234,7 @@ namespace GALVETIX.Common.DataLoader
 		{
 			// Produces three lines. Example: "a.mdb" and table "T1" give "MSACCESS", a newline,
 			// "a.mdb", a newline, then "T1".
-			return "MSACCESS" + Environment.NewLine + filepath + Environment.NewLine + table;
+			return Constants.csMSAccessFileNamePrefix + Environment.NewLine + filepath + Environment.NewLine + table;
 		}
 
 		/// <summary>

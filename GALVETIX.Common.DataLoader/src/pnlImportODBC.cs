@@ -744,7 +744,7 @@ namespace GALVETIX.Common.DataLoader
 				// The icon is read from the assembly's embedded resources on every call, and each
 				// call returns a new Bitmap.
 				Assembly assembly = GetType().Assembly;
-				return new Bitmap(assembly.GetManifestResourceStream("GALVETIX.Common.DataLoader.Images.odbc.ico"));
+				return new Bitmap(assembly.GetManifestResourceStream(Constants.cszODBCIcon));
 			}
 		}
 
@@ -1185,7 +1185,7 @@ namespace GALVETIX.Common.DataLoader
 		{
 			// This key is stored in FileName and looked up in Files to find duplicates; with a
 			// two-character NewLine, source Sales and table Orders give "ODBC\r\nSales\r\nOrders".
-			return "ODBC" + Environment.NewLine + source + Environment.NewLine + table;
+			return Constants.csODBCFileNamePrefix + Environment.NewLine + source + Environment.NewLine + table;
 		}
 
 		/// <summary>

@@ -576,7 +576,7 @@ namespace GALVETIX.Common.DataLoader
 				Assembly a = this.GetType().Assembly;
 				// Reads the icon embedded in this assembly under its full manifest name; a renamed
 				// namespace or folder makes the stream null.
-				return new Bitmap(a.GetManifestResourceStream("GALVETIX.Common.DataLoader.Images.sqlserver.ico"));
+				return new Bitmap(a.GetManifestResourceStream(Constants.cszSQLServerIcon));
 			}
 		}
 
@@ -1446,7 +1446,7 @@ namespace GALVETIX.Common.DataLoader
 		{
 			// Builds the key as four lines; for server "srv", database "db", table "t" it is
 			// "SQLSERVER", "srv", "db", "t" joined by Environment.NewLine.
-			return "SQLSERVER" + Environment.NewLine + server + Environment.NewLine + database + Environment.NewLine + table;
+			return Constants.csSQLServerFileNamePrefix + Environment.NewLine + server + Environment.NewLine + database + Environment.NewLine + table;
 		}
 
 		static private void UnconstructFileName(string source, out string server, out string database, out string table)

@@ -38,7 +38,7 @@ namespace GALVETIX.Common.DataLoader
 			_loader.StreamReady += Layout_StreamReady;
 			// LoadFrom raises StreamReady, so Layout_StreamReady must already be subscribed at
 			// this point for the stored separators to reach _decimalSeparator and _groupSeparator.
-			_loader.LoadFrom("regoptions", pnlImportBase.Logger);
+			_loader.LoadFrom(Constants.cszRegionalOptionsFile, pnlImportBase.Logger);
 
 			UpdateControls();
 
@@ -853,7 +853,7 @@ namespace GALVETIX.Common.DataLoader
 				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ACCEPTED_CUSTOMIZE_FORMAT, _decimalSeparator, _groupSeparator);
 
 				// store the separators
-				_loader.SaveTo("regoptions", pnlImportBase.Logger);
+				_loader.SaveTo(Constants.cszRegionalOptionsFile, pnlImportBase.Logger);
 			}
 			else
 			{
