@@ -37,8 +37,7 @@ namespace GALVETIX.Common.DataLoader
 				{
 					if(regKey != null)
 					{
-						string val = regKey.GetValue(Constants.cszCommonFilesDirValue).ToString() + Constants.cszODBCDataSourceDir;
-						path = val;
+						path = regKey.GetValue(Constants.cszCommonFilesDirValue).ToString() + Constants.cszODBCDataSourceDir;
 					}
 				}
 			}

@@ -122,7 +122,7 @@ namespace GALVETIX.Common.DataLoader
 				// create a place to hold the panel state
 				System.IO.MemoryStream stream = new System.IO.MemoryStream();
 
-				byte[] b = (byte[]) value;
+				byte[] b = value;
 				if (b.Length == 0) 
 					return;
 

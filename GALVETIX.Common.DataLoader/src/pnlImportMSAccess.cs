@@ -148,7 +148,7 @@ namespace GALVETIX.Common.DataLoader
 				// The clone receives the loader's most recently loaded Data, or null when there is
 				// no loader.
 				ctlFilePreview ctrl = (ctlFilePreview)panelFilePreview.Clone();
-				ctrl.Data = (DataLoader == null) ? null : ((DataFileLoader)(MDBFileLoader)DataLoader).Data;
+				ctrl.Data = (DataLoader == null) ? null : DataLoader.Data;
 				return ctrl;
 			}
 		}

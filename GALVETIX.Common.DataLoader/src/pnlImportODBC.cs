@@ -743,8 +743,7 @@ namespace GALVETIX.Common.DataLoader
 			{
 				// The icon is read from the assembly's embedded resources on every call, and each
 				// call returns a new Bitmap.
-				Assembly assembly = GetType().Assembly;
-				return new Bitmap(assembly.GetManifestResourceStream(Constants.cszODBCIcon));
+				return new Bitmap(GetType().Assembly.GetManifestResourceStream(Constants.cszODBCIcon));
 			}
 		}
 
@@ -757,7 +756,7 @@ namespace GALVETIX.Common.DataLoader
 			{
 				// The clone receives the loader's current data, or null when there is no loader.
 				ctlFilePreview ctlClone = (ctlFilePreview) panelFilePreview.Clone();
-				ctlClone.Data = DataLoader != null ? ((ODBCLoader) DataLoader).Data : null;
+				ctlClone.Data = DataLoader != null ? DataLoader.Data : null;
 				return ctlClone;
 			}
 		}

@@ -573,10 +573,9 @@ namespace GALVETIX.Common.DataLoader
 		{
 			get
 			{
-				Assembly a = this.GetType().Assembly;
 				// Reads the icon embedded in this assembly under its full manifest name; a renamed
 				// namespace or folder makes the stream null.
-				return new Bitmap(a.GetManifestResourceStream(Constants.cszSQLServerIcon));
+				return new Bitmap(this.GetType().Assembly.GetManifestResourceStream(Constants.cszSQLServerIcon));
 			}
 		}
 
@@ -587,7 +586,7 @@ namespace GALVETIX.Common.DataLoader
 				// The clone gets the loader's current Data so the copy shows the same rows as the
 				// live preview.
 				ctlFilePreview preview = (ctlFilePreview) panelFilePreview.Clone();
-				preview.Data= (DataLoader!=null)?((SQLServerLoader) DataLoader).Data:null;
+				preview.Data= (DataLoader!=null)?DataLoader.Data:null;
 				return preview;
 			}
 		}
@@ -700,12 +699,12 @@ namespace GALVETIX.Common.DataLoader
 		public override void LogBeginImport()
 		{
 			// Logs the same three names, table then database then server, that LogEndImport uses.
-			LoggerWrapper.LogScarce(pnlImportBase.Logger, LOGMESSAGE.IMPORTING_SQLSERVER_TABLE, new object[3] {TableName, DatabaseName, ServerName});
+			LoggerWrapper.LogScarce(pnlImportBase.Logger, LOGMESSAGE.IMPORTING_SQLSERVER_TABLE, TableName, DatabaseName, ServerName);
 		}
 
 		public override void LogEndImport( bool bSuccess)
 		{
-			LoggerWrapper.LogScarce(pnlImportBase.Logger, bSuccess?LOGMESSAGE.SQLSERVER_TABLE_SUCCESSFULLY_IMPORTED:LOGMESSAGE.SQLSERVER_TABLE_IMPORT_CANCELLED, new object[3] {TableName, DatabaseName, ServerName});
+			LoggerWrapper.LogScarce(pnlImportBase.Logger, bSuccess?LOGMESSAGE.SQLSERVER_TABLE_SUCCESSFULLY_IMPORTED:LOGMESSAGE.SQLSERVER_TABLE_IMPORT_CANCELLED, TableName, DatabaseName, ServerName);
 		}
 
 		public override bool ImportData()
@@ -754,7 +753,7 @@ namespace GALVETIX.Common.DataLoader
 			sError = Validator.GetError(cmbServer);
 			if(sError.Length>0)
 			{
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_SQL_SERVER_NOT_VALID, new object[0]);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_SQL_SERVER_NOT_VALID);
 				baseMessageBox.Show(ParentForm, sError, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				cmbServer.Focus();
 				cmbServer.SelectAll();
@@ -763,7 +762,7 @@ namespace GALVETIX.Common.DataLoader
 			sError = Validator.GetError(btnConnect);
 			if(sError.Length>0)
 			{
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_NO_SQL_SERVER_CONNECTION, new object[0]);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_NO_SQL_SERVER_CONNECTION);
 				baseMessageBox.Show(ParentForm, sError, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				btnConnect.Focus();
 				return false;
@@ -771,7 +770,7 @@ namespace GALVETIX.Common.DataLoader
 			sError = Validator.GetError(cmbDatabase);
 			if(sError.Length>0)
 			{
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_SQL_SERVER_DATABASE_NOT_VALID, new object[0]);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_SQL_SERVER_DATABASE_NOT_VALID);
 				baseMessageBox.Show(ParentForm, sError, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				cmbDatabase.Focus();
 				cmbDatabase.SelectAll();
@@ -780,7 +779,7 @@ namespace GALVETIX.Common.DataLoader
 			sError = Validator.GetError(cmbTable);
 			if(sError.Length>0)
 			{
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_SQL_SERVER_TABLE_NOT_VALID, new object[0]);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_SQL_SERVER_TABLE_NOT_VALID);
 				baseMessageBox.Show(ParentForm, sError, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				cmbTable.Focus();
 				cmbTable.SelectAll();
@@ -796,7 +795,7 @@ namespace GALVETIX.Common.DataLoader
 				if(panelFilePreview.PreviewErrorText==GlobalFunctions.AssemblyResourceManager.GetString("panelNoServer"))
 				{
 					sError = SetError( panelFilePreview, "errorNoServer", null, true);
-					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_NO_SQL_SERVER_NAME, new object[0]);
+					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_NO_SQL_SERVER_NAME);
 					Validator.SetError(cmbServer, sError);
 					cmbServer.Focus();
 					return false;
@@ -804,7 +803,7 @@ namespace GALVETIX.Common.DataLoader
 				else if(panelFilePreview.PreviewErrorText==GlobalFunctions.AssemblyResourceManager.GetString("panelNoConnectionServer"))
 				{
 					sError = SetError( panelFilePreview, "errorNoConnection", null, true);
-					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_NO_SQL_SERVER_CONNECTION, new object[0]);
+					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_NO_SQL_SERVER_CONNECTION);
 					Validator.SetError(btnConnect, sError);
 					btnConnect.Focus();
 					return false;
@@ -812,7 +811,7 @@ namespace GALVETIX.Common.DataLoader
 				else if(panelFilePreview.PreviewErrorText==GlobalFunctions.AssemblyResourceManager.GetString("panelNoDatabase"))
 				{
 					sError = SetError( panelFilePreview, "errorNoDatabase", null, true);
-					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_NO_SQL_SERVER_DATABASE, new object[0]);
+					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_NO_SQL_SERVER_DATABASE);
 					Validator.SetError(cmbDatabase, sError);
 					cmbDatabase.Focus();
 					cmbDatabase.SelectAll();
@@ -821,7 +820,7 @@ namespace GALVETIX.Common.DataLoader
 				else if(panelFilePreview.PreviewErrorText==GlobalFunctions.AssemblyResourceManager.GetString("panelNoTable"))
 				{
 					sError = SetError( panelFilePreview, "errorNoTable", null, true);
-					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_NO_SQL_SERVER_TABLE, new object[0]);
+					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_NO_SQL_SERVER_TABLE);
 					Validator.SetError(cmbTable, sError);
 					cmbTable.Focus();
 					cmbTable.SelectAll();
@@ -865,7 +864,7 @@ namespace GALVETIX.Common.DataLoader
 				{
 					// A failed enumeration is only logged; the drop-down then stays empty and the
 					// user can still type a name.
-					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_LOADING_SQL_SERVER_LIST, new object[2] {ex.Message, ex.StackTrace});
+					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_LOADING_SQL_SERVER_LIST, ex.Message, ex.StackTrace);
 				}
 				cmbServer.SelectAll();
 				// Set even after a failure, so a failed enumeration is not retried on the next
@@ -886,12 +885,12 @@ namespace GALVETIX.Common.DataLoader
 			if(cmbServer.Text.Length==0)
 			{
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoServer");
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ENTERED_EMPTY_SQL_SERVER, new object[0]);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ENTERED_EMPTY_SQL_SERVER);
 			}
 			else
 			{
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoConnectionServer");
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ENTERED_SQL_SERVER, new object[1] {cmbServer.Text});
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ENTERED_SQL_SERVER, cmbServer.Text);
 			}
 			SetNewServer();
 		}
@@ -902,7 +901,7 @@ namespace GALVETIX.Common.DataLoader
 			if(ResettingControls.Value)
 				return;
 			panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoConnectionServer");
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.SELECTED_SQL_SERVER, new object[1] {cmbServer.Text});
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.SELECTED_SQL_SERVER, cmbServer.Text);
 			SetNewServer();
 		}
 
@@ -932,14 +931,14 @@ namespace GALVETIX.Common.DataLoader
 		{
 			if(ResettingControls.Value)
 				return;
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.SELECTED_SQL_SERVER_DATABASE, new object[1] {cmbDatabase.Text});
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.SELECTED_SQL_SERVER_DATABASE, cmbDatabase.Text);
 			// A chosen database loads its tables through SetNewDatabase.
 			SetNewDatabase();
 		}
 
 		private void cmbDatabase_Validating(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ENTERED_SQL_SERVER_DATABASE, new object[1] {cmbDatabase.Text});
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ENTERED_SQL_SERVER_DATABASE, cmbDatabase.Text);
 			SetNewDatabase();
 		}
 
@@ -965,13 +964,13 @@ namespace GALVETIX.Common.DataLoader
 				return;
 			// A chosen table goes to SetNewTable, which checks for duplicates and loads the
 			// preview.
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.SELECTED_SQL_SERVER_TABLE, new object[2] {cmbTable.Text, DatabaseName});
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.SELECTED_SQL_SERVER_TABLE, cmbTable.Text, DatabaseName);
 			SetNewTable();
 		}
 
 		private void cmbTable_Validating(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ENTERED_SQL_SERVER_TABLE, new object[2] {cmbTable.Text, DatabaseName});
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ENTERED_SQL_SERVER_TABLE, cmbTable.Text, DatabaseName);
 			SetNewTable();
 		}
 
@@ -996,7 +995,7 @@ namespace GALVETIX.Common.DataLoader
 		{
 			if(ResettingControls.Value)
 				return;
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, rdWindows.Checked?LOGMESSAGE.SECURITY_WINDOWS_SELECTED:LOGMESSAGE.SECURITY_SQLSERVER_SELECTED, new object[0]);
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, rdWindows.Checked?LOGMESSAGE.SECURITY_WINDOWS_SELECTED:LOGMESSAGE.SECURITY_SQLSERVER_SELECTED);
 			SetControlsAfterEditing();
 		}
 
@@ -1041,11 +1040,11 @@ namespace GALVETIX.Common.DataLoader
 							if(cmbDatabase.Items.Count==0)
 							{
 								sServer = SetError( panelFilePreview, "errorEmptyInstance", "panelEmptyInstance", true);
-								LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.SQL_SERVER_NO_DATABASES, new object[1] {ServerName});
+								LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.SQL_SERVER_NO_DATABASES, ServerName);
 							}
 							else
 							{
-								LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.SQL_SERVER_DATABASES_LOADED, new object[1] {ServerName});
+								LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.SQL_SERVER_DATABASES_LOADED, ServerName);
 								panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoDatabase");
 							}
 						}
@@ -1095,7 +1094,7 @@ namespace GALVETIX.Common.DataLoader
 				Validator.SetError(cmbServer, string.Empty);
 				Validator.SetError(cmbDatabase, string.Empty);
 				Validator.SetError(cmbTable, string.Empty);
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.SQL_SERVER_DATABASES_UNLOADED, new object[1] {ServerName});
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.SQL_SERVER_DATABASES_UNLOADED, ServerName);
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoConnectionServer");
 				SetDisconnected();
 			}
@@ -1106,8 +1105,8 @@ namespace GALVETIX.Common.DataLoader
 		{
 			// Stops the wait cursor before any message box is shown.
 			WaitCursor.Stop();
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, BrowsingEnabled?LOGMESSAGE.ERROR_LOADING_SQL_SERVER_DATABASES:LOGMESSAGE.ERROR_PINGING_SQL_SERVER, new object[]{
-								    error, cmbServer.Text, e.Message, e.StackTrace});
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, BrowsingEnabled?LOGMESSAGE.ERROR_LOADING_SQL_SERVER_DATABASES:LOGMESSAGE.ERROR_PINGING_SQL_SERVER,
+								    error, cmbServer.Text, e.Message, e.StackTrace);
 
 			// Only a connection failure shows the loader's error dialog; any other error shows the
 			// read-databases warning and sets the text that btnConnect_Click treats as
@@ -1127,8 +1126,8 @@ namespace GALVETIX.Common.DataLoader
 		private void DataLoader_ImportDatabaseSchemaError(DataParser.ERRORCODE error, string errorData, Exception e) 
 		{
 			WaitCursor.Stop();
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, BrowsingEnabled?LOGMESSAGE.ERROR_LOADING_SQL_SERVER_TABLES:LOGMESSAGE.ERROR_PINGING_SQL_SERVER_TABLES, new object[]{
-								    error, cmbDatabase.Text, ServerName, e.Message, e.StackTrace});
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, BrowsingEnabled?LOGMESSAGE.ERROR_LOADING_SQL_SERVER_TABLES:LOGMESSAGE.ERROR_PINGING_SQL_SERVER_TABLES,
+								    error, cmbDatabase.Text, ServerName, e.Message, e.StackTrace);
 			// panelNoConnectionServer is the signal that SetNewDatabase reads to drop the
 			// connection.
 			if(error == DataParser.ERRORCODE.IMPORTDATA_OPEN) 
@@ -1139,8 +1138,8 @@ namespace GALVETIX.Common.DataLoader
 		private void DataLoader_ImportError(DataParser.ERRORCODE error, string errorData, Exception e) 
 		{
 			WaitCursor.Stop();
-			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_LOADING_SQL_SERVER_TABLE, new object[]{
-								    error, cmbTable.Text, DatabaseName, ServerName, e.Message, e.StackTrace});
+			LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_LOADING_SQL_SERVER_TABLE,
+								    error, cmbTable.Text, DatabaseName, ServerName, e.Message, e.StackTrace);
 
 			if(error == DataParser.ERRORCODE.IMPORTDATA_OPEN)
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoConnectionServer");
@@ -1275,7 +1274,7 @@ namespace GALVETIX.Common.DataLoader
 			{
 				SetDatabaseCombo( string.Empty);
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoDatabase");
-				LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.EMPTY_SQL_SERVER_DATABASE, new object[0]);
+				LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.EMPTY_SQL_SERVER_DATABASE);
 			}
 			else if(!FillTables())
 			{
@@ -1296,7 +1295,7 @@ namespace GALVETIX.Common.DataLoader
 					// The final false argument differs from the empty-database call; what SetError
 					// does with it is not decided here.
 					sError = SetError( panelFilePreview, "errorWrongDatabase", "panelWrongDatabase", false);
-					LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.WRONG_SQL_SERVER_DATABASE, new object[1] {cmbDatabase.Text});
+					LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.WRONG_SQL_SERVER_DATABASE, cmbDatabase.Text);
 				}
 			}
 			// Always called, so a success with sError empty clears an earlier database error.
@@ -1338,12 +1337,12 @@ namespace GALVETIX.Common.DataLoader
 						if(cmbTable.Items.Count==0)
 						{
 							SetError( panelFilePreview, "errorEmptyDatabase", "panelEmptyDatabase", true);
-							LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.SQL_SERVER_DATABASE_IS_EMPTY, new object[1] {cmbDatabase.Text});
+							LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.SQL_SERVER_DATABASE_IS_EMPTY, cmbDatabase.Text);
 							ret=false;
 						}
 						else
 						{
-							LoggerWrapper.LogVerbose(  pnlImportBase.Logger, LOGMESSAGE.SQL_SERVER_TABLES_LOADED, new object[1] {cmbDatabase.Text});
+							LoggerWrapper.LogVerbose(  pnlImportBase.Logger, LOGMESSAGE.SQL_SERVER_TABLES_LOADED, cmbDatabase.Text);
 							panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoTable");
 						}
 					}
@@ -1376,13 +1375,13 @@ namespace GALVETIX.Common.DataLoader
 			if(pnlImportBase.Files.Contains(ConstructFileName(ServerName, DatabaseName, cmbTable.Text)))
 			{
 				sError = SetError( panelFilePreview, "errorDuplicateTable", "panelDuplicateTable", true);
-				LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.DUPLICATE_SQL_SERVER_TABLE, new object[1] {cmbTable.Text});
+				LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.DUPLICATE_SQL_SERVER_TABLE, cmbTable.Text);
 			}
 			else if(cmbTable.Text.Length==0)
 			{
 				SetTableCombo( string.Empty);
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoTable");
-				LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.EMPTY_SQL_SERVER_TABLE, new object[1] {DatabaseName});
+				LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.EMPTY_SQL_SERVER_TABLE, DatabaseName);
 			}
 			else if(!FillPreviewControl())
 			{
@@ -1395,7 +1394,7 @@ namespace GALVETIX.Common.DataLoader
 				{
 					// Any other failure is reported as a wrong table on cmbTable.
 					sError = SetError( panelFilePreview, "errorWrongTable", "panelWrongTable", false);
-					LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.WRONG_SQL_SERVER_TABLE, new object[2] {cmbTable.Text, DatabaseName});
+					LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.WRONG_SQL_SERVER_TABLE, cmbTable.Text, DatabaseName);
 				}
 			}
 			// Always called, so a successful load clears an earlier table error.
@@ -1431,7 +1430,7 @@ namespace GALVETIX.Common.DataLoader
 					FileName = ConstructFileName(ServerName, DatabaseName, TableName);
 					panelFilePreview.FileStatus=ctlFilePreview.FileStatusEnum.StatusTableOk;
 
-					LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.SQL_SERVER_TABLE_LOADED, new object[1] {TableName});
+					LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.SQL_SERVER_TABLE_LOADED, TableName);
 				}
 				catch(Exception) {ret= false;}
 				DataLoader.ImportError-=handler;
@@ -1501,7 +1500,7 @@ namespace GALVETIX.Common.DataLoader
 							}
 							if(cmbDatabase.Items.Count==0)
 							{
-								LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_SQL_SERVER_IS_EMPTY, new object[1] {sServer});
+								LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_SQL_SERVER_IS_EMPTY, sServer);
 								// A server with no databases leaves the panel unconnected and
 								// skips restoring the combos below.
 								return;
@@ -1518,7 +1517,7 @@ namespace GALVETIX.Common.DataLoader
 				}
 				catch(Exception e)
 				{
-					LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_SQL_SERVER_CANNOT_CONNECT, new object[2] {sServer, (e.InnerException ?? e).Message});
+					LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_SQL_SERVER_CANNOT_CONNECT, sServer, (e.InnerException ?? e).Message);
 					return;
 				}
 				// Reached only when the server answered; a failure returns earlier without setting
@@ -1527,7 +1526,7 @@ namespace GALVETIX.Common.DataLoader
 			}
 			else
 			{
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_SQL_SERVER_REQUIRES_PASSWORD, new object[1] {sServer});
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_SQL_SERVER_REQUIRES_PASSWORD, sServer);
 				_lastServerName = sServer;
 				_lastDatabaseName = sDatabase;
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoConnectionServer");
@@ -1557,7 +1556,7 @@ namespace GALVETIX.Common.DataLoader
 						cmbTable.Items.AddRange( (string[]) ((SQLServerLoader)DataLoader).LoadTables( server, user, password, database).ToArray(typeof(string)));
 					if(cmbTable.Items.Count==0)
 					{
-						LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_SQL_SERVER_DATABASE_IS_EMPTY, new object[2] {database, server});
+						LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_SQL_SERVER_DATABASE_IS_EMPTY, database, server);
 						panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoDatabase");
 						return;
 					}
@@ -1566,7 +1565,7 @@ namespace GALVETIX.Common.DataLoader
 				{
 					((SQLServerLoader)DataLoader).PingDatabase( server, user, password, database);
 				}
-				LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_SQL_SERVER_DB_IS_LOADED, new object[2] {database, server});
+				LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_SQL_SERVER_DB_IS_LOADED, database, server);
 				// The database combo is set only after the check passes; otherwise DatabaseName
 				// stays empty and the user has to choose again.
 				SetDatabaseCombo( database);
@@ -1576,7 +1575,7 @@ namespace GALVETIX.Common.DataLoader
 			{
 				// Failures are only logged; the caller stays connected to the server with no
 				// database selected.
-				LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_SQL_SERVER_CANNOT_LOAD_DB, new object[2] {database, server});
+				LoggerWrapper.LogVerbose( pnlImportBase.Logger, LOGMESSAGE.PREVIOUS_SQL_SERVER_CANNOT_LOAD_DB, database, server);
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoDatabase");
 				return;
 			}
@@ -1599,7 +1598,7 @@ namespace GALVETIX.Common.DataLoader
 				DisablePanel();
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNotLicensedToUse");
 
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_SQL_SERVER_NO_LICENSE_TO_USE, new object[0]);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_SQL_SERVER_NO_LICENSE_TO_USE);
 				baseMessageBox.Show(ParentForm, string.Format(GlobalFunctions.AssemblyResourceManager.GetString("errorNotLicensedToUse"), GlobalFunctions.AssemblyResourceManager.GetString("errorSQLServer")),
 					MessageBoxButtons.OK,MessageBoxIcon.Warning);
 				return;
@@ -1609,14 +1608,14 @@ namespace GALVETIX.Common.DataLoader
 				DisablePanel();
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoDatabaseAccess");
 
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_SQL_SERVER_MDAC_NOT_INSTALLED, new object[0]);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.ERROR_SQL_SERVER_MDAC_NOT_INSTALLED);
 				baseMessageBox.Show(ParentForm, string.Format(GlobalFunctions.AssemblyResourceManager.GetString("errorMDACNotInstalled"), GlobalFunctions.AssemblyResourceManager.GetString("errorSQLServer")), MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
 			}
 			BrowsingEnabled = ((SQLServerLoader) DataLoader).IsBrowsingEnabled();
 			if(!BrowsingEnabled) 
 			{
-				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.SQL_SERVER_CONNECTIVITY_OFF, new object[0]);
+				LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.SQL_SERVER_CONNECTIVITY_OFF);
 				// The warning that browsing is off appears only when no server was restored, since
 				// a restored server can still be connected by name.
 				if(ServerName==string.Empty)
