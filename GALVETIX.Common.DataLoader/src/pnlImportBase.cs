@@ -29,8 +29,8 @@ namespace GALVETIX.Common.DataLoader
 
 		private bool _bAllowed = true;
 		private BooleanValue _noErrorMsg = new BooleanValue(false);
-		static private ArrayList _list = new ArrayList(); 
-		static public pnlImportBase [] Panels {get { return (pnlImportBase[])_list.ToArray(typeof(pnlImportBase)); }}
+		static private ArrayList _panels = new ArrayList(); 
+		static public pnlImportBase [] Panels {get { return (pnlImportBase[])_panels.ToArray(typeof(pnlImportBase)); }}
 
 		#region Properties
 
@@ -218,31 +218,31 @@ namespace GALVETIX.Common.DataLoader
 			// data source panels one at a time
 
 			// first button, in our array is always csv
-			_list = new ArrayList();
+			_panels = new ArrayList();
 			pnlImportBase panel = new pnlImportCSVFile();
-			_list.Add(panel);
+			_panels.Add(panel);
 
 			// second button is always delimited data
 			panel = new pnlImportDelimitedFile();
-			_list.Add(panel);
+			_panels.Add(panel);
 
 			// third button is always data with a 
 			// fixed width file format
 			panel = new pnlImportFixedWidthFile();
-			_list.Add(panel);
+			_panels.Add(panel);
 
 			// forth button will always be MS Access
 			panel = new pnlImportMSAccess();
 			panel.Allowed = !bLimitedEdition;
-			_list.Add(panel);
+			_panels.Add(panel);
 
 			panel = new pnlImportSQLServer();
 			panel.Allowed = !bLimitedEdition;
-			_list.Add(panel);
+			_panels.Add(panel);
 
 			panel = new pnlImportODBC();
 			panel.Allowed = !bLimitedEdition;
-			_list.Add(panel);
+			_panels.Add(panel);
 
 			return Panels;
 		}

@@ -429,16 +429,16 @@ namespace GALVETIX.Common.DataLoader
 			// Make a final other string
 			if (other.Length > 0)
 			{
-				string other1Symbol = GlobalFunctions.AssemblyResourceManager.GetString("delimiterExplanationOther");
+				string otherExplanation = GlobalFunctions.AssemblyResourceManager.GetString("delimiterExplanationOther");
 				// When table symbols were already described, the "and other" resource joins the
 				// two parts and the other phrase keeps its case; otherwise the other phrase starts
 				// the text and is capitalised.
 				if (finalWell.Length > 0)
 					finalOther = GlobalFunctions.AssemblyResourceManager.GetString("delimiterExplanationAndOther");
 				if (finalOther.Length == 0)
-					finalOther = other1Symbol.Substring(0,1).ToUpper() + other1Symbol.Substring(1, other1Symbol.Length - 1);
+					finalOther = otherExplanation.Substring(0,1).ToUpper() + otherExplanation.Substring(1, otherExplanation.Length - 1);
 				else
-					finalOther += other1Symbol;
+					finalOther += otherExplanation;
 
 				// Characters here are not in SymbolTable, so TranslateSymbol formats each one
 				// through the "delimiterOther" resource.

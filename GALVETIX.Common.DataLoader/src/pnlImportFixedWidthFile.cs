@@ -607,7 +607,7 @@ namespace GALVETIX.Common.DataLoader
                 // With no widest-line index, RulerPositions is left as it was.
                 if (panelFilePreview.MaxTextCharsLine >= 0)
                 {
-                    string s = (string) panelFilePreview.FilePreview[panelFilePreview.MaxTextCharsLine];
+                    string line = (string) panelFilePreview.FilePreview[panelFilePreview.MaxTextCharsLine];
                     ArrayList	breakList = new ArrayList();
                     int	chIdx = 0;
 
@@ -615,14 +615,14 @@ namespace GALVETIX.Common.DataLoader
                     // first blank after the next token. For "ab  cd ef" this gives 2, then 6, then
                     // stops because no blank follows "ef". Leading blanks never create a break at
                     // 0.
-                    while (chIdx < s.Length)
+                    while (chIdx < line.Length)
                     {
-                        while (chIdx < s.Length && (s[chIdx] == ' ' || s[chIdx] == '\t'))
+                        while (chIdx < line.Length && (line[chIdx] == ' ' || line[chIdx] == '\t'))
                             chIdx++;
 
                         // The loop also ends when the line ends in blanks or a token runs to the
                         // end of the line.
-                        if (chIdx >= s.Length || (chIdx = s.IndexOfAny(new char[] { ' ', '\t' }, chIdx)) < 0)
+                        if (chIdx >= line.Length || (chIdx = line.IndexOfAny(new char[] { ' ', '\t' }, chIdx)) < 0)
                             break;
 
                         breakList.Add(chIdx);

@@ -1008,8 +1008,8 @@ namespace GALVETIX.Common.DataLoader
 				string connectionErrorId = String.Empty;
 				// The schema error handler is attached only for this call; the catch handles every
 				// Exception, so the removal after the try always runs.
-				DataFileLoader.ImportErrorHandler erh = new DataFileLoader.ImportErrorHandler(DataLoader_ImportSchemaError); 
-				DataLoader.ImportError += erh;
+				DataFileLoader.ImportErrorHandler handler = new DataFileLoader.ImportErrorHandler(DataLoader_ImportSchemaError); 
+				DataLoader.ImportError += handler;
 				try
 				{
 					using (new WaitCursor(ParentForm, GlobalFunctions.AssemblyResourceManager.GetString("textWaitLoadSchema")))
@@ -1061,7 +1061,7 @@ namespace GALVETIX.Common.DataLoader
 					}
 				}
 				// Without this removal, later loads would call this handler a second time.
-				DataLoader.ImportError -= erh;
+				DataLoader.ImportError -= handler;
 				Validator.SetError(GetDataSourceValidatedControl(), databaseErrorId);
 				Validator.SetError(btnConnect, connectionErrorId);
 			}
@@ -1198,9 +1198,9 @@ namespace GALVETIX.Common.DataLoader
 			// Splitting on each NewLine character leaves an empty item between \r and \n;
 			// "ODBC\r\nSales\r\nOrders" gives ["ODBC", "", "Sales", "", "Orders"], so the DSN is
 			// at index 2 and the table at index 4.
-			string[] startupParams = source.Split(Environment.NewLine.ToCharArray());
-			dsn = startupParams[2];
-			table = startupParams[4];
+			string[] parts = source.Split(Environment.NewLine.ToCharArray());
+			dsn = parts[2];
+			table = parts[4];
 		}
 
 		/// <summary>
@@ -1406,8 +1406,8 @@ namespace GALVETIX.Common.DataLoader
 			{
 				// The handler reports load errors to the user and sets the preview text that
 				// SetNewTable checks afterwards.
-				DataFileLoader.ImportErrorHandler erh = new DataFileLoader.ImportErrorHandler(DataLoader_ImportError);
-				DataLoader.ImportError += erh;
+				DataFileLoader.ImportErrorHandler handler = new DataFileLoader.ImportErrorHandler(DataLoader_ImportError);
+				DataLoader.ImportError += handler;
 				try
 				{
 					// Fill in preview panel
@@ -1431,7 +1431,7 @@ namespace GALVETIX.Common.DataLoader
 				}
 				// The catch handles every Exception, so the handler is always removed before the
 				// method returns.
-				DataLoader.ImportError -= erh;
+				DataLoader.ImportError -= handler;
 			}
 			return bResult;
 		}

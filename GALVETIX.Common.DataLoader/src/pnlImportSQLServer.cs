@@ -1404,7 +1404,7 @@ namespace GALVETIX.Common.DataLoader
 		private bool FillPreviewControl()
 		{
 			bool ret = true;
-			using(FunctionProfiler Prof = new FunctionProfiler("pnlImportSQLServer::FillPreviewControl"))
+			using(FunctionProfiler profiler = new FunctionProfiler("pnlImportSQLServer::FillPreviewControl"))
 			{
 				DataFileLoader.ImportErrorHandler handler = new DataFileLoader.ImportErrorHandler( DataLoader_ImportError);
 				
