@@ -799,7 +799,7 @@ namespace GALVETIX.Common.DataLoader
 		{
 			// Checks run in a fixed order and stop at the first error, focusing the control that
 			// owns it: file, workgroup file, connect button, table. Each error is whatever an
-			// earlier handler left in Validator. After that, a preview not in Success state is
+			// earlier handler left in Validator. After that, a preview not in StatusTableOk state is
 			// classified by its error text; only the no-connection and no-table texts stop
 			// validation here.
 			if (!base.ValidateData()) return false;
@@ -1157,7 +1157,7 @@ namespace GALVETIX.Common.DataLoader
 					// pnlImportBase.Files and that SelectLoadedData parses back.
 					FileName = ConstructFileName(FilePath, TableName);
 
-					// Success is the status ValidateData requires before it accepts the panel
+					// StatusTableOk is the status ValidateData requires before it accepts the panel
 					// without checking the preview's error text.
 					panelFilePreview.FileStatus = ctlFilePreview.FileStatusEnum.StatusTableOk;
 					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MDB_TABLE_LOADED, TableName);

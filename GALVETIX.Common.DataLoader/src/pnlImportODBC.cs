@@ -1052,7 +1052,7 @@ namespace GALVETIX.Common.DataLoader
 					}
 					else
 					{
-						// A server exception leaves the panel disconnected and puts the error on
+						// A connect failure leaves the panel disconnected and puts the error on
 						// the Connect button.
 						if (panelFilePreview.PreviewErrorText == GlobalFunctions.AssemblyResourceManager.GetString("panelNoConnectionSource"))
 						{
@@ -1099,7 +1099,7 @@ namespace GALVETIX.Common.DataLoader
 			// Show message based on error
 			if (error == DataParser.ERRORCODE.IMPORTDATA_OPEN)
 			{
-				// A server exception sets the text that btnConnect_Click maps to a Connect-button
+				// A connect failure sets the text that btnConnect_Click maps to a Connect-button
 				// error; any other code sets the read-tables text, which keeps the panel
 				// connected.
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoConnectionSource");
