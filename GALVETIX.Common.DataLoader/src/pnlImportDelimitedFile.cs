@@ -55,7 +55,7 @@ namespace GALVETIX.Common.DataLoader
 			// The handler is attached before LoadFrom so that a stored value can replace the
 			// default set just above; when nothing is delivered, the default stays.
 			_loader.StreamReady += new ApplicationDataLoader.StreamReadyHandler(Layout_StreamReady);
-			_loader.LoadFrom("delimited", Logger);
+			_loader.LoadFrom(Constants.cszDelimitedFile, Logger);
 
 			// Built after loading so the read-only box describes the separators actually in
 			// effect.
@@ -103,7 +103,7 @@ namespace GALVETIX.Common.DataLoader
 		{
 			// A new Bitmap is built from the embedded icon on every read, so each caller receives
 			// its own image.
-			get { return new Bitmap(GetType().Assembly.GetManifestResourceStream("GALVETIX.Common.DataLoader.Images.text.ico")); }
+			get { return new Bitmap(GetType().Assembly.GetManifestResourceStream(Constants.cszTextIcon)); }
 		}
 
 		/// <summary>
@@ -343,7 +343,7 @@ namespace GALVETIX.Common.DataLoader
 
 				// It is not yet known at this time what the filename will be if the user opens a file.
 				// So this settings has to be saved with a fixed pre-known file name.
-				_loader.SaveTo("delimited", Logger);
+				_loader.SaveTo(Constants.cszDelimitedFile, Logger);
 			}
 			else
 			{
@@ -429,16 +429,16 @@ namespace GALVETIX.Common.DataLoader
 			// Make a final other string
 			if (other.Length > 0)
 			{
-				string other1Symbol = GlobalFunctions.AssemblyResourceManager.GetString("delimiterExplanationOther");
+				string otherExplanation = GlobalFunctions.AssemblyResourceManager.GetString("delimiterExplanationOther");
 				// When table symbols were already described, the "and other" resource joins the
 				// two parts and the other phrase keeps its case; otherwise the other phrase starts
 				// the text and is capitalised.
 				if (finalWell.Length > 0)
 					finalOther = GlobalFunctions.AssemblyResourceManager.GetString("delimiterExplanationAndOther");
 				if (finalOther.Length == 0)
-					finalOther = other1Symbol.Substring(0,1).ToUpper() + other1Symbol.Substring(1, other1Symbol.Length - 1);
+					finalOther = otherExplanation.Substring(0,1).ToUpper() + otherExplanation.Substring(1, otherExplanation.Length - 1);
 				else
-					finalOther += other1Symbol;
+					finalOther += otherExplanation;
 
 				// Characters here are not in SymbolTable, so TranslateSymbol formats each one
 				// through the "delimiterOther" resource.
@@ -566,7 +566,7 @@ namespace GALVETIX.Common.DataLoader
 			// Both sides are upper-cased, so "data.CSV" and "notes.txt" are accepted while
 			// "data.tsv" is not.
 			string ext = info.Extension.ToUpper();
-			return ext == ".csv".ToUpper() || ext == ".txt".ToUpper();
+			return ext == Constants.cszExtensionCSV.ToUpper() || ext == Constants.cszExtensionText.ToUpper();
 		}
 
 		private void SetMergeConsecutive()

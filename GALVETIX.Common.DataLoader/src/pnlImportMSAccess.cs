@@ -131,7 +131,7 @@ namespace GALVETIX.Common.DataLoader
 		/// <summary>
 		/// Data source icon. 
 		/// </summary>
-		public override Image DataImage { get { return new Bitmap(this.GetType().Assembly.GetManifestResourceStream("GALVETIX.Common.DataLoader.Images.access.ico")); } }
+		public override Image DataImage { get { return new Bitmap(this.GetType().Assembly.GetManifestResourceStream(Constants.cszAccessIcon)); } }
 
 		/// <summary>
 		/// Control with file preview representation.
@@ -148,7 +148,7 @@ namespace GALVETIX.Common.DataLoader
 				// The clone receives the loader's most recently loaded Data, or null when there is
 				// no loader.
 				ctlFilePreview ctrl = (ctlFilePreview)panelFilePreview.Clone();
-				ctrl.Data = (DataLoader == null) ? null : ((DataFileLoader)(MDBFileLoader)DataLoader).Data;
+				ctrl.Data = (DataLoader == null) ? null : DataLoader.Data;
 				return ctrl;
 			}
 		}
@@ -734,7 +734,7 @@ namespace GALVETIX.Common.DataLoader
 		{
 			// Both sides are uppercased, so the match ignores case: "Sales.Mdb" gives ".MDB" and
 			// matches, while "sales.accdb" gives ".ACCDB" and does not.
-			return new FileInfo(fileName).Extension.ToUpper() == ".mdb".ToUpper();
+			return new FileInfo(fileName).Extension.ToUpper() == Constants.cszExtensionMDB.ToUpper();
 		}
 
 		/// <summary>
@@ -799,7 +799,7 @@ namespace GALVETIX.Common.DataLoader
 		{
 			// Checks run in a fixed order and stop at the first error, focusing the control that
 			// owns it: file, workgroup file, connect button, table. Each error is whatever an
-			// earlier handler left in Validator. After that, a preview not in Success state is
+			// earlier handler left in Validator. After that, a preview not in StatusTableOk state is
 			// classified by its error text; only the no-connection and no-table texts stop
 			// validation here.
 			if (!base.ValidateData()) return false;
@@ -1157,7 +1157,7 @@ namespace GALVETIX.Common.DataLoader
 					// pnlImportBase.Files and that SelectLoadedData parses back.
 					FileName = ConstructFileName(FilePath, TableName);
 
-					// Success is the status ValidateData requires before it accepts the panel
+					// StatusTableOk is the status ValidateData requires before it accepts the panel
 					// without checking the preview's error text.
 					panelFilePreview.FileStatus = ctlFilePreview.FileStatusEnum.StatusTableOk;
 					LoggerWrapper.LogVerbose(pnlImportBase.Logger, LOGMESSAGE.MDB_TABLE_LOADED, TableName);
@@ -1234,7 +1234,7 @@ namespace GALVETIX.Common.DataLoader
 		{
 			// Produces three lines. Example: "a.mdb" and table "T1" give "MSACCESS", a newline,
 			// "a.mdb", a newline, then "T1".
-			return "MSACCESS" + Environment.NewLine + filepath + Environment.NewLine + table;
+			return Constants.csMSAccessFileNamePrefix + Environment.NewLine + filepath + Environment.NewLine + table;
 		}
 
 		/// <summary>

@@ -743,8 +743,7 @@ namespace GALVETIX.Common.DataLoader
 			{
 				// The icon is read from the assembly's embedded resources on every call, and each
 				// call returns a new Bitmap.
-				Assembly assembly = GetType().Assembly;
-				return new Bitmap(assembly.GetManifestResourceStream("GALVETIX.Common.DataLoader.Images.odbc.ico"));
+				return new Bitmap(GetType().Assembly.GetManifestResourceStream(Constants.cszODBCIcon));
 			}
 		}
 
@@ -757,7 +756,7 @@ namespace GALVETIX.Common.DataLoader
 			{
 				// The clone receives the loader's current data, or null when there is no loader.
 				ctlFilePreview ctlClone = (ctlFilePreview) panelFilePreview.Clone();
-				ctlClone.Data = DataLoader != null ? ((ODBCLoader) DataLoader).Data : null;
+				ctlClone.Data = DataLoader != null ? DataLoader.Data : null;
 				return ctlClone;
 			}
 		}
@@ -1009,8 +1008,8 @@ namespace GALVETIX.Common.DataLoader
 				string connectionErrorId = String.Empty;
 				// The schema error handler is attached only for this call; the catch handles every
 				// Exception, so the removal after the try always runs.
-				DataFileLoader.ImportErrorHandler erh = new DataFileLoader.ImportErrorHandler(DataLoader_ImportSchemaError); 
-				DataLoader.ImportError += erh;
+				DataFileLoader.ImportErrorHandler handler = new DataFileLoader.ImportErrorHandler(DataLoader_ImportSchemaError); 
+				DataLoader.ImportError += handler;
 				try
 				{
 					using (new WaitCursor(ParentForm, GlobalFunctions.AssemblyResourceManager.GetString("textWaitLoadSchema")))
@@ -1053,7 +1052,7 @@ namespace GALVETIX.Common.DataLoader
 					}
 					else
 					{
-						// A server exception leaves the panel disconnected and puts the error on
+						// A connect failure leaves the panel disconnected and puts the error on
 						// the Connect button.
 						if (panelFilePreview.PreviewErrorText == GlobalFunctions.AssemblyResourceManager.GetString("panelNoConnectionSource"))
 						{
@@ -1062,7 +1061,7 @@ namespace GALVETIX.Common.DataLoader
 					}
 				}
 				// Without this removal, later loads would call this handler a second time.
-				DataLoader.ImportError -= erh;
+				DataLoader.ImportError -= handler;
 				Validator.SetError(GetDataSourceValidatedControl(), databaseErrorId);
 				Validator.SetError(btnConnect, connectionErrorId);
 			}
@@ -1100,7 +1099,7 @@ namespace GALVETIX.Common.DataLoader
 			// Show message based on error
 			if (error == DataParser.ERRORCODE.IMPORTDATA_OPEN)
 			{
-				// A server exception sets the text that btnConnect_Click maps to a Connect-button
+				// A connect failure sets the text that btnConnect_Click maps to a Connect-button
 				// error; any other code sets the read-tables text, which keeps the panel
 				// connected.
 				panelFilePreview.PreviewErrorText = GlobalFunctions.AssemblyResourceManager.GetString("panelNoConnectionSource");
@@ -1185,7 +1184,7 @@ namespace GALVETIX.Common.DataLoader
 		{
 			// This key is stored in FileName and looked up in Files to find duplicates; with a
 			// two-character NewLine, source Sales and table Orders give "ODBC\r\nSales\r\nOrders".
-			return "ODBC" + Environment.NewLine + source + Environment.NewLine + table;
+			return Constants.csODBCFileNamePrefix + Environment.NewLine + source + Environment.NewLine + table;
 		}
 
 		/// <summary>
@@ -1199,9 +1198,9 @@ namespace GALVETIX.Common.DataLoader
 			// Splitting on each NewLine character leaves an empty item between \r and \n;
 			// "ODBC\r\nSales\r\nOrders" gives ["ODBC", "", "Sales", "", "Orders"], so the DSN is
 			// at index 2 and the table at index 4.
-			string[] startupParams = source.Split(Environment.NewLine.ToCharArray());
-			dsn = startupParams[2];
-			table = startupParams[4];
+			string[] parts = source.Split(Environment.NewLine.ToCharArray());
+			dsn = parts[2];
+			table = parts[4];
 		}
 
 		/// <summary>
@@ -1407,8 +1406,8 @@ namespace GALVETIX.Common.DataLoader
 			{
 				// The handler reports load errors to the user and sets the preview text that
 				// SetNewTable checks afterwards.
-				DataFileLoader.ImportErrorHandler erh = new DataFileLoader.ImportErrorHandler(DataLoader_ImportError);
-				DataLoader.ImportError += erh;
+				DataFileLoader.ImportErrorHandler handler = new DataFileLoader.ImportErrorHandler(DataLoader_ImportError);
+				DataLoader.ImportError += handler;
 				try
 				{
 					// Fill in preview panel
@@ -1432,7 +1431,7 @@ namespace GALVETIX.Common.DataLoader
 				}
 				// The catch handles every Exception, so the handler is always removed before the
 				// method returns.
-				DataLoader.ImportError -= erh;
+				DataLoader.ImportError -= handler;
 			}
 			return bResult;
 		}
