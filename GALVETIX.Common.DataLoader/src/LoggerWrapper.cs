@@ -19,7 +19,7 @@ namespace GALVETIX.Common.DataLoader
 		public static FileLoggerHelper CreateFileLogger(string prodname, FileLoggerHelper.LOGLEVEL level, bool bPerformMaintenance)
 		{
 			string path = PathInfo.GetPath();
-			// 1. Create directory if it does not exist
+			// Create directory if it does not exist
 			try
 			{
 				if (!Directory.Exists(path))
